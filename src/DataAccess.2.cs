@@ -1239,5 +1239,11 @@ namespace ZENDAFEN
                                                                                                                    " Group by mst_req_category.name ");
     #endregion
         }
+
+        private static void PopulateAllSetSubQueries()
+        {
+            m_ListSetSubQuery.Add(SetQuerySubType.Save_ActionLog, " insert into et_action_log (updated_at, user_id, document_id, document_type, action_datetime, action_type, action_type_name, error_code, description, reference_no) " +
+                                                                  " values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9) ");
+        }
     }
 }

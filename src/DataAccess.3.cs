@@ -13,7 +13,6 @@ namespace ZENDAFEN
             internal MySqlConnection connection;
             internal MySqlTransaction trans;
         }
-        public static DateTime DBMinimumDate;
 
         #region GetData
         internal enum GetQuerySubType
@@ -134,6 +133,8 @@ namespace ZENDAFEN
             Display_DocumentSTC,
             Display_DocumentAsset,
             Display_DocumentUser,
+            Display_DocumentUsers,
+            Display_Attachment,
             Display_WorkOrder,
             Display_Request,
             Display_SurveyTransaction,
@@ -176,8 +177,6 @@ namespace ZENDAFEN
             Rpt_DashboardWidget_Request_PriorityCategoryBasedSerNonSerCount,
             Rpt_DashboardWidget_Request_PriorityCategoryBasedOpenCloseCount,
         }
-
-        static Dictionary<GetQuerySubType, string> m_ListGetSubQuery;
 
         internal static DataSet GetData(APIExtendedData apiData, GetQuerySubType getQuerySubType, out string error,
             params QueryParamML[] objParameters)
@@ -405,8 +404,6 @@ namespace ZENDAFEN
             Update_SurveyStatus,
             Update_ApprovalStatus
         }
-
-        internal static Dictionary<SetQuerySubType, string> m_ListSetSubQuery;
 
         internal static ABServiceRetObject SetData(APIExtendedData apiData, List<SetDataInfo> lstSetDataInfo)
         {

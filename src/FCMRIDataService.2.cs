@@ -24,7 +24,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
 
                 retResult = info.IsValid(master_type);
-                if (retResult.ReturnCode != APIReturnCode.Success)
+                if (retResult.ReturnCode != APIReturnCode.Ok)
                     return retResult;
                 #endregion
 
@@ -94,7 +94,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
 
                 retResult = info.IsValid(master_type);
-                if (retResult.ReturnCode != APIReturnCode.Success)
+                if (retResult.ReturnCode != APIReturnCode.Ok)
                     return retResult;
 
                 #endregion
@@ -172,7 +172,7 @@ namespace ZENDAFEN
                 retResult = DataAccess.SetData(apiData, lstSetData);
 
                 #region UDF Section - Save UDF Values
-                if (retResult.ReturnCode == APIReturnCode.Success)
+                if (retResult.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                         info.id = ABConvert.ToInt32( lstSetData[0].NewInsertedID);
@@ -216,7 +216,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
 
                 retResult = info.IsValid(master_type);
-                if (retResult.ReturnCode != APIReturnCode.Success)
+                if (retResult.ReturnCode != APIReturnCode.Ok)
                     return retResult;
                 #endregion
 
@@ -279,7 +279,7 @@ namespace ZENDAFEN
                 retResult = DataAccess.SetData(apiData, lstSetData);
 
                 #region UDF Section - Save UDF Values
-                if (retResult.ReturnCode == APIReturnCode.Success)
+                if (retResult.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                         info.id = ABConvert.ToInt32( lstSetData[0].NewInsertedID);
@@ -331,7 +331,7 @@ namespace ZENDAFEN
                                                             , List<int> right_list
                                                             , List<SetDataInfo> lstSetData)
         {
-            if (RightType == ZENDAFENUserRightType.NotSet)
+            if (RightType == ZENDAFENUserRightType.None)
                 return;
 
             lstSetData.Add(new SetDataInfo(DataAccess.SetQuerySubType.Delete_UserMasterRights
@@ -417,7 +417,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
 
                 retResult = info.IsValid(master_type);
-                if (retResult.ReturnCode != APIReturnCode.Success)
+                if (retResult.ReturnCode != APIReturnCode.Ok)
                     return retResult;
                 #endregion
 
@@ -471,7 +471,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
 
                 retResult = info.IsValid(master_type);
-                if (retResult.ReturnCode != APIReturnCode.Success)
+                if (retResult.ReturnCode != APIReturnCode.Ok)
                     return retResult;
                 #endregion
 
@@ -562,7 +562,7 @@ namespace ZENDAFEN
 
                 retResult = DataAccess.SetData(apiData, lstSetData);
 
-                if(retResult.ReturnCode== APIReturnCode.Success)
+                if(retResult.ReturnCode== APIReturnCode.Ok)
                 {
                     SaveAttachmentToURL(info.attachment, info.attachment_base64, actual_path);
                 }
@@ -622,7 +622,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
 
                 retResult = info.IsValid(master_type);
-                if (retResult.ReturnCode != APIReturnCode.Success)
+                if (retResult.ReturnCode != APIReturnCode.Ok)
                     return retResult;
                 #endregion
 
@@ -660,7 +660,7 @@ namespace ZENDAFEN
 
 
                 #region UDF Section - Save UDF Values
-                if (retResult.ReturnCode == APIReturnCode.Success)
+                if (retResult.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                         info.id = ABConvert.ToInt32( lstSetData[0].NewInsertedID);
@@ -750,7 +750,7 @@ namespace ZENDAFEN
                 retResult = DataAccess.SetData(apiData, lstSetData);
 
                 
-                if (retResult.ReturnCode == APIReturnCode.Success)
+                if (retResult.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.lst_attachment != null &&  info.lst_attachment.Count > 0)
                     {

@@ -91,7 +91,7 @@ namespace ZENDAFEN
                             // info object is reused and changed on each pass.
                             info.SetDefaultValuesAndCleanData();
                             ret_val = info.IsValid(master_type);
-                            if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                            if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                             var sqlList = new List<SetDataInfo>();
                             bool changed_status = false;
                             var new_mode_id_location = 0;
@@ -178,7 +178,7 @@ namespace ZENDAFEN
                                        new QueryParamML(ParamTypeML.Int, master_type.GetHashCode())                                        
                                        ));
                             ret_val = DataAccess.SetData(apiData, sqlList);
-                            if (ret_val.ReturnCode == APIReturnCode.OK)
+                            if (ret_val.ReturnCode == APIReturnCode.Ok)
                             {
                                 // An id of 0 means the main save inserted a row. The new id is
                                 // written back into info, so the steps below use the stored row.
@@ -251,7 +251,7 @@ namespace ZENDAFEN
                 var sqlList = new List<SetDataInfo>();
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 // new_mode forces an insert, even when the caller sent an existing id. Because
                 // this happens after validation, the id check runs on the id the caller sent.
                 if (new_mode) { info.id = 0; }
@@ -270,7 +270,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.Int, info.group.id),
                     new QueryParamML(ParamTypeML.Int, info.sub_group.id)));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     // NewInsertedID is read only after an insert. On an update the caller's id is
                     // kept.
@@ -308,7 +308,7 @@ namespace ZENDAFEN
                 var sqlList = new List<SetDataInfo>();
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 // The uniqueness check runs after the id is reset. A new record is therefore
                 // compared against all rows, and an update is compared against every row except
@@ -338,7 +338,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.DateTime, info.Contract_Start_Date)
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {
@@ -371,7 +371,7 @@ namespace ZENDAFEN
                 var sqlList = new List<SetDataInfo>();
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 // Returns InvalidData before anything is written. No partial save takes place.
                 if (IsNameNotUnique(apiData, master_type, info.id, info.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name should be unique"); }
@@ -392,7 +392,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.Int, info.inactive ? 1 : 0)
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {
@@ -423,7 +423,7 @@ namespace ZENDAFEN
                 var sqlList = new List<SetDataInfo>();
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 sqlList.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_InventoryItemTransaction,
                     new QueryParamML(ParamTypeML.Int, info.id),
@@ -447,7 +447,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.TimeStamp, DateTime.Now)
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {
@@ -530,7 +530,7 @@ namespace ZENDAFEN
                 var sqlList = new List<SetDataInfo>();
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 sqlList.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_WorkOrderTaskMaster,
                     new QueryParamML(ParamTypeML.Int, info.id),
@@ -550,7 +550,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.Int, info.type.GetHashCode())
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {
@@ -583,7 +583,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
 
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 if (IsNameNotUnique(apiData, master_type, info.id, info.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name should be unique"); }
                 sqlList.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_UserDocumentTypesMaster,
@@ -594,7 +594,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.Int, info.inactive ? 1 : 0)
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {
@@ -627,7 +627,7 @@ namespace ZENDAFEN
                 var sqlList = new List<SetDataInfo>();
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 sqlList.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_SiteTimeRelatedMaster,
                     new QueryParamML(ParamTypeML.Int, info.id),
@@ -639,7 +639,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.Int, info.inactive ? 1 : 0)
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {
@@ -674,7 +674,7 @@ namespace ZENDAFEN
                 info.SetDefaultValuesAndCleanData();
                 ret_val = info.IsValid(master_type);
 
-                if (ret_val.ReturnCode != APIReturnCode.OK) { return ret_val; }
+                if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                 if (new_mode) { info.id = 0; }
                 // An update keeps its own name, because the check is made with the record's id.
                 // For a new record the id has been reset to 0.
@@ -692,7 +692,7 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.Int, info.inactive ? 1 : 0)
                     ));
                 ret_val = DataAccess.SetData(apiData, sqlList);
-                if (ret_val.ReturnCode == APIReturnCode.OK)
+                if (ret_val.ReturnCode == APIReturnCode.Ok)
                 {
                     if (info.id == 0)
                     {

@@ -46,7 +46,7 @@ namespace ZENDAFEN
                     // still deleted, so they show up as removed.
                     stc.SetDefaultValuesAndCleanData();
                     var valid = stc.IsValid(ZENDAFENMenuMaster.None);
-                    if (valid.ReturnCode == APIReturnCode.OK)
+                    if (valid.ReturnCode == APIReturnCode.Ok)
                     {
                         info_set.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_DocumentSTC, new QueryParamML[] {
                         new QueryParamML(ParamTypeML.Int, vid),
@@ -94,7 +94,7 @@ namespace ZENDAFEN
 
                 var ret = DataAccess.SetData(apiData, info_set);
                 // Nothing is logged when the save fails or when nothing was added or removed.
-                if (ret.ReturnCode == APIReturnCode.OK && !string.IsNullOrWhiteSpace(action_text))
+                if (ret.ReturnCode == APIReturnCode.Ok && !string.IsNullOrWhiteSpace(action_text))
                 {
                     ZENDAFENActionType actionType = ZENDAFENActionType.None;
                     if (item_type == ZENDAFENItemType.Consumable)
@@ -159,7 +159,7 @@ namespace ZENDAFEN
                 {
                     stc.SetDefaultValuesAndCleanData();
                     var valid = stc.IsValid(ZENDAFENMenuMaster.None);
-                    if (valid.ReturnCode == APIReturnCode.OK)
+                    if (valid.ReturnCode == APIReturnCode.Ok)
                     {
                         info_set.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_Asset, new QueryParamML[] {
                         new QueryParamML(ParamTypeML.Int, vtype.GetHashCode()),
@@ -201,7 +201,7 @@ namespace ZENDAFEN
                 }
 
                 var ret = DataAccess.SetData(apiData, info_set);
-                if (ret.ReturnCode == APIReturnCode.OK)
+                if (ret.ReturnCode == APIReturnCode.Ok)
                 {
                     if (!string.IsNullOrWhiteSpace(action_text))
                     {
@@ -268,7 +268,7 @@ namespace ZENDAFEN
             {
                 info.SetDefaultValuesAndCleanData();
                 s = info.IsValid(master_type);
-                if (s.ReturnCode != APIReturnCode.OK)
+                if (s.ReturnCode != APIReturnCode.Ok)
                     return s;
 
                 // Cancelled forces ClosedAndCancelled and every open status forces NotApplicable.
@@ -479,7 +479,7 @@ namespace ZENDAFEN
                     // If a save fails, the loop still goes on to the next site, and s holds only
                     // the result of the last site.
                     s = DataAccess.SetData(apiData, info_list);
-                    if (s.ReturnCode == APIReturnCode.OK)
+                    if (s.ReturnCode == APIReturnCode.Ok)
                     {
                         if(info.id == 0)
                         {
@@ -712,7 +712,7 @@ namespace ZENDAFEN
                 }
 
                 s = DataAccess.SetData(apiData, info_list);
-                if (s.ReturnCode == APIReturnCode.OK)
+                if (s.ReturnCode == APIReturnCode.Ok)
                 {
                     List<ZENDAFENDocumentNotes> notes_list = new List<ZENDAFENDocumentNotes>();                    
                     notes_list.Add(new ZENDAFENDocumentNotes("Workorder Status Changed to " + Status.ToString() + " by " + apiData.name, "System Generated"));

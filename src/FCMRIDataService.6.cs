@@ -113,7 +113,7 @@ namespace ZENDAFEN
                 }
                 else if (info.status.id == ZENDAFENRequestStatus.Closed.GetHashCode())
                 {
-                    if (info.closure_type == ZENDAFENClosureType.NoClosure || info.closure_type == ZENDAFENClosureType.ClosedAndCancelled)
+                    if (info.closure_type == ZENDAFENClosureType.NotApplicable || info.closure_type == ZENDAFENClosureType.ClosedAndCancelled)
                     {
                         return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input: closure_type");
                     }
@@ -553,7 +553,7 @@ namespace ZENDAFEN
         internal static ABServiceRetObject GetDocumentPrintData(ZENDAFENPrintType print_type, string voucher_ids)
         {
             ABServiceRetObject api = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            if (print_type == ZENDAFENPrintType.NoPrint)
+            if (print_type == ZENDAFENPrintType.None)
             {
                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input: print_type");
             }

@@ -275,7 +275,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -307,7 +307,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -339,7 +339,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -371,7 +371,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -403,7 +403,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -435,7 +435,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -467,7 +467,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -499,7 +499,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -532,7 +532,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)
@@ -564,7 +564,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 info.SetDefaultValuesAndCleanData();
                 serviceRetObject = info.IsValid(master_type);
-                if (serviceRetObject.ReturnCode != APIReturnCode.Success)
+                if (serviceRetObject.ReturnCode != APIReturnCode.Ok)
                     return serviceRetObject;
 
                 if (new_mode)

@@ -1576,7 +1576,7 @@ namespace ZENDAFEN
             {
                 return null;
             }
-            return ABConvert.JsonToDataTable(retObj);
+            return ABConvert.JsonToDataTable(retObj.JsonDataTable);
         }
         #endregion GetID
     }

@@ -3,6 +3,22 @@ using MySql.Data.MySqlClient;
 
 namespace ZENDAFEN
 {
+    /// <summary>
+    /// How a query parameter is bound; ReplaceInQuery splices its text into the SQL instead.
+    /// </summary>
+    enum ParamTypeML
+    {
+        Bool,
+        Date,
+        DateTime,
+        Decimal,
+        Guid,
+        Int,
+        ReplaceInQuery,
+        String,
+        TimeStamp
+    }
+
     class QueryParamML
     {
         internal ParamTypeML m_ParamType;

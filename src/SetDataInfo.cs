@@ -24,7 +24,7 @@ namespace ZENDAFEN
         /// <summary>
         /// Constructor
         /// </summary>
-        public SetDataInfo(DataAccess.SetQuerySubType set_query_subType, QueryParamML[] obj_Parameters)
+        public SetDataInfo(DataAccess.SetQuerySubType set_query_subType, params QueryParamML[] obj_Parameters)
         {
             // NewInsertedID is not set here; it keeps the default 0 until the insert's id is
             // assigned.

@@ -1,19 +1,15 @@
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Linq.Expressions;
-using CoreIntf;
-using CommonUtils;
 using System.ServiceModel.Activation;
 using System.Runtime.Serialization;
 using System.ServiceModel.Description;
-using DevExpress.XtraReports.Serialization;
 using System.Drawing.Printing;
 using System.Data.Objects.SqlClient;
 using System.Runtime.Caching;
 using StackExchange.Redis;
 using Newtonsoft.Json;
 using MySql.Data.MySqlClient;
-using CompReportsInventory;
 
 namespace ZENDAFEN
 {

@@ -570,13 +570,6 @@ namespace ZENDAFEN
             }
         }
         //------------------------------------------------------------------------------------------------------------------------
-        private static string EscapeSqlText(string value)
-        {
-            // Null becomes an empty string, so a missing remark is stored as '' inside the quoted
-            // literal instead of breaking the SQL.
-            return value == null ? string.Empty : MySqlHelper.EscapeString(value);
-        }
-        //------------------------------------------------------------------------------------------------------------------------
     }
     //------------------------------------------------------------------------------------------------------------------------
 }

@@ -4,10 +4,8 @@ using System.Reflection;
 using System.Web;
 using System.Web.Hosting;
 
-using ZENDAFEN.Presenters;
 using System.Security.Cryptography;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraPrinting;
 using System.IO.Compression;
 using Microsoft.Win32;
 using MySql.Data.MySqlClient;

@@ -8,7 +8,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 using System.ServiceModel;
 using System.Net.Mail;
-using DevExpress.XtraPrinting;
 using System.Runtime.Serialization.Json;
 using System.Web.Script.Serialization;
 using System.Reflection;

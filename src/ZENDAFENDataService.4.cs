@@ -70,7 +70,7 @@ namespace ZENDAFEN
                 if (extdata == null)
                     return retobj;
 
-                return FCMRIDataService.SaveUpdate_RequestNOCTicket(extdata, info);
+                return FCMRIDataService.SaveUpdate_RequestNOCTicket(extdata, info, false);
             }
             catch (Exception ex)
             {

@@ -499,7 +499,7 @@ namespace ZENDAFEN {
                     info.closure_type = ZENDAFENClosureType.ClosedAndCancelled;
                     break;
                 case ZENDAFENRequestStatus.Closed:
-                    if (info.closure_type == ZENDAFENClosureType.None || info.closure_type == ZENDAFENClosureType.ClosedAndCancelled) {
+                    if (info.closure_type == ZENDAFENClosureType.NotApplicable || info.closure_type == ZENDAFENClosureType.ClosedAndCancelled) {
                         return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input: closure_type");
                     }
                     break;
@@ -603,11 +603,6 @@ namespace ZENDAFEN {
                 ZENDAFENLogger.LogException(null, MethodInfo.GetCurrentMethod(), ex, ex.Message);
                 return new ABServiceRetObject(APIReturnCode.Error, "API: UpdateRequestStatus " + Environment.NewLine + ex.Message.ToString());
             }
-        }
-
-        private static string EscapeSqlText(string value)
-        {
-            return value == null ? null : MySqlHelper.EscapeString(value);
         }
 
     }

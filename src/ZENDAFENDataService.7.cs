@@ -6,26 +6,17 @@ using System.Linq;
 using System.Reflection;
 using System.Data;
 
-using DevExpress.XtraPrinting;
-using ProComponents;
-using MassiveProTools;
 using Newtonsoft.Json;
-using LogManager;
 using StackExchange.Redis;
 
 using System.ServiceModel;
 using System.ServiceModel.Web;
 
 using System.Drawing;
-using DevExpress.XtraPrinting.Drawing;
-using ZENDAFEN.DevExpressReports.ASMDevExpress;
-using DevExpress.Printing.Core;
 using DevExpress.XtraReports.UI;
 using System.Drawing.Imaging;
 using DevExpress.XtraReports.Parameters;
-using ZENDAFEN.DevExpressReports.PrintServiceClasses;
 using System.IO.Compression;
-using WsCommISD;
 
 using MySql.Data;
 using MySql.Data.MySqlClient;

@@ -1,7 +1,6 @@
 using System.Data;
 using System;
 using System.Reflection;
-using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Newtonsoft.Json;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ using System.Runtime.Serialization.Json;
 namespace ZENDAFEN
 {
     //If we need return data needed by the ZENDAFEN User Interface.
-    public class ZENDAFENDataService : ICMRIDataService
+    public partial class ZENDAFENDataService : ICMRIDataService
     {
         #region GetWorkOrderDashboard
         public ABServiceRetObject GetWorkOrderDashboard()

@@ -9,12 +9,9 @@ using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Channels;
-using ABSO;
-using ABCL;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
-using MySql.WebAPI;
 
 namespace ZENDAFEN
 {
@@ -49,11 +46,6 @@ namespace ZENDAFEN
                 ZENDAFENLogger.LogException(null, System.Reflection.MethodBase.GetCurrentMethod(), er, er.Message);
                 return new ABServiceRetObject(APIReturnCode.Error, "API: Display_GeneralConfiguration" + Environment.NewLine + er.Message.ToString());
             }
-        }
-
-        private static string EscapeSqlText(string value)
-        {
-            return value.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         private static string KeepIdList(string ids)

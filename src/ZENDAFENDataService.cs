@@ -1,10 +1,7 @@
-using ABCommon;
-using DataAccess;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.Data;
-using UM = UtilityMisc;
 
 namespace ZENDAFEN
 {

@@ -1,4 +1,3 @@
-using ZENDAFENEntity;
 
 namespace ZENDAFEN
 {

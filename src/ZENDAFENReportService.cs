@@ -30,7 +30,7 @@ namespace ZENDAFEN
         {
             // Invalid is rejected before any work so the client gets InvalidData rather than an
             // empty filter.
-            if (report_type == ZENDAFENMenuMaster.Invalid) return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : report_type");
+            if (report_type == ZENDAFENMenuMaster.None) return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : report_type");
 
             // The result starts as Error and is switched to Ok only after the filter has been
             // serialised. Any early exit therefore reports a failure.
@@ -614,7 +614,7 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject GetReportViewList(ZENDAFENMenuMaster report_type)
         {
-            if (report_type == ZENDAFENMenuMaster.Invalid) return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : report_type");
+            if (report_type == ZENDAFENMenuMaster.None) return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : report_type");
 
             ABServiceRetObject obj_ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
 
@@ -665,7 +665,7 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject GetReportColumn(ZENDAFENMenuMaster report_type, int view_id)
         {
-            if (report_type == ZENDAFENMenuMaster.Invalid) return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : report_type");
+            if (report_type == ZENDAFENMenuMaster.None) return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : report_type");
 
             ABServiceRetObject obj_ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
 

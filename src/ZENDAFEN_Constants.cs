@@ -270,6 +270,14 @@ namespace ZENDAFEN
     }
 
     /// <summary>
+    /// The kind of a site's item as the site detail lists it.
+    /// </summary>
+    public enum ZENDAFENRequestItemType
+    {
+        Asset = 1
+    }
+
+    /// <summary>
     /// Members are numbered like ZENDAFENWorkorderTaskType but in a different order. Here 1 is a
     /// reading, while there 1 is a selection. Casting between the two enums mixes them up.
     /// </summary>

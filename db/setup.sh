@@ -1,0 +1,19 @@
+#!/usr/bin/env bash
+# Starts MariaDB and Redis, creates the database and the user that src/App.config names, and
+# loads the schema with its first data. Run as root; running it again starts from an empty database.
+set -euo pipefail
+cd "$(dirname "$0")"
+service mariadb start > /dev/null
+redis-cli ping > /dev/null 2>&1 || redis-server --daemonize yes > /dev/null
+mysql <<'SQL'
+DROP DATABASE IF EXISTS zendafen;
+CREATE DATABASE zendafen CHARACTER SET utf8mb4;
+CREATE USER IF NOT EXISTS 'zendafen'@'localhost' IDENTIFIED BY 'zendafen';
+CREATE USER IF NOT EXISTS 'zendafen'@'127.0.0.1' IDENTIFIED BY 'zendafen';
+GRANT ALL ON zendafen.* TO 'zendafen'@'localhost';
+GRANT ALL ON zendafen.* TO 'zendafen'@'127.0.0.1';
+SQL
+for f in *.sql; do
+    [ -e "$f" ] && mysql zendafen < "$f"
+done
+exit 0

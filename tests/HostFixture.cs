@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace ZENDAFEN.Tests
+{
+    /// <summary>Starts the built program once, as the README does, and posts to it as a client.</summary>
+    public sealed class HostFixture : IDisposable
+    {
+        public const string BaseAddress = "http://127.0.0.1:8090/";
+        readonly Process process;
+        readonly HttpClient client = new HttpClient();
+
+        public HostFixture()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "src", "ZENDAFEN.csproj")))
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            string bin = Path.Combine(dir, "src", "bin", "Debug", "net48");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "ZENDAFEN.exe") { WorkingDirectory = bin, UseShellExecute = false };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            process = Process.Start(start);
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    client.PostAsync(BaseAddress + "ZENDAFENReportService.svc/GetReportFilter", new StringContent("{}", Encoding.UTF8, "application/json")).Result.Dispose();
+                    return;
+                }
+                catch (AggregateException)
+                {
+                    Thread.Sleep(300);
+                }
+            }
+            throw new TimeoutException("the program did not start");
+        }
+
+        /// <summary>Posts a wrapped body and returns the reply message, headers included.</summary>
+        public HttpResponseMessage PostRaw(string service, string operation, object body, string user = null, string password = null, int user_id = 0, string apikey = "YOUR_API_KEY_1")
+        {
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, BaseAddress + service + ".svc/" + operation)
+            {
+                Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")
+            };
+            if (user != null) request.Headers.Add("username", user);
+            if (password != null) request.Headers.Add("password", password);
+            if (user_id != 0) request.Headers.Add("user_id", user_id.ToString());
+            if (apikey != null) request.Headers.Add("apikey", apikey);
+            return client.SendAsync(request).Result;
+        }
+
+        /// <summary>The operation's ABServiceRetObject.</summary>
+        public JObject Post(string service, string operation, object body, string user = null, string password = null, int user_id = 0, string apikey = "YOUR_API_KEY_1")
+        {
+            using (HttpResponseMessage reply = PostRaw(service, operation, body, user, password, user_id, apikey))
+                return (JObject)JObject.Parse(reply.Content.ReadAsStringAsync().Result)[operation + "Result"];
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+                process.Kill();
+            process.Dispose();
+            client.Dispose();
+        }
+    }
+
+    [CollectionDefinition("host")]
+    public class HostCollection : ICollectionFixture<HostFixture> { }
+}
