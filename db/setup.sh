@@ -13,7 +13,5 @@ CREATE USER IF NOT EXISTS 'zendafen'@'127.0.0.1' IDENTIFIED BY 'zendafen';
 GRANT ALL ON zendafen.* TO 'zendafen'@'localhost';
 GRANT ALL ON zendafen.* TO 'zendafen'@'127.0.0.1';
 SQL
-for f in *.sql; do
-    [ -e "$f" ] && mysql zendafen < "$f"
-done
-exit 0
+mysql zendafen < schema.sql
+mysql zendafen < data.sql

@@ -360,6 +360,8 @@ namespace ZENDAFEN
                                                                         " where document_type = @0 @1 " +
                                                                         " order by id desc ");
 
+            m_ListGetSubQuery.Add(GetQuerySubType.Display_Attachment, m_ListGetSubQuery[GetQuerySubType.List_DocumentAttachment]);
+
             m_ListGetSubQuery.Add(GetQuerySubType.GetDocumentAttachment, " Select file_name, dir_path from et_document_attachment where id in (@0) order by id desc ");
 
             m_ListGetSubQuery.Add(GetQuerySubType.Display_WorkOrder, "select wo.*, et_request.description as Request_Name, mst_company.name as Company_Name, mst_departments.name as Department_Name, mst_sub_departments.name as Sub_Department_Name, " +
@@ -743,6 +745,8 @@ namespace ZENDAFEN
                                                                         " where u.vtype = @0 @1 " +
                                                                         " order by u.id desc ");
 
+            m_ListGetSubQuery.Add(GetQuerySubType.Display_DocumentUsers, m_ListGetSubQuery[GetQuerySubType.Display_DocumentUser]);
+
             m_ListGetSubQuery.Add(GetQuerySubType.Display_UnitDeliverableMaster, "select * from mst_unit_deliverable where id = @0");
 
             m_ListGetSubQuery.Add(GetQuerySubType.Display_ProjectDeliverablesMaster, " select PD.*, mst_projects.name as project_name, mst_unit_deliverable.name as Unit_Of_Deliverable_Name, mst_site_physical.name as Site_Name, mst_currencies.Name as currencies_Name " +
@@ -1029,6 +1033,22 @@ namespace ZENDAFEN
                                                                                    " left outer join mst_sub_departments on mst_sub_departments.id = mst_users.subdepartment_id " +
                                                                                    " left outer join mst_designations on mst_designations.id = mst_users.designation_id " +
                                                                                    " where u.vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrder + " and u.vid in (@0) ");
+
+            m_ListGetSubQuery.Add(GetQuerySubType.PrintDocument_Request, "select r.*, mst_site_physical.name as Site_Name, mst_site_physical.Region, mst_site_physical.Area, mst_site_physical.Address, mst_site_logical.name as Site_L_Name, " +
+                                                                    " mst_req_types.name as request_type_name, mst_req_category.name as category_name, mst_req_description_type.name as sub_category_name, mst_req_organization.name as organization_name, " +
+                                                                    " mst_req_priority.name as priority_name, mst_req_severity.name as severity_name, mst_site_owners.name as owner_name, mst_projects.name as Project_Name, (Case IFNULL(r.status_pk,0) " + GetEnumCaseQuery(typeof(ZENDAFENRequestStatus)) + " end) as request_status_name " +
+                                                                    " from et_request r " +
+                                                                    " left outer join mst_site_physical on mst_site_physical.id = r.site_p_pk " +
+                                                                    " left outer join mst_site_logical on mst_site_logical.id = r.site_l_pk " +
+                                                                    " left outer join mst_req_types on mst_req_types.id = r.request_type_pk " +
+                                                                    " left outer join mst_req_category on mst_req_category.id = r.category_pk " +
+                                                                    " left outer join mst_req_description_type on mst_req_description_type.id = r.request_description_type_id " +
+                                                                    " left outer join mst_req_organization on mst_req_organization.id = r.organization_pk " +
+                                                                    " left outer join mst_req_priority on mst_req_priority.id = r.priority_pk " +
+                                                                    " left outer join mst_req_severity on mst_req_severity.id = r.severity_pk " +
+                                                                    " left outer join mst_site_owners on mst_site_owners.id = r.owner_pk " +
+                                                                    " left outer join mst_projects on mst_projects.id = r.project_pk " +
+                                                                    " where r.id in (@0) ");
 
     #endregion
 

@@ -71,7 +71,7 @@ namespace ZENDAFEN
             string reference_no = ZENDAFENUtility.GetIPAddress();
             queries.Add(new SetDataInfo(DataAccess.SetQuerySubType.Save_ActionLog,
                   new QueryParamML(ParamTypeML.TimeStamp, DateTime.Now),
-                  new QueryParamML(ParamTypeML.Int, apiData.user_id),
+                  new QueryParamML(ParamTypeML.Int, apiData == null ? 0 : apiData.user_id),
                   new QueryParamML(ParamTypeML.Int, document_id),
                   new QueryParamML(ParamTypeML.Int, document_type.GetHashCode()),
                   new QueryParamML(ParamTypeML.TimeStamp, DateTime.Now),

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using MySql.Data.MySqlClient;
 using Xunit;
 
 namespace ZENDAFEN.Tests
@@ -60,6 +61,22 @@ namespace ZENDAFEN.Tests
         {
             using (HttpResponseMessage reply = PostRaw(service, operation, body, user, password, user_id, apikey))
                 return (JObject)JObject.Parse(reply.Content.ReadAsStringAsync().Result)[operation + "Result"];
+        }
+
+        /// <summary>Signs in as the first user of db/data.sql.</summary>
+        public JObject PostAsAdmin(string service, string operation, object body)
+        {
+            return Post(service, operation, body, "admin", "admin", 1);
+        }
+
+        /// <summary>The first value of a query against the program's database.</summary>
+        public object Scalar(string sql)
+        {
+            using (MySqlConnection connection = new MySqlConnection("SERVER=127.0.0.1;PORT=3306;DATABASE=zendafen;UID=zendafen;PASSWORD=zendafen;Convert Zero Datetime=True"))
+            {
+                connection.Open();
+                return new MySqlCommand(sql, connection).ExecuteScalar();
+            }
         }
 
         public void Dispose()
