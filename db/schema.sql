@@ -17,7 +17,8 @@ CREATE TABLE `con_report_columns` (
   `col_group_index` int NULL,
   `col_total_required` tinyint(1) NULL,
   `col_type` int NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `report_type_name` varchar(100) NULL
 );
 
 CREATE TABLE `con_report_views` (
@@ -42,7 +43,8 @@ CREATE TABLE `con_udf` (
 CREATE TABLE `con_user_group_rights` (
   `user_group_id` int NULL,
   `object_type` int NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `object_type_name` varchar(100) NULL
 );
 
 CREATE TABLE `et_assets` (
@@ -69,7 +71,8 @@ CREATE TABLE `et_document_asset` (
   `qty` decimal(18,4) NULL,
   `IMM_Model_Number` varchar(255) NULL,
   `IMM_Part_Number` varchar(255) NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `item_name` varchar(255) NULL
 );
 
 CREATE TABLE `et_document_attachment` (
@@ -97,7 +100,8 @@ CREATE TABLE `et_document_notes` (
   `SLA_Stop` datetime NULL,
   `inserted_date` datetime NULL,
   `inserted_user_displayname` varchar(255) NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `inserted_user_id` varchar(50) NULL
 );
 
 CREATE TABLE `et_document_stc` (
@@ -109,7 +113,8 @@ CREATE TABLE `et_document_stc` (
   `qty` decimal(18,4) NULL,
   `IMM_Model_Number` varchar(255) NULL,
   `IMM_Part_Number` varchar(255) NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `item_name` varchar(255) NULL
 );
 
 CREATE TABLE `et_document_tasks` (
@@ -216,7 +221,9 @@ CREATE TABLE `et_request` (
   `date_rejected` datetime NULL,
   `date_arrived` datetime NULL,
   `updated_at` datetime NULL,
-  `snag_description` text NULL
+  `snag_description` text NULL,
+  `req_priority_name` varchar(255) NULL,
+  `req_created_by_user` varchar(255) NULL
 );
 
 CREATE TABLE `et_request_noc_ticket` (
@@ -309,7 +316,8 @@ CREATE TABLE `et_survey` (
   `approval_remark` text NULL,
   `approval_datetime` datetime NULL,
   `approved_by_id` int NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `survey_status_name` varchar(50) NULL
 );
 
 CREATE TABLE `et_survey_values` (
@@ -357,14 +365,17 @@ CREATE TABLE `et_users_status` (
   `Status_date` datetime NULL,
   `Latitude` decimal(18,8) NULL,
   `Longitude` decimal(18,8) NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `workorder_id` int NULL
 );
 
 CREATE TABLE `et_vehicles_history` (
   `id` int NOT NULL AUTO_INCREMENT PRIMARY KEY,
   `User_PK` int NULL,
   `Vehicle_PK` int NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `vehicle_name` varchar(255) NULL,
+  `remark` varchar(255) NULL
 );
 
 CREATE TABLE `et_work_order` (
@@ -884,7 +895,8 @@ CREATE TABLE `mst_user_rights` (
   `user_id` int NULL,
   `right_type` int NULL,
   `master_id` int NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `right_type_name` varchar(100) NULL
 );
 
 CREATE TABLE `mst_users` (
@@ -967,7 +979,18 @@ CREATE TABLE `mst_wo_task_action` (
 CREATE TABLE `websecurityusers` (
   `userid` varchar(100) NULL,
   `Password` varchar(255) NULL,
-  `updated_at` datetime NULL
+  `updated_at` datetime NULL,
+  `guid` varchar(36) NULL,
+  `PasswordFormat` int NULL,
+  `PasswordSalt` varchar(255) NULL,
+  `CreateDate` datetime NULL,
+  `ExpiryDate` datetime NULL,
+  `Email` varchar(255) NULL,
+  `PasswordQuestion` varchar(255) NULL,
+  `PasswordAnswer` varchar(255) NULL,
+  `LastLoginDate` datetime NULL,
+  `LastLockoutDate` datetime NULL,
+  `Comment` varchar(255) NULL
 );
 
 CREATE TABLE `mst_req_status` (

@@ -1262,8 +1262,417 @@ namespace ZENDAFEN
 
         private static void PopulateAllSetSubQueries()
         {
-            m_ListSetSubQuery.Add(SetQuerySubType.Save_ActionLog, " insert into et_action_log (updated_at, user_id, document_id, document_type, action_datetime, action_type, action_type_name, error_code, description, reference_no) " +
-                                                                  " values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9) ");
+            m_ListSetSubQuery.Add(SetQuerySubType.None, " select 0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.ExecuteMisc, "@0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_CommonMaster, " delete from @0 where id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delet_DocumentAttachment, " delete from et_document_attachment where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_DocumentTask, " delete from et_document_tasks where vtype = @0 and vid = @1 @2");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_DocumentSTC, " delete from et_document_stc where vtype = @0 and vid = @1 and IMM_Type_FK = @2");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_Asset, " delete from et_document_asset where vid = @0 and vtype = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_DocumentUser, " delete from et_document_users where vtype = @0 and vid = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_MultiWorkOrder, " delete from et_work_order where id in (@0)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_EtRequest, " delete from et_request where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_EtAsset, " delete from et_assets where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_EtUserDocument, " delete from et_user_documents where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_EtMaterialInstance, " delete from et_inv_material_instance where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_EtSurvey, " delete from et_survey where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_UDF_Configuration, " delete from con_udf where master_type = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_GeneralConfiguration, " delete from con_general");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.DeletSnagDescription, " delete from et_snag where document_type = @0 and document_id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.DeleteUserGroupRights, " delete from con_user_group_rights where user_group_id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.DeleteReportColumns, " delete from con_report_columns where report_type = @0 and view_id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.DeleteReportView, " delete from con_report_views where report_type = @0 and id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_UserMasterRights, " delete from mst_user_rights where user_id = @0 and right_type = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_RequestNOCTicketStatus, " delete from et_request_noc_ticket_status where request_id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Delete_DocumentUsers, " delete from et_document_users where vtype = @0 and vid = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_CommonMaster, " if not exists select count(*) from @0 where id = @1" +
+                                                                           " then insert into @0 (updated_at, name, inactive) values (@2, @3, @4)" +
+                                                                           " else update @0 set updated_at = @2, name = @3, inactive = @4 where id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_RequestPriorityMaster, " if not exists select count(*) from mst_req_priority where id = @0" +
+                                                                                    " then insert into mst_req_priority (updated_at, name, inactive, SLA_Hours, SLA_TransitHours, service_impact) values (@1, @2, @3, @4, @5, @6)" +
+                                                                                    " else update mst_req_priority set updated_at = @1, name = @2, inactive = @3, SLA_Hours = @4, SLA_TransitHours = @5, service_impact = @6 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_SnagPriorityMaster, " if not exists select count(*) from mst_snag_priority where id = @0" +
+                                                                                 " then insert into mst_snag_priority (updated_at, name, inactive, SLA_minutes) values (@1, @2, @3, @4)" +
+                                                                                 " else update mst_snag_priority set updated_at = @1, name = @2, inactive = @3, SLA_minutes = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_AssetSubGroupMaster, " if not exists select count(*) from mst_ast_sub_group where id = @0" +
+                                                                                  " then insert into mst_ast_sub_group (updated_at, name, inactive, group_id) values (@1, @2, @3, @4)" +
+                                                                                  " else update mst_ast_sub_group set updated_at = @1, name = @2, inactive = @3, group_id = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_CountryMaster, " if not exists select count(*) from mst_country where id = @0" +
+                                                                            " then insert into mst_country (updated_at, name, Short_Name, inactive, Location_Inf, Contact_Inf) values (@1, @2, @3, @4, @5, @6)" +
+                                                                            " else update mst_country set updated_at = @1, name = @2, Short_Name = @3, inactive = @4, Location_Inf = @5, Contact_Inf = @6 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_DepartmentMaster, " if not exists select count(*) from mst_departments where id = @0" +
+                                                                               " then insert into mst_departments (updated_at, name, inactive, strict_wo_list) values (@1, @2, @3, @4)" +
+                                                                               " else update mst_departments set updated_at = @1, name = @2, inactive = @3, strict_wo_list = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_RequestSubCategoryMaster, " if not exists select count(*) from mst_req_description_type where id = @0" +
+                                                                                       " then insert into mst_req_description_type (updated_at, name, inactive, category_id) values (@1, @2, @3, @4)" +
+                                                                                       " else update mst_req_description_type set updated_at = @1, name = @2, inactive = @3, category_id = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_SubDepartmentMaster, " if not exists select count(*) from mst_sub_departments where id = @0" +
+                                                                                  " then insert into mst_sub_departments (updated_at, name, inactive, strict_wo_list) values (@1, @2, @3, @4)" +
+                                                                                  " else update mst_sub_departments set updated_at = @1, name = @2, inactive = @3, strict_wo_list = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_CompanyMaster, " if not exists select count(*) from mst_company where id = @0" +
+                                                                            " then insert into mst_company (updated_at, name, Country_PK, Company_Contact_Inf1, Company_Location_Inf1, Company_Property1) values (@1, @2, @3, @4, " +
+                                                                            " @5, @6)" +
+                                                                            " else update mst_company set updated_at = @1, name = @2, Country_PK = @3, Company_Contact_Inf1 = @4, Company_Location_Inf1 = @5, " +
+                                                                            " Company_Property1 = @6 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UnitDeliverableMaster, " if not exists select count(*) from mst_unit_deliverable where id = @0" +
+                                                                                    " then insert into mst_unit_deliverable (updated_at, name, UOD_Default_Rate, inactive) values (@1, @2, @3, @4)" +
+                                                                                    " else update mst_unit_deliverable set updated_at = @1, name = @2, UOD_Default_Rate = @3, inactive = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_ProjectDeliverablesMaster, " if not exists select count(*) from mst_project_deliverables where id = @0" +
+                                                                                        " then insert into mst_project_deliverables (updated_at, name, Projects_FK, Unit_Of_Deliverable_FK, Rate, Site_FK, Deliverable_Quantity, Due_Date, " +
+                                                                                        " inactive, currencies_FK) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10)" +
+                                                                                        " else update mst_project_deliverables set updated_at = @1, name = @2, Projects_FK = @3, Unit_Of_Deliverable_FK = @4, Rate = @5, Site_FK = @6, " +
+                                                                                        " Deliverable_Quantity = @7, Due_Date = @8, inactive = @9, currencies_FK = @10 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_SitePhysicalMaster, " if not exists select count(*) from mst_site_physical where id = @0" +
+                                                                                 " then insert into mst_site_physical (updated_at, name, Owner_PK, Site_Category, Site_Type, Latitude, Longitude, Country, Region, Area, Address, " +
+                                                                                 " Road_access, Access_Procedure, Notes, site_p_created_by_user) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15)" +
+                                                                                 " else update mst_site_physical set updated_at = @1, name = @2, Owner_PK = @3, Site_Category = @4, Site_Type = @5, Latitude = @6, Longitude = @7, " +
+                                                                                 " Country = @8, Region = @9, Area = @10, Address = @11, Road_access = @12, Access_Procedure = @13, Notes = @14, " +
+                                                                                 " site_p_created_by_user = @15 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_SiteLogicalMaster, " if not exists select count(*) from mst_site_logical where id = @0" +
+                                                                                " then insert into mst_site_logical (updated_at, name, Site_P_PK, Gen2, Gen3, LTE, L_latitude, L_longitude, GID, DPAS_Code, Sub_Area, L_Address, " +
+                                                                                " L_Road_Access, PAT_Date, Building_Name, Floor_Number, Room_Type, Site_Boundary, Shared, ETC_Site_ID, L_Access_Procedure, Site_Priority, Entry_Key, " +
+                                                                                " EKMS, HONEYWELL, MANUAL_KEY, ACCESS_CARD, PRIORITY, Cabinet_Location, Power_Source, Account_Number, Meter_Number, Counter, Room_Maintenance_Scope, " +
+                                                                                " RFS_Date, GPON_Migration_Date, GPON_Migration_Planned, PERMIT, SECURITY, ROOM_DIMENSION, RAISED_FLOOR, STANDBY_OULET, CONTACT_DETAILS, PROJECT_TYPE, " +
+                                                                                " REMARKS_CANCELLED_SITES, Store_Manager, Mobile_Number, Email, Store_Timing, FM_Company_Name, FM_Company_Contact, Security_Number_Email, Remarks, " +
+                                                                                " inactive, ring_number, moc_id, owner_access_ring_id, candidate_code, candidate_status_pk, L_Site_Type, site_l_created_by_user) values (@1, @2, @3, " +
+                                                                                " @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24, @25, @26, @27, @28, @29, @30, @31, @32, @33, @34, " +
+                                                                                " @35, @36, @37, @38, @39, @40, @41, @42, @43, @44, @45, @46, @47, @48, @49, @50, @51, @52, @53, @54, @55, @56, @57, @58, @59, @60, @61)" +
+                                                                                " else update mst_site_logical set updated_at = @1, name = @2, Site_P_PK = @3, Gen2 = @4, Gen3 = @5, LTE = @6, L_latitude = @7, L_longitude = @8, " +
+                                                                                " GID = @9, DPAS_Code = @10, Sub_Area = @11, L_Address = @12, L_Road_Access = @13, PAT_Date = @14, Building_Name = @15, Floor_Number = @16, " +
+                                                                                " Room_Type = @17, Site_Boundary = @18, Shared = @19, ETC_Site_ID = @20, L_Access_Procedure = @21, Site_Priority = @22, Entry_Key = @23, EKMS = @24, " +
+                                                                                " HONEYWELL = @25, MANUAL_KEY = @26, ACCESS_CARD = @27, PRIORITY = @28, Cabinet_Location = @29, Power_Source = @30, Account_Number = @31, " +
+                                                                                " Meter_Number = @32, Counter = @33, Room_Maintenance_Scope = @34, RFS_Date = @35, GPON_Migration_Date = @36, GPON_Migration_Planned = @37, " +
+                                                                                " PERMIT = @38, SECURITY = @39, ROOM_DIMENSION = @40, RAISED_FLOOR = @41, STANDBY_OULET = @42, CONTACT_DETAILS = @43, PROJECT_TYPE = @44, " +
+                                                                                " REMARKS_CANCELLED_SITES = @45, Store_Manager = @46, Mobile_Number = @47, Email = @48, Store_Timing = @49, FM_Company_Name = @50, " +
+                                                                                " FM_Company_Contact = @51, Security_Number_Email = @52, Remarks = @53, inactive = @54, ring_number = @55, moc_id = @56, owner_access_ring_id = @57, " +
+                                                                                " candidate_code = @58, candidate_status_pk = @59, L_Site_Type = @60, site_l_created_by_user = @61 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UserMaster, " if not exists select count(*) from mst_users where id = @0" +
+                                                                         " then insert into mst_users (updated_at, Userid, name, company, department_id, department_name, subdepartment_id, subdepartment_name, designation_id, " +
+                                                                         " designation_name, fenlavio_email, origin, passport_no, function, main_proficiency_id, alt_proficiency_id, cc_mobile_no_1, mobile_no_1, " +
+                                                                         " cc_mobile_no_2, mobile_no_2, visa__no, id_no, car_license_plate_import, car_license_plate, country_fk, location, active_on_shift, " +
+                                                                         " assistance_required, inactive, team, apk_version, gcm_registration_id, notification_settings, use_tracking, tracking_timeout, uuid, project_pk, " +
+                                                                         " user_group_id, allow_sms, allow_mail, allow_push) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, " +
+                                                                         " @21, @22, @23, @24, @25, @26, @27, @28, @29, @30, @31, @32, @33, @34, @35, @36, @37, @38, @39, @40, @41)" +
+                                                                         " else update mst_users set updated_at = @1, Userid = @2, name = @3, company = @4, department_id = @5, department_name = @6, subdepartment_id = @7, " +
+                                                                         " subdepartment_name = @8, designation_id = @9, designation_name = @10, fenlavio_email = @11, origin = @12, passport_no = @13, function = @14, " +
+                                                                         " main_proficiency_id = @15, alt_proficiency_id = @16, cc_mobile_no_1 = @17, mobile_no_1 = @18, cc_mobile_no_2 = @19, mobile_no_2 = @20, " +
+                                                                         " visa__no = @21, id_no = @22, car_license_plate_import = @23, car_license_plate = @24, country_fk = @25, location = @26, active_on_shift = @27, " +
+                                                                         " assistance_required = @28, inactive = @29, team = @30, apk_version = @31, gcm_registration_id = @32, notification_settings = @33, use_tracking = @34, " +
+                                                                         " tracking_timeout = @35, uuid = @36, project_pk = @37, user_group_id = @38, allow_sms = @39, allow_mail = @40, allow_push = @41 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UserMasterRights, " insert into mst_user_rights (updated_at, user_id, right_type, right_type_name, master_id)" +
+                                                                               " values (@0, @1, @2, @3, @4)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_ProjectMaster, " if not exists select count(*) from mst_projects where id = @0" +
+                                                                            " then insert into mst_projects (updated_at, Business_Category_FK, Company_FK, name, Project_Start_Date, Project_End_Date, inactive, strict_wo_list, " +
+                                                                            " owner_pk) values (@1, @2, @3, @4, @5, @6, @7, @8, @9)" +
+                                                                            " else update mst_projects set updated_at = @1, Business_Category_FK = @2, Company_FK = @3, name = @4, Project_Start_Date = @5, Project_End_Date = @6, " +
+                                                                            " inactive = @7, strict_wo_list = @8, owner_pk = @9 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_AssetMaster, " if not exists select count(*) from mst_ast_asset where id = @0" +
+                                                                          " then insert into mst_ast_asset (updated_at, Country_FK, Asset__Type_FK, name, Asset_Group, Asset_SubGroup, Asset_Manufacturer, Asset_Supplier, " +
+                                                                          " Asset_Model_Number, Asset_Part_Number, Asset_Group_ID, Asset_SubGroup_ID, Asset_Manufacturer_ID) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, " +
+                                                                          " @11, @12, @13)" +
+                                                                          " else update mst_ast_asset set updated_at = @1, Country_FK = @2, Asset__Type_FK = @3, name = @4, Asset_Group = @5, Asset_SubGroup = @6, " +
+                                                                          " Asset_Manufacturer = @7, Asset_Supplier = @8, Asset_Model_Number = @9, Asset_Part_Number = @10, Asset_Group_ID = @11, Asset_SubGroup_ID = @12, " +
+                                                                          " Asset_Manufacturer_ID = @13 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_SurveyTransaction, " if not exists select count(*) from et_survey where id = @0" +
+                                                                                " then insert into et_survey (updated_at, site_l_pk, user_id, survey_template_id, date_created, date_scheduled, date_due, date_started, date_closed, " +
+                                                                                " status, survey_status_name, date_assigned, date_rejected, date_arrived, cancellation_reason_id, cancellation_remark, rejection_reason_id, " +
+                                                                                " rejection_remark, pending_remark, completion_code_id, completion_remark, closure_type, vid, vtype) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, " +
+                                                                                " @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24)" +
+                                                                                " else update et_survey set updated_at = @1, site_l_pk = @2, user_id = @3, survey_template_id = @4, date_created = @5, date_scheduled = @6, " +
+                                                                                " date_due = @7, date_started = @8, date_closed = @9, status = @10, survey_status_name = @11, date_assigned = @12, date_rejected = @13, " +
+                                                                                " date_arrived = @14, cancellation_reason_id = @15, cancellation_remark = @16, rejection_reason_id = @17, rejection_remark = @18, pending_remark = @19, " +
+                                                                                " completion_code_id = @20, completion_remark = @21, closure_type = @22, vid = @23, vtype = @24 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Save_SurveyValues, " if not exists select count(*) from et_survey_values where survey_template_id = @1 and document_id = @2 and document_type = @3" +
+                                                                     " then insert into et_survey_values (updated_at, survey_template_id, document_id, document_type, user_id, survey_values) values (@0, @1, @2, @3, @4, " +
+                                                                     " @5)" +
+                                                                     " else update et_survey_values set updated_at = @0, survey_template_id = @1, document_id = @2, document_type = @3, user_id = @4, " +
+                                                                     " survey_values = @5 where survey_template_id = @1 and document_id = @2 and document_type = @3");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_DocumentAttachment, " insert into et_document_attachment (updated_at, document_id, document_type, description, file_name, url, dir_path, type)" +
+                                                                                 " values (@0, @1, @2, @3, @4, @5, @6, @7)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UserDocument, " if not exists select count(*) from et_user_documents where id = @0" +
+                                                                           " then insert into et_user_documents (updated_at, user_pk, document_type_pk, date_issued, date_expiry, issuing_authority, attachment) values (@1, @2, " +
+                                                                           " @3, @4, @5, @6, @7)" +
+                                                                           " else update et_user_documents set updated_at = @1, user_pk = @2, document_type_pk = @3, date_issued = @4, date_expiry = @5, issuing_authority = @6, " +
+                                                                           " attachment = @7 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Save_ActionLog, " insert into et_action_log (updated_at, user_id, document_id, document_type, action_datetime, action_type, action_type_name, error_code, description, " +
+                                                                  " reference_no)" +
+                                                                  " values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UserGroupRights, " insert into con_user_group_rights (updated_at, user_group_id, object_type, object_type_name)" +
+                                                                              " values (@0, @1, @2, @3)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Save_GeneralConfiguration, " insert into con_general (updated_at, config_type, config_value)" +
+                                                                             " values (@0, @1, @2)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveNewReportView, " insert into con_report_views (updated_at, report_type, name, is_default)" +
+                                                                     " values (@0, @1, @2, 0)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_ReportView, " insert into con_report_columns (updated_at, report_type, report_type_name, view_id, col_name, col_caption, col_width, col_group_index, " +
+                                                                         " col_total_required, sequence, col_type)" +
+                                                                         " values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_AssetTransaction, " if not exists select count(*) from et_assets where id = @0" +
+                                                                               " then insert into et_assets (Site_L_PK, Asset_Master_FK, Assets_Quantity, Serial_Number, Label, Modified_Date, Custom_Spec, Custom_Parameters, " +
+                                                                               " updated_at, manufacturer_id, group_id, sub_group_id) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)" +
+                                                                               " else update et_assets set Site_L_PK = @1, Asset_Master_FK = @2, Assets_Quantity = @3, Serial_Number = @4, Label = @5, Modified_Date = @6, " +
+                                                                               " Custom_Spec = @7, Custom_Parameters = @8, updated_at = @9, manufacturer_id = @10, group_id = @11, sub_group_id = @12 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_WarehousesMaster, " if not exists select count(*) from mst_inv_warehouses where id = @0" +
+                                                                               " then insert into mst_inv_warehouses (updated_at, name, Inv_Warehouse_Address, inactive, Inv_WH_Latitude, Inv_WH_Longitude, Inv_WH_Type, Vendor_Name, " +
+                                                                               " Booking_Type, Fleet_no, Customer, Project, Area, Department, Vehicle_Make, Vehicle_Model, Vehicle_Colour, Vehicle_Description, Vehicle_Type, " +
+                                                                               " Contract_Start_Date) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20)" +
+                                                                               " else update mst_inv_warehouses set updated_at = @1, name = @2, Inv_Warehouse_Address = @3, inactive = @4, Inv_WH_Latitude = @5, " +
+                                                                               " Inv_WH_Longitude = @6, Inv_WH_Type = @7, Vendor_Name = @8, Booking_Type = @9, Fleet_no = @10, Customer = @11, Project = @12, Area = @13, " +
+                                                                               " Department = @14, Vehicle_Make = @15, Vehicle_Model = @16, Vehicle_Colour = @17, Vehicle_Description = @18, Vehicle_Type = @19, " +
+                                                                               " Contract_Start_Date = @20 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_InventoryItemMaster, " if not exists select count(*) from mst_inv_item where id = @0" +
+                                                                                  " then insert into mst_inv_item (updated_at, name, IMM_ERP_Code, IMM_Country_FK, IMM_Type_FK, IMM_Category_FK, IMM_Scope, IMM_Manufacturer_FK, " +
+                                                                                  " IMM_Model_Number, IMM_Part_Number, IMM_Applicability, IMM_Minimum_Stock_Level, inactive) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, " +
+                                                                                  " @13)" +
+                                                                                  " else update mst_inv_item set updated_at = @1, name = @2, IMM_ERP_Code = @3, IMM_Country_FK = @4, IMM_Type_FK = @5, IMM_Category_FK = @6, " +
+                                                                                  " IMM_Scope = @7, IMM_Manufacturer_FK = @8, IMM_Model_Number = @9, IMM_Part_Number = @10, IMM_Applicability = @11, IMM_Minimum_Stock_Level = @12, " +
+                                                                                  " inactive = @13 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_InventoryItemTransaction, " if not exists select count(*) from et_inv_material_instance where id = @0" +
+                                                                                       " then insert into et_inv_material_instance (IMM_FK, IMI_Serial_No, IMI_Measure_Quantity, IMI_Unit_Of_Measure, IMI__Supplier, IMI_Owner_FK, " +
+                                                                                       " IMI_Warehouse_FK, IMI_Pick_Location, IMI_Status_FK, IMI_Transfer_Source, IMI_Datetime, IMI_WO_FK, IMI_From_Status_FK, IMI_User_Name, IMI_Split_Qty, " +
+                                                                                       " IMI_Activity_FK, IMI_Comment, updated_at) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18)" +
+                                                                                       " else update et_inv_material_instance set IMM_FK = @1, IMI_Serial_No = @2, IMI_Measure_Quantity = @3, IMI_Unit_Of_Measure = @4, IMI__Supplier = @5, " +
+                                                                                       " IMI_Owner_FK = @6, IMI_Warehouse_FK = @7, IMI_Pick_Location = @8, IMI_Status_FK = @9, IMI_Transfer_Source = @10, IMI_Datetime = @11, IMI_WO_FK = @12, " +
+                                                                                       " IMI_From_Status_FK = @13, IMI_User_Name = @14, IMI_Split_Qty = @15, IMI_Activity_FK = @16, IMI_Comment = @17, updated_at = @18 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SetAsDefaultView, " update con_report_views set is_default = (case when id = @1 then 1 else 0 end) where report_type = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_WorkOrderTaskMaster, " if not exists select count(*) from mst_wo_task where id = @0" +
+                                                                                  " then insert into mst_wo_task (updated_at, name, type, response_text, response_selection, code, version, meter_reading, asset_pk, asset_name, PD_PK, " +
+                                                                                  " PD_Description, inactive, type_value) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14)" +
+                                                                                  " else update mst_wo_task set updated_at = @1, name = @2, type = @3, response_text = @4, response_selection = @5, code = @6, version = @7, " +
+                                                                                  " meter_reading = @8, asset_pk = @9, asset_name = @10, PD_PK = @11, PD_Description = @12, inactive = @13, type_value = @14 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UserDocumentTypesMaster, " if not exists select count(*) from mst_user_document_types where id = @0" +
+                                                                                      " then insert into mst_user_document_types (updated_at, name, warning_period, inactive) values (@1, @2, @3, @4)" +
+                                                                                      " else update mst_user_document_types set updated_at = @1, name = @2, warning_period = @3, inactive = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_SiteTimeRelatedMaster, " if not exists select count(*) from mst_site_info where id = @0" +
+                                                                                    " then insert into mst_site_info (updated_at, name, Site_PK, expirydate, fileattachment, inactive) values (@1, @2, @3, @4, @5, @6)" +
+                                                                                    " else update mst_site_info set updated_at = @1, name = @2, Site_PK = @3, expirydate = @4, fileattachment = @5, inactive = @6 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_UserDocumentRuleMaster, " if not exists select count(*) from mst_user_document_rules where id = @0" +
+                                                                                     " then insert into mst_user_document_rules (updated_at, name, department_pk, sub_department_pk, designation_pk, function, proficiency_pk, " +
+                                                                                     " user_document_type_pk, inactive) values (@1, @2, @3, @4, @5, @6, @7, @8, @9)" +
+                                                                                     " else update mst_user_document_rules set updated_at = @1, name = @2, department_pk = @3, sub_department_pk = @4, designation_pk = @5, function = @6, " +
+                                                                                     " proficiency_pk = @7, user_document_type_pk = @8, inactive = @9 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Save_Survey_Configuration, " if not exists select count(*) from mst_survey where id = @0" +
+                                                                             " then insert into mst_survey (updated_at, description, json_data) values (@1, @2, @3)" +
+                                                                             " else update mst_survey set updated_at = @1, description = @2, json_data = @3 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveSnagDescription, " insert into et_snag (updated_at, document_type, document_id, user_id, description, document_type_name, vno, site_l_id)" +
+                                                                       " values (@0, @1, @2, @3, @4, @5, @6, @7)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_WorkOrder, " if not exists select count(*) from et_work_order where id = @0" +
+                                                                        " then insert into et_work_order (updated_at, Request_PK, Company_PK, Department_PK, Sub_Department_PK, Site_PK, Site_L_PK, WO_Category, vno, " +
+                                                                        " description, instructions, Date_Created, Date_Created_End, Date_Scheduled, Date_Scheduled_End, Date_Started, Date_Started_End, Date_Due, " +
+                                                                        " Date_Due_End, Date_Closed, Date_Closed_End, tag, duration_default, work_order_pk_template, Discarded_Template, Project_PK, Business_Category_PK, " +
+                                                                        " filepath, created_by_user_pk, vtype, wo_category_pk, wo_status_pk, status, frequency, closure_type, date_assigned, date_rejected, date_arrived, " +
+                                                                        " cancellation_reason_id, cancellation_remark, rejection_reason_id, rejection_remark, pending_remark, completion_code_id, completion_remark, " +
+                                                                        " date_approved) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, @24, @25, @26, @27, " +
+                                                                        " @28, @29, @30, @31, @32, @33, @34, @35, @36, @37, @38, @39, @40, @41, @42, @43, @44, @45, @46)" +
+                                                                        " else update et_work_order set updated_at = @1, Request_PK = @2, Company_PK = @3, Department_PK = @4, Sub_Department_PK = @5, Site_PK = @6, " +
+                                                                        " Site_L_PK = @7, WO_Category = @8, vno = @9, description = @10, instructions = @11, Date_Created = @12, Date_Created_End = @13, Date_Scheduled = @14, " +
+                                                                        " Date_Scheduled_End = @15, Date_Started = @16, Date_Started_End = @17, Date_Due = @18, Date_Due_End = @19, Date_Closed = @20, Date_Closed_End = @21, " +
+                                                                        " tag = @22, duration_default = @23, work_order_pk_template = @24, Discarded_Template = @25, Project_PK = @26, Business_Category_PK = @27, " +
+                                                                        " filepath = @28, created_by_user_pk = @29, vtype = @30, wo_category_pk = @31, wo_status_pk = @32, status = @33, frequency = @34, closure_type = @35, " +
+                                                                        " date_assigned = @36, date_rejected = @37, date_arrived = @38, cancellation_reason_id = @39, cancellation_remark = @40, rejection_reason_id = @41, " +
+                                                                        " rejection_remark = @42, pending_remark = @43, completion_code_id = @44, completion_remark = @45, date_approved = @46 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_DocumentNotes, " insert into et_document_notes (vid, note, Note_Longitude, Note_Latitude, Note_Description, Note_Type, SLA_Start, SLA_Stop, inserted_date, " +
+                                                                            " inserted_user_id, inserted_user_displayname, updated_at, vtype)" +
+                                                                            " values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_DocumentUser, " insert into et_document_users (vid, user_id, workunits, updated_at, vtype)" +
+                                                                           " values (@0, @1, @2, @3, @4)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_DocumentTask, " if not exists select count(*) from et_document_tasks where id = @0" +
+                                                                           " then insert into et_document_tasks (vid, instruction, taskorder, completed, type, response_text, response_selection, code, version, " +
+                                                                           " completed_timedate, completed_user_PK, completed_user, meter_reading, asset_pk, asset_name, asset_type, PD_PK, PD_Description, task_comment, " +
+                                                                           " FK_task_action_PK, survey_type_id, updated_at, vtype) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, " +
+                                                                           " @20, @21, @22, @23)" +
+                                                                           " else update et_document_tasks set vid = @1, instruction = @2, taskorder = @3, completed = @4, type = @5, response_text = @6, " +
+                                                                           " response_selection = @7, code = @8, version = @9, completed_timedate = @10, completed_user_PK = @11, completed_user = @12, meter_reading = @13, " +
+                                                                           " asset_pk = @14, asset_name = @15, asset_type = @16, PD_PK = @17, PD_Description = @18, task_comment = @19, FK_task_action_PK = @20, " +
+                                                                           " survey_type_id = @21, updated_at = @22, vtype = @23 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_DocumentSTC, " insert into et_document_stc (vid, IMM_PK, IMM_Type_FK, qty, item_name, IMM_Model_Number, IMM_Part_Number, updated_at, vtype)" +
+                                                                          " values (@0, @1, @2, @3, @4, @5, @6, @7, @8)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_Asset, " insert into et_document_asset (vtype, vid, asset_id, qty, item_name, IMM_Model_Number, IMM_Part_Number, updated_at)" +
+                                                                    " values (@0, @1, @2, @3, @4, @5, @6, @7)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_Request, " if not exists select count(*) from et_request where id = @0" +
+                                                                      " then insert into et_request (updated_at, site_p_pk, site_l_pk, request_type_pk, category_pk, organization_pk, priority_pk, req_priority_name, " +
+                                                                      " severity_pk, req_user_id, tt_id, owner_pk, status_pk, description, sla, date_requested, date_logged, date_confirmed, date_due, date_resolved, " +
+                                                                      " date_closed, sla_clock_start, project_pk, req_created_by_user, sla_transit, closure_type, request_description_type_id, date_assigned, date_rejected, " +
+                                                                      " date_arrived, cancellation_reason_id, cancellation_remark, rejection_reason_id, rejection_remark, pending_remark, completion_code_id, " +
+                                                                      " completion_remark, service_impact) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, " +
+                                                                      " @24, @25, @26, @27, @28, @29, @30, @31, @32, @33, @34, @35, @36, @37, @38)" +
+                                                                      " else update et_request set updated_at = @1, site_p_pk = @2, site_l_pk = @3, request_type_pk = @4, category_pk = @5, organization_pk = @6, " +
+                                                                      " priority_pk = @7, req_priority_name = @8, severity_pk = @9, req_user_id = @10, tt_id = @11, owner_pk = @12, status_pk = @13, description = @14, " +
+                                                                      " sla = @15, date_requested = @16, date_logged = @17, date_confirmed = @18, date_due = @19, date_resolved = @20, date_closed = @21, " +
+                                                                      " sla_clock_start = @22, project_pk = @23, req_created_by_user = @24, sla_transit = @25, closure_type = @26, request_description_type_id = @27, " +
+                                                                      " date_assigned = @28, date_rejected = @29, date_arrived = @30, cancellation_reason_id = @31, cancellation_remark = @32, rejection_reason_id = @33, " +
+                                                                      " rejection_remark = @34, pending_remark = @35, completion_code_id = @36, completion_remark = @37, service_impact = @38 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_RequestNOCTicket, " if not exists select count(*) from et_request_noc_ticket where request_id = @1" +
+                                                                               " then insert into et_request_noc_ticket (updated_at, request_id, customer, incident_id, site_id, service, impacted_configuration_item, tt_status, " +
+                                                                               " priority, service_impact, category, impact, description, incident_start_time, estimated_restoration_time, actual_restoration_time, " +
+                                                                               " incident_manger) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16)" +
+                                                                               " else update et_request_noc_ticket set updated_at = @0, request_id = @1, customer = @2, incident_id = @3, site_id = @4, service = @5, " +
+                                                                               " impacted_configuration_item = @6, tt_status = @7, priority = @8, service_impact = @9, category = @10, impact = @11, description = @12, " +
+                                                                               " incident_start_time = @13, estimated_restoration_time = @14, actual_restoration_time = @15, incident_manger = @16 where request_id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_RequestNOCTicketStatus, " insert into et_request_noc_ticket_status (updated_at, request_id, status_date, remark)" +
+                                                                                     " values (@0, @1, @2, @3)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Update_Request_BasedOnNOCTicket, " update et_request set updated_at = @1, description = @2" +
+                                                                                   " where tt_id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Insert_Request_BasedOnNOCTicket, " insert into et_request (tt_id, date_logged, req_created_by_user, description, updated_at)" +
+                                                                                   " values (@0, @1, @2, @3, @4)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Save_UDF_Configuration, " insert into con_udf (updated_at, master_type, sequence, description, data_type, selection_items, allow_blank, applicable)" +
+                                                                          " values (@0, @1, @2, @3, @4, @5, @6, @7)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.SaveUDF, " if not exists select count(*) from et_udf where master_type = @1 and master_id = @2" +
+                                                           " then insert into et_udf (updated_at, master_type, master_id, udf_value_1, udf_value_2, udf_value_3, udf_value_4, udf_value_5, udf_value_6, " +
+                                                           " udf_value_7, udf_value_8, udf_value_9, udf_value_10) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12)" +
+                                                           " else update et_udf set updated_at = @0, master_type = @1, master_id = @2, udf_value_1 = @3, udf_value_2 = @4, udf_value_3 = @5, udf_value_4 = @6, " +
+                                                           " udf_value_5 = @7, udf_value_6 = @8, udf_value_7 = @9, udf_value_8 = @10, udf_value_9 = @11, " +
+                                                           " udf_value_10 = @12 where master_type = @1 and master_id = @2");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdatePassword, " if not exists select count(*) from websecurityusers where userid = @2" +
+                                                                  " then insert into websecurityusers (guid, updated_at, userid, Password, PasswordFormat, PasswordSalt, CreateDate, ExpiryDate, Email, " +
+                                                                  " PasswordQuestion, PasswordAnswer, LastLoginDate, LastLockoutDate, Comment) values (@0, @1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13)" +
+                                                                  " else update websecurityusers set updated_at = @1, Password = @3, ExpiryDate = @7 where userid = @2");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateUserStatus, " insert into et_users_status (updated_at, PK_User, workorder_id, Status, Status_id, Status_date, Latitude, Longitude)" +
+                                                                    " values (@0, @1, @2, @3, @4, @5, @6, @7)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateUser, " update mst_users set active_on_shift = @1, assistance_required = @2" +
+                                                              " where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpadetLogicalSiteName, " update mst_site_logical set name = trim(name) where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateWorkOrderDateField, " update et_work_order set @1 = @2 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateUserVehicleHistory, " insert into et_vehicles_history (Vehicle_PK, User_PK, vehicle_name, remark, updated_at)" +
+                                                                            " values (@0, @1, @2, @3, @4)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateWorkorderStatus, " update et_work_order set wo_status_pk = @1, status = @2" +
+                                                                         " where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateWorkorderStatusStarted, " update et_work_order set Date_Started = @1" +
+                                                                                " where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateWorkorderStatusClosed, " update et_work_order set Date_Closed = @1" +
+                                                                               " where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.WorkOrderSaveAsTemplate, " insert into et_work_order (template_name, updated_at, created_by_user_pk, vtype, against_wo_id, Request_PK, Company_PK, Department_PK, " +
+                                                                           " Sub_Department_PK, Site_PK, Site_L_PK, WO_Category, vno, description, instructions, Date_Created, Date_Created_End, Date_Scheduled, " +
+                                                                           " Date_Scheduled_End, Date_Started, Date_Started_End, Date_Due, Date_Due_End, Date_Closed, Date_Closed_End, tag, duration_default, " +
+                                                                           " work_order_pk_template, Discarded_Template, Project_PK, Business_Category_PK, filepath, wo_category_pk, wo_status_pk, status, frequency, " +
+                                                                           " closure_type, date_assigned, date_rejected, date_arrived, cancellation_reason_id, cancellation_remark, rejection_reason_id, rejection_remark, " +
+                                                                           " pending_remark, completion_code_id, completion_remark, date_approved)" +
+                                                                           " select @1, @2, @3, @4, id, Request_PK, Company_PK, Department_PK, Sub_Department_PK, Site_PK, Site_L_PK, WO_Category, vno, description, " +
+                                                                           " instructions, Date_Created, Date_Created_End, Date_Scheduled, Date_Scheduled_End, Date_Started, Date_Started_End, Date_Due, Date_Due_End, " +
+                                                                           " Date_Closed, Date_Closed_End, tag, duration_default, work_order_pk_template, Discarded_Template, Project_PK, Business_Category_PK, filepath, " +
+                                                                           " wo_category_pk, wo_status_pk, status, frequency, closure_type, date_assigned, date_rejected, date_arrived, cancellation_reason_id, " +
+                                                                           " cancellation_remark, rejection_reason_id, rejection_remark, pending_remark, completion_code_id, completion_remark, " +
+                                                                           " date_approved from et_work_order where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.WorkOrderSaveAsTemplateTask, " insert into et_document_tasks (vtype, vid, updated_at, instruction, taskorder, type, response_text, response_selection, code, version, meter_reading, " +
+                                                                               " asset_pk, asset_name, asset_type, PD_PK, PD_Description, FK_task_action_PK, survey_type_id)" +
+                                                                               " select vtype, @1, @2, instruction, taskorder, type, response_text, response_selection, code, version, meter_reading, asset_pk, asset_name, " +
+                                                                               " asset_type, PD_PK, PD_Description, FK_task_action_PK, survey_type_id from et_document_tasks where vtype = @3 and vid = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.WorkOrderSaveAsTemplateSTC, " insert into et_document_stc (vtype, vid, updated_at, IMM_PK, IMM_Type_FK, qty, item_name, IMM_Model_Number, IMM_Part_Number)" +
+                                                                              " select vtype, @1, @2, IMM_PK, IMM_Type_FK, qty, item_name, IMM_Model_Number, IMM_Part_Number from et_document_stc where vtype = @3 and vid = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.AssignedUserTo_WorkOrder, " if not exists select count(*) from et_document_users where vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrder + " and vid = @0 and user_id = @1" +
+                                                                            " then insert into et_document_users (vtype, vid, user_id, workunits, updated_at) values (" + (int)ZENDAFENMenuMaster.EtWorkOrder + ", @0, @1, 0, @2)" +
+                                                                            " else update et_document_users set updated_at = @2 where vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrder + " and vid = @0 and user_id = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Update_MultiWorkOrder, " update et_work_order set updated_at = @2 @1 where id in (@0)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.AddSiteToFLMTemplate, " insert into et_work_order_scheduled (work_order_pk_template, Site_L_PK, updated_at)" +
+                                                                        " values (@0, @1, @2)");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.RemoveSiteToFLMTemplate, " delete from et_work_order_scheduled where work_order_pk_template = @0 and Site_L_PK = @1");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateRequestStatus, " update et_request set status_pk = @1, closure_type = @2, @3 = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateUserAssistanceStatus, " update mst_users set assistance_required = @1" +
+                                                                              " where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateDocumentTaskStatus, " update et_document_tasks set completed = @0, completed_timedate = @1, completed_user_PK = @2, completed_user = @3, @4 = @5, type = @6, " +
+                                                                            " task_comment = @10" +
+                                                                            " where vtype = @7 and vid = @8 and instruction = @9");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Update_Snag, " update et_snag set assigned_date = @1, status = @2, closed_date = @3, category_pk = @4, sub_category_pk = @5, priority_pk = @6, sla_minutes = @7, " +
+                                                               " date_requested = @8, date_logged = @9, date_confirmed = @10, date_due = @11, date_resolved = @12, date_arrived = @13, closure_type = @14, " +
+                                                               " date_rejected = @15, cancellation_reason_id = @16, cancellation_remark = @17, rejection_reason_id = @18, rejection_remark = @19, pending_remark = @20" +
+                                                               " where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Update_SnagStatus, " update et_snag set status = @1, closure_type = @2, @3 = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Update_SurveyStatus, " update et_survey set status = @1, survey_status_name = @2, @3 = @4 where id = @0");
+
+            m_ListSetSubQuery.Add(SetQuerySubType.Update_ApprovalStatus, " update @0 set approval_status = @2, approval_remark = @3, approval_datetime = @4, approved_by_id = @5 where id = @1");
         }
     }
 }

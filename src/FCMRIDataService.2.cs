@@ -178,9 +178,11 @@ namespace ZENDAFEN
                         info.id = ABConvert.ToInt32( lstSetData[0].NewInsertedID);
 
                     #region Update Site Logical Name
+                    lstSetData.Clear();
                     lstSetData.Add(new SetDataInfo(DataAccess.SetQuerySubType.UpadetLogicalSiteName
                                 , new QueryParamML(ParamTypeML.Int, info.id)
                             ));
+                    DataAccess.SetData(apiData, lstSetData);
                     #endregion
                     
 
@@ -269,11 +271,6 @@ namespace ZENDAFEN
                                 , new QueryParamML(ParamTypeML.Int, info.allow_push == true ? 1 : 0)
                             ));
 
-                #region UDF Right Section
-                SaveUpdate_UserMasterRights(apiData, info.id, ZENDAFENUserRightType.DisallowProjects, info.disallowed_project_list, lstSetData);
-                SaveUpdate_UserMasterRights(apiData, info.id, ZENDAFENUserRightType.DisallowSiteOwner, info.disallowed_site_owner_list, lstSetData);
-                #endregion
-
                 #endregion
 
                 retResult = DataAccess.SetData(apiData, lstSetData);
@@ -283,6 +280,14 @@ namespace ZENDAFEN
                 {
                     if (info.id == 0)
                         info.id = ABConvert.ToInt32( lstSetData[0].NewInsertedID);
+
+                    #region UDF Right Section
+                    // The rights rows name the user, so they are written once a new user's id is known.
+                    lstSetData.Clear();
+                    SaveUpdate_UserMasterRights(apiData, info.id, ZENDAFENUserRightType.DisallowProjects, info.disallowed_project_list, lstSetData);
+                    SaveUpdate_UserMasterRights(apiData, info.id, ZENDAFENUserRightType.DisallowSiteOwner, info.disallowed_site_owner_list, lstSetData);
+                    retResult = DataAccess.SetData(apiData, lstSetData);
+                    #endregion
 
                     if (new_mode)
                         UpdatePassword(info.Userid, "123456");

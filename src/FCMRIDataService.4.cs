@@ -502,7 +502,7 @@ namespace ZENDAFEN
                                                             new QueryParamML(ParamTypeML.Int, vid),
                                                             new QueryParamML(ParamTypeML.Int, user.user.id),
                                                             new QueryParamML(ParamTypeML.Decimal, user.workunits),
-                                                            new QueryParamML(ParamTypeML.DateTime, DateTime.Now),
+                                                            new QueryParamML(ParamTypeML.TimeStamp, DateTime.Now),
                                                             new QueryParamML(ParamTypeML.Int, vtype.GetHashCode())
                         ));
 
