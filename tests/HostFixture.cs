@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -67,6 +68,19 @@ namespace ZENDAFEN.Tests
         public JObject PostAsAdmin(string service, string operation, object body)
         {
             return Post(service, operation, body, "admin", "admin", 1);
+        }
+
+        /// <summary>The JsonDataTable of an Ok reply.</summary>
+        public JToken Json(JObject ret)
+        {
+            Assert.True((int)ret["ReturnCode"] == 0, (string)ret["Message"]);
+            return JToken.Parse((string)ret["JsonDataTable"] ?? "null");
+        }
+
+        /// <summary>The id that ShortList_Master gives the newest record of that name.</summary>
+        public int IdOf(ZENDAFENMasterListType list_type, string name)
+        {
+            return ((JArray)Json(PostAsAdmin("ZENDAFENDataService", "ShortList_Master", new { list_type, new_id = 0 }))).Where(r => (string)r["name"] == name).Max(r => (int)r["id"]);
         }
 
         /// <summary>The first value of a query against the program's database.</summary>
