@@ -375,7 +375,6 @@ namespace ZENDAFEN
                 // before any send is attempted.
                 if (mail != null)
                 {
-                    objsmtp.UseDefaultCredentials = true;
                     objsmtp.Credentials = CredentialCache.DefaultNetworkCredentials;
                     mail.Attachments.Dispose();
                     mail.AlternateViews.Dispose();
@@ -408,7 +407,6 @@ namespace ZENDAFEN
                 // SmtpClient is disposed exactly once.
                 if (mail != null)
                 {
-                    objsmtp.UseDefaultCredentials = true;
                     objsmtp.Credentials = CredentialCache.DefaultNetworkCredentials;
                     mail.Attachments.Dispose();
                     mail.AlternateViews.Dispose();

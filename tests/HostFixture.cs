@@ -77,10 +77,47 @@ namespace ZENDAFEN.Tests
             return JToken.Parse((string)ret["JsonDataTable"] ?? "null");
         }
 
+        /// <summary>An Ok reply whose JsonDataTable is not read.</summary>
+        public JObject Json0(JObject ret)
+        {
+            Assert.True((int)ret["ReturnCode"] == 0, (string)ret["Message"]);
+            return ret;
+        }
+
         /// <summary>The id that ShortList_Master gives the newest record of that name.</summary>
         public int IdOf(ZENDAFENMasterListType list_type, string name)
         {
             return ((JArray)Json(PostAsAdmin("ZENDAFENDataService", "ShortList_Master", new { list_type, new_id = 0 }))).Where(r => (string)r["name"] == name).Max(r => (int)r["id"]);
+        }
+
+        public const string SmsGateway = "http://127.0.0.1:8091/";
+        public const string MailDir = "/tmp/zendafen-mail/new";
+
+        /// <summary>Points the general configuration at the SMS stand-in and the local SMTP server.</summary>
+        public void UseLocalMessaging()
+        {
+            Json(PostAsAdmin("ZENDAFENDataService", "Save_GeneralConfiguration", new
+            {
+                info = new
+                {
+                    document_attachment_root = "/tmp/zendafen-attachments",
+                    document_attachment_base_url = "http://127.0.0.1/attachments",
+                    sms_url = SmsGateway + "send?TO=<AB_NUMBER>&MESSAGE=<AB_MESSAGE>",
+                    email_config = new { smtp_host = "127.0.0.1", smtp_port = "8025", email_from = "desk@example.com", email_Password = "secret", mail_server_ip = "" }
+                }
+            }));
+        }
+
+        /// <summary>The messages the SMS stand-in was sent to one number.</summary>
+        public string[] SmsTo(string number)
+        {
+            return JArray.Parse(client.GetStringAsync(SmsGateway + "sent").Result).Where(m => (string)m["to"] == number).Select(m => (string)m["message"]).ToArray();
+        }
+
+        /// <summary>The mails the SMTP server keeps for one address.</summary>
+        public string[] MailTo(string address)
+        {
+            return Directory.GetFiles(MailDir).Select(File.ReadAllText).Where(m => m.Contains("To: " + address)).ToArray();
         }
 
         /// <summary>The first value of a query against the program's database.</summary>

@@ -86,18 +86,11 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void The_general_configuration_is_saved_and_shown()
         {
-            var info = new
-            {
-                document_attachment_root = "/tmp/zendafen-attachments",
-                document_attachment_base_url = "http://127.0.0.1/attachments",
-                sms_url = "http://127.0.0.1:8091/sms",
-                email_config = new { smtp_host = "127.0.0.1", smtp_port = "8025", email_from = "desk@example.com", email_Password = "secret", mail_server_ip = "127.0.0.1" }
-            };
-            Assert.Equal((int)APIReturnCode.Ok, (int)host.PostAsAdmin(Data, "Save_GeneralConfiguration", new { info })["ReturnCode"]);
+            host.UseLocalMessaging();
 
             JObject shown = JObject.Parse((string)host.PostAsAdmin(Data, "Display_GeneralConfiguration", new { })["JsonDataTable"]);
-            Assert.Equal(info.sms_url, (string)shown["sms_url"]);
-            Assert.Equal(info.document_attachment_root, (string)shown["document_attachment_root"]);
+            Assert.Equal(HostFixture.SmsGateway + "send?TO=<AB_NUMBER>&MESSAGE=<AB_MESSAGE>", (string)shown["sms_url"]);
+            Assert.Equal("/tmp/zendafen-attachments", (string)shown["document_attachment_root"]);
             Assert.Equal("8025", (string)shown["email_config"]["smtp_port"]);
             Assert.Equal("desk@example.com", (string)shown["email_config"]["email_from"]);
         }
