@@ -430,7 +430,6 @@ CREATE TABLE `et_work_order` (
   `pending_remark` text NULL,
   `completion_remark` text NULL,
   `completion_minute` int NULL,
-  `date_logged` datetime NULL,
   `updated_at` datetime NULL
 );
 

@@ -659,13 +659,12 @@ namespace ZENDAFEN
                             new QueryParamML(ParamTypeML.Int, workorder_id),
                             new QueryParamML(ParamTypeML.DateTime, time_stamp) }));
 
-                        // Here completion_minute is counted from date_logged. SaveUpdate_WorkOrder
-                        // counts it from Date_Created, so the value depends on which path closed
-                        // the order.
+                        // Here completion_minute is counted from Date_Created, as SaveUpdate_WorkOrder
+                        // counts it.
                         info_list.Add(new SetDataInfo(DataAccess.SetQuerySubType.ExecuteMisc, new QueryParamML[] {
                             new QueryParamML(ParamTypeML.ReplaceInQuery, "Update et_work_order "
                         + " Set completion_code_id = " + status_id + ", completion_remark = '" + EscapeSqlRemark(status_remark) + "', "
-                        + " completion_minute = TimeStampDiff(minute, date_logged, now()) "
+                        + " completion_minute = TimeStampDiff(minute, Date_Created, now()) "
                         + " where id = " + workorder_id)
                         }));
                         break;

@@ -364,10 +364,10 @@ namespace ZENDAFEN
                 template_info.logical_site_ids = logical_site_ids;
                 template_info.Date_Scheduled = scheduled_date;
                 template_info.Date_Due = due_date;
-                // Clearing template.id before saving means the saved record does not carry the
-                // template's own template id. new_mode is true on the save, so it runs as a
-                // creation and not an update of the template row.
-                template_info.template.id = 0;
+                // The new work orders point at the template they came from, as List_FLMTemplate
+                // reads them. new_mode is true on the save, so it runs as a creation and not an
+                // update of the template row.
+                template_info.template.id = template_id;
                 
                 return FCMRIDataService.SaveUpdate_WorkOrder(extdata, ZENDAFENMenuMaster.EtWorkOrder, true, template_info);
             }

@@ -120,6 +120,16 @@ namespace ZENDAFEN.Tests
             return Directory.GetFiles(MailDir).Select(File.ReadAllText).Where(m => m.Contains("To: " + address)).ToArray();
         }
 
+        /// <summary>A new physical site and a new logical site on it: their ids.</summary>
+        public int[] Site()
+        {
+            string physical = "PS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Json(PostAsAdmin("ZENDAFENDataService", "SaveUpdate_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, new_mode = true, info = new { id = 0, Name = physical } }));
+            int physical_id = IdOf(ZENDAFENMasterListType.fltSitePhysical, physical);
+            JObject logical = Json0(PostAsAdmin("ZENDAFENDataService", "SaveUpdate_SiteLogicalMaster", new { master_type = ZENDAFENMenuMaster.MstSiteLogical, new_mode = true, info = new { id = 0, Name = "LS" + physical, SitePhysical = new { id = physical_id } } }));
+            return new[] { physical_id, int.Parse((string)logical["IDValue"]) };
+        }
+
         /// <summary>The first value of a query against the program's database.</summary>
         public object Scalar(string sql)
         {

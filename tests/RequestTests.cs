@@ -21,16 +21,6 @@ namespace ZENDAFEN.Tests
             return name + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
-        /// <summary>A physical site with one logical site; the logical site's id.</summary>
-        int[] Site()
-        {
-            string physical = Unique("PS");
-            host.Json(host.PostAsAdmin(Data, "SaveUpdate_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, new_mode = true, info = new { id = 0, Name = physical } }));
-            int physical_id = host.IdOf(ZENDAFENMasterListType.fltSitePhysical, physical);
-            JObject logical = host.PostAsAdmin(Data, "SaveUpdate_SiteLogicalMaster", new { master_type = ZENDAFENMenuMaster.MstSiteLogical, new_mode = true, info = new { id = 0, Name = Unique("LS"), SitePhysical = new { id = physical_id } } });
-            return new[] { physical_id, int.Parse((string)logical["IDValue"]) };
-        }
-
         int NewRequest(int[] site, string description, string assigned_to_user_ids = "")
         {
             JObject saved = host.PostAsAdmin(Data, "SaveUpdate_Request", new
@@ -56,7 +46,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void A_request_is_saved_edited_shown_listed_and_found_for_its_user()
         {
-            int[] site = Site();
+            int[] site = host.Site();
             int id = NewRequest(site, "Water leak", "1");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_Request", new
             {
@@ -76,7 +66,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Each_status_change_writes_its_own_date_and_remark_and_closing_needs_a_closure_type()
         {
-            int id = NewRequest(Site(), "Broken lock");
+            int id = NewRequest(host.Site(), "Broken lock");
             host.Json(UpdateStatus(id, ZENDAFENRequestStatus.Assigned, ZENDAFENClosureType.NotApplicable, "2026-12-14 11:00:00"));
             host.Json(UpdateStatus(id, ZENDAFENRequestStatus.Rejected, ZENDAFENClosureType.NotApplicable, "2026-12-14 11:30:00", "duplicate"));
             JToken rejected = Display(id);
@@ -121,7 +111,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void GetNewVoucherNumber_gives_the_next_request_number()
         {
-            int id = NewRequest(Site(), "Numbered");
+            int id = NewRequest(host.Site(), "Numbered");
             Assert.Equal((id + 1).ToString(), (string)host.Json0(host.PostAsAdmin(Data, "GetNewVoucherNumber", new { VType = ZENDAFENMenuMaster.MstRequestCategory }))["IDValue"]);
         }
 
@@ -156,7 +146,7 @@ namespace ZENDAFEN.Tests
             string mobile = "05" + new Random().Next(10000000, 99999999);
             JObject user = host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Tech A", Userid = Unique("t"), mobile_no_1 = mobile, fenlavio_email = email, allow_sms = true, allow_mail = true } });
             int user_id = int.Parse((string)user["IDValue"]);
-            int id = NewRequest(Site(), "Lift stuck");
+            int id = NewRequest(host.Site(), "Lift stuck");
 
             host.Json0(host.PostAsAdmin(Data, "SaveUpdate_DocumentUser", new { vtype = ZENDAFENMenuMaster.EtRequest, vid = id, info_list = new[] { new { user = new { id = user_id, name = "Tech A" }, workunits = 1 } } }));
 
