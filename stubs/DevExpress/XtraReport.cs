@@ -1,6 +1,6 @@
 // Stand-in for the DevExpress XtraReports renderer, which is not served here: only the members
-// GetDocumentPrint calls. A template (.repx) is read as XML for its Name and its Parameter
-// elements; CreateDocument lays the title and every table of the DataSource out as text lines,
+// GetDocumentPrint calls. A template (.repx) is read as XML for its Name and the items of its
+// Parameters element; CreateDocument lays the title and every table of the DataSource out as text lines,
 // and ExportToPdf writes those pages as a plain PDF.
 using System;
 using System.Collections.Generic;
@@ -42,7 +42,7 @@ namespace DevExpress.XtraReports.UI
         {
             XElement root = XDocument.Load(path).Root;
             XtraReport report = new XtraReport { title = (string)root.Attribute("Name") ?? Path.GetFileNameWithoutExtension(path) };
-            foreach (XElement p in root.Descendants("Parameter"))
+            foreach (XElement p in root.Elements("Parameters").Elements())
             {
                 report.Parameters.Add(new Parameter { Name = (string)p.Attribute("Name") });
             }
