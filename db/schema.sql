@@ -203,7 +203,7 @@ CREATE TABLE `et_request` (
   `description` text NULL,
   `tt_id` varchar(100) NULL,
   `req_user_id` varchar(255) NULL,
-  `user_id` int NULL,
+  `user_id` varchar(255) NULL,
   `assigned_to_id` int NULL,
   `sla` decimal(18,4) NULL,
   `sla_transit` decimal(18,4) NULL,
@@ -222,8 +222,7 @@ CREATE TABLE `et_request` (
   `date_arrived` datetime NULL,
   `updated_at` datetime NULL,
   `snag_description` text NULL,
-  `req_priority_name` varchar(255) NULL,
-  `req_created_by_user` varchar(255) NULL
+  `req_priority_name` varchar(255) NULL
 );
 
 CREATE TABLE `et_request_noc_ticket` (

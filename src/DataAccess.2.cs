@@ -1557,14 +1557,14 @@ namespace ZENDAFEN
             m_ListSetSubQuery.Add(SetQuerySubType.SaveUpdate_Request, " if not exists select count(*) from et_request where id = @0" +
                                                                       " then insert into et_request (updated_at, site_p_pk, site_l_pk, request_type_pk, category_pk, organization_pk, priority_pk, req_priority_name, " +
                                                                       " severity_pk, req_user_id, tt_id, owner_pk, status_pk, description, sla, date_requested, date_logged, date_confirmed, date_due, date_resolved, " +
-                                                                      " date_closed, sla_clock_start, project_pk, req_created_by_user, sla_transit, closure_type, request_description_type_id, date_assigned, date_rejected, " +
+                                                                      " date_closed, sla_clock_start, project_pk, user_id, sla_transit, closure_type, request_description_type_id, date_assigned, date_rejected, " +
                                                                       " date_arrived, cancellation_reason_id, cancellation_remark, rejection_reason_id, rejection_remark, pending_remark, completion_code_id, " +
                                                                       " completion_remark, service_impact) values (@1, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, @13, @14, @15, @16, @17, @18, @19, @20, @21, @22, @23, " +
                                                                       " @24, @25, @26, @27, @28, @29, @30, @31, @32, @33, @34, @35, @36, @37, @38)" +
                                                                       " else update et_request set updated_at = @1, site_p_pk = @2, site_l_pk = @3, request_type_pk = @4, category_pk = @5, organization_pk = @6, " +
                                                                       " priority_pk = @7, req_priority_name = @8, severity_pk = @9, req_user_id = @10, tt_id = @11, owner_pk = @12, status_pk = @13, description = @14, " +
                                                                       " sla = @15, date_requested = @16, date_logged = @17, date_confirmed = @18, date_due = @19, date_resolved = @20, date_closed = @21, " +
-                                                                      " sla_clock_start = @22, project_pk = @23, req_created_by_user = @24, sla_transit = @25, closure_type = @26, request_description_type_id = @27, " +
+                                                                      " sla_clock_start = @22, project_pk = @23, user_id = @24, sla_transit = @25, closure_type = @26, request_description_type_id = @27, " +
                                                                       " date_assigned = @28, date_rejected = @29, date_arrived = @30, cancellation_reason_id = @31, cancellation_remark = @32, rejection_reason_id = @33, " +
                                                                       " rejection_remark = @34, pending_remark = @35, completion_code_id = @36, completion_remark = @37, service_impact = @38 where id = @0");
 
@@ -1582,7 +1582,7 @@ namespace ZENDAFEN
             m_ListSetSubQuery.Add(SetQuerySubType.Update_Request_BasedOnNOCTicket, " update et_request set updated_at = @1, description = @2" +
                                                                                    " where tt_id = @0");
 
-            m_ListSetSubQuery.Add(SetQuerySubType.Insert_Request_BasedOnNOCTicket, " insert into et_request (tt_id, date_logged, req_created_by_user, description, updated_at)" +
+            m_ListSetSubQuery.Add(SetQuerySubType.Insert_Request_BasedOnNOCTicket, " insert into et_request (tt_id, date_logged, user_id, description, updated_at)" +
                                                                                    " values (@0, @1, @2, @3, @4)");
 
             m_ListSetSubQuery.Add(SetQuerySubType.Save_UDF_Configuration, " insert into con_udf (updated_at, master_type, sequence, description, data_type, selection_items, allow_blank, applicable)" +

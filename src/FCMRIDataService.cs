@@ -42,6 +42,8 @@ from et_work_order wo
 left outer join mst_site_physical on mst_site_physical.id = wo.Site_PK 
 left outer join mst_site_logical on mst_site_logical.id = wo.Site_L_PK 
 left outer join mst_site_owners on mst_site_owners.id = mst_site_physical.Owner_PK 
+left outer join mst_departments on mst_departments.id = wo.Department_PK 
+left outer join mst_sub_departments on mst_sub_departments.id = wo.Sub_Department_PK 
 where 1 = 1 " + crit);
 
                         break;

@@ -576,7 +576,7 @@ namespace ZENDAFEN
                     // Rejected request notifications are looked up with the user's name.
                     case ZENDAFENNotificationType.RequestRejected:
                         ds = DataAccess.GetData(ed, DataAccess.GetQuerySubType.GetNotification_RequestRejected, out errMsg,
-                                                                                        new QueryParamML(ParamTypeML.Int, ed.name));
+                                                                                        new QueryParamML(ParamTypeML.String, ed.name));
                         break;
                     // Department assistance notifications are looked up with the user's id.
                     case ZENDAFENNotificationType.UserDepartmentAssistanceRequired:

@@ -327,7 +327,7 @@ namespace ZENDAFEN
                                 @" where date_logged is not null And date_logged >= @1 and date_logged <= @2 " +
                                 @" And r.status_pk = " + ZENDAFENRequestStatus.Pending.GetHashCode() +
                                 @" Group By mst_req_description_type.name " +
-                                @" order by priority ";
+                                @" order by description_type ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))

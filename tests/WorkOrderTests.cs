@@ -60,6 +60,9 @@ namespace ZENDAFEN.Tests
             Assert.Equal(description + " B", (string)edited["description"]);
             Assert.Equal("2026-12-16 09:00:00", (string)edited["Date_Scheduled"]);
 
+            // The list carries the coordinates of the listed work orders' sites beside it.
+            JObject list = host.Json0(host.PostAsAdmin(Data, "List_WorkOrder", new { status = 0 }));
+            Assert.Contains(JArray.Parse((string)list["JsonDataTableExtn"]), s => (int)s["site_l_pk"] == site[1]);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "Get_WorkOrderForUser", new { })), w => (int)w["id"] == id);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "Get_WorkOrderForSite", new { logical_site_id = site[1] })), w => (int)w["id"] == id);
             Assert.Equal(1, (int)host.Json(host.PostAsAdmin(Data, "Get_UserForWorkOrder", new { workorder_id = id })).Single()["user"]["id"]);
