@@ -281,7 +281,7 @@ namespace ZENDAFEN
                                                               " order by r.id desc ");
 
 
-            m_ListGetSubQuery.Add(GetQuerySubType.List_Snag, "select s.id, s.document_type, s.document_id, s.document_type_name, s.vno, s.description, (case when s.status = 1 then 'Closed' else 'Open' end) as status, mst_users.name as user_name, " +
+            m_ListGetSubQuery.Add(GetQuerySubType.List_Snag, "select s.id, s.document_type, s.document_id, s.document_type_name, s.vno, s.description, (case when s.status = 7 then 'Closed' else 'Open' end) as status, mst_users.name as user_name, " +
                                                             " (select group_concat(mst_users.name) from et_document_users left outer join mst_users on mst_users.id = et_document_users.user_id where et_document_users.vtype = " + (int)ZENDAFENMenuMaster.EtSnag + " and et_document_users.vid = s.id) as assigned_to, " +
                                                             " s.assigned_date, s.closed_date, mst_site_logical.name as site_l_name, s.site_l_id " +
                                                             " from et_snag s " +
@@ -1166,7 +1166,7 @@ namespace ZENDAFEN
                                                                      " order by r.id desc ");
 
 
-            m_ListGetSubQuery.Add(GetQuerySubType.Rpt_SnagRegister, "select s.document_type_name, s.vno, s.description, (case when s.status = 1 then 'Closed' else 'Open' end) as status, mst_users.name as user_name, " +
+            m_ListGetSubQuery.Add(GetQuerySubType.Rpt_SnagRegister, "select s.document_type_name, s.vno, s.description, (case when s.status = 7 then 'Closed' else 'Open' end) as status, mst_users.name as user_name, " +
                                                                     " (select group_concat(mst_users.name) from et_document_users left outer join mst_users on mst_users.id = et_document_users.user_id where et_document_users.vtype = " + (int)ZENDAFENMenuMaster.EtSnag + " and et_document_users.vid = s.id) as assigned_to, " +
                                                                     " s.assigned_date, s.closed_date, mst_site_logical.name as site_l_name, s.site_l_id " +
                                                                     " from et_snag s " +

@@ -84,9 +84,12 @@ namespace ZENDAFEN
                         info.closure_type = ZENDAFENClosureType.NotApplicable;
                     }
                     // Each entry is converted with ABConvert.ToInt32 and passed as the site
-                    // parameter. Spaces or empty entries are passed as they are.
+                    // parameter. Spaces or empty entries are passed as they are. A new survey is
+                    // inserted once for every site.
+                    bool new_survey = (info.id == 0);
                     foreach (var logical_site_id in info.logical_site_ids.Split(','))
                     {
+                            if (new_survey) { info.id = 0; }
                             // Defaults and validation run again for every site, because the same
                             // info object is reused and changed on each pass.
                             info.SetDefaultValuesAndCleanData();
