@@ -291,7 +291,11 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
                     new QueryParamML(ParamTypeML.TimeStamp, DateTime.Now), new QueryParamML(ParamTypeML.String, info.name),
                     new QueryParamML(ParamTypeML.Int, info.inactive ? 1 : 0)));
 
-                return DataAccess.SetData(apiData, SetDataValues);
+                // A new record's id goes back in IDValue, where the importer's GetID reads it.
+                serviceRetObject = DataAccess.SetData(apiData, SetDataValues);
+                if (info.id == 0)
+                    serviceRetObject.IDValue = SetDataValues[0].NewInsertedID.ToString();
+                return serviceRetObject;
             }
             catch (Exception exp)
             {

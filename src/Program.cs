@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -47,6 +49,7 @@ namespace ZENDAFEN
         public override void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
             base.ApplyDispatchBehavior(endpoint, endpointDispatcher);
+            endpointDispatcher.ChannelDispatcher.ErrorHandlers.Add(new ZENDAFENErrorHandler());
             endpointDispatcher.DispatchRuntime.MessageInspectors.Add(new CustomHeaderMessageInspector(new Dictionary<string, string>
             {
                 { "Access-Control-Allow-Origin", "*" },
@@ -58,6 +61,26 @@ namespace ZENDAFEN
         protected override IDispatchMessageFormatter GetRequestDispatchFormatter(OperationDescription operationDescription, ServiceEndpoint endpoint)
         {
             return new WrappedJsonRequestFormatter(operationDescription);
+        }
+    }
+
+    /// <summary>
+    /// An exception that leaves an operation is logged and answered as a JSON ABServiceRetObject
+    /// with Error and HTTP 500, the reply Mono's web encoder and the header inspector can write.
+    /// </summary>
+    class ZENDAFENErrorHandler : IErrorHandler
+    {
+        public bool HandleError(Exception error)
+        {
+            ZENDAFENLogger.LogException(null, MethodBase.GetCurrentMethod(), error, error.Message);
+            return true;
+        }
+
+        public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+        {
+            fault = Message.CreateMessage(version, "", new ABServiceRetObject(APIReturnCode.Error, error.Message), new DataContractJsonSerializer(typeof(ABServiceRetObject)));
+            fault.Properties.Add(WebBodyFormatMessageProperty.Name, new WebBodyFormatMessageProperty(WebContentFormat.Json));
+            fault.Properties.Add(HttpResponseMessageProperty.Name, new HttpResponseMessageProperty { StatusCode = HttpStatusCode.InternalServerError });
         }
     }
 
