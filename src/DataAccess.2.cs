@@ -1215,7 +1215,7 @@ namespace ZENDAFEN
 
             m_ListGetSubQuery.Add(GetQuerySubType.Rpt_SurveyRegister, " select (case sv.document_type when " + (int)ZENDAFENMenuMaster.EtWorkOrder + " then 'Work Order' when " + (int)ZENDAFENMenuMaster.EtSurvey + " then 'Survey Transaction' else 'Others' end) as document_type, " +
                                                                     " (case sv.document_type when " + (int)ZENDAFENMenuMaster.EtWorkOrder + " then wo.vno when " + (int)ZENDAFENMenuMaster.EtSurvey + " then survey.id else 0 end) as document_no, mst_site_logical.id as logical_site_code, mst_site_physical.id as physical_site_id, mst_site_physical.name as physical_site_code, " +
-                                                                    " mst_site_owners.name as owner_name, @4 " +
+                                                                    " @4 mst_site_owners.name as owner_name " +
                                                                     " from et_survey_values sv " +
                                                                     " left outer join et_work_order wo on (wo.id = sv.document_id and sv.document_type = " + (int)ZENDAFENMenuMaster.EtWorkOrder + ") " +
                                                                     " left outer join et_survey survey on (survey.id = sv.document_id and sv.document_type = " + (int)ZENDAFENMenuMaster.EtSurvey + ") " +

@@ -842,11 +842,10 @@ namespace ZENDAFEN
             {
                 string strField = s.Replace(" ", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("/", "").Replace("[", "").Replace("]", "").Replace(",", "").Replace(".", "").Replace("'", "").Replace("`", "").Replace("\\", "").Replace("\"", "");
 
-               qry += " survey_values->'$." + strField + "' as `" + strField  + "`, ";
+               qry += " json_extract(survey_values, '$." + strField + "') as `" + strField  + "`, ";
                 
             }
         
-            qry = qry.Remove(qry.Length - 2);
             return qry;
         }
 
@@ -963,7 +962,7 @@ namespace ZENDAFEN
                             new QueryParamML(ParamTypeML.String, oColumn.caption),
                             new QueryParamML(ParamTypeML.Int, oColumn.width),
                             new QueryParamML(ParamTypeML.Int, oColumn.group_index),
-                            new QueryParamML(ParamTypeML.Int, oColumn.total_required ? 0: 1),
+                            new QueryParamML(ParamTypeML.Int, oColumn.total_required ? 1 : 0),
                             new QueryParamML(ParamTypeML.Int, seq ),
 new QueryParamML(ParamTypeML.Int, oColumn.column_type.GetHashCode() ),
                         })); 
