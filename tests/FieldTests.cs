@@ -17,11 +17,6 @@ namespace ZENDAFEN.Tests
             this.host = host;
         }
 
-        static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         int NewAsset(string name)
         {
             return int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_AssetMaster", new { master_type = ZENDAFENMenuMaster.MstAsset, new_mode = true, info = new { id = 0, name, Asset_Model_Number = "M7", Asset_Group = new { id = 0, name = "" }, Asset_SubGroup = new { id = 0, name = "" }, Asset_Manufacturer = new { id = 0, name = "" } } }))["IDValue"]);
@@ -41,7 +36,7 @@ namespace ZENDAFEN.Tests
         public void Asset_and_inventory_transactions_are_saved_edited_and_shown()
         {
             int site = host.Site()[1];
-            int asset = NewAsset(Unique("Chiller"));
+            int asset = NewAsset(HostFixture.Unique("Chiller"));
             int id = PlaceAsset(site, asset, "2", "SN-1");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_AssetTransaction", new { master_type = ZENDAFENMenuMaster.EtAsset, new_mode = false, info = new { id, site_logical = new { id = site }, asset_master = new { id = asset }, Assets_Quantity = "3", Serial_Number = "SN-2", Modified_Date = "2026-12-02 00:00:00", udf = new { udf_value_1 = "blue" } } }));
             JToken placed = host.Json(host.PostAsAdmin(Data, "Display_AssetTransaction", new { master_type = ZENDAFENMenuMaster.EtAsset, id }));
@@ -49,7 +44,7 @@ namespace ZENDAFEN.Tests
             Assert.Equal("SN-2", (string)placed["Serial_Number"]);
             Assert.Equal("blue", (string)placed["udf"]["udf_value_1"]);
 
-            int item = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_InventoryItemMaster", new { master_type = ZENDAFENMenuMaster.MstInventoryItem, new_mode = true, info = new { id = 0, name = Unique("Filter") } }))["IDValue"]);
+            int item = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_InventoryItemMaster", new { master_type = ZENDAFENMenuMaster.MstInventoryItem, new_mode = true, info = new { id = 0, name = HostFixture.Unique("Filter") } }))["IDValue"]);
             int moved = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_InventoryItemTransaction", new { master_type = ZENDAFENMenuMaster.EtMaterialInstance, new_mode = true, info = new { id = 0, item = new { id = item }, IMI_Serial_No = "F-1", IMI_Measure_Quantity = 4.5, IMI_Datetime = "2026-12-02 10:00:00" } }))["IDValue"]);
             JToken stock = host.Json(host.PostAsAdmin(Data, "Display_InventoryItemTransaction", new { master_type = ZENDAFENMenuMaster.EtMaterialInstance, id = moved }));
             Assert.Equal(item, (int)stock["item"]["id"]);
@@ -59,7 +54,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void A_field_users_status_is_updated_shown_and_ranks_them_by_distance()
         {
-            string login = Unique("f").Replace(" ", "");
+            string login = HostFixture.Unique("f");
             int user_id = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Field Two", Userid = login } }))["IDValue"]);
             host.Json(host.PostAsAdmin(Data, "UpdateUserStatus", new { update_type = 1, info = new { user_id, workorder_id = 0, status = new { id = (int)ZENDAFENUserStatus.ArrivedAtSite, name = "ArrivedAtSite" }, Latitude = 25.0, Longitude = 55.0, Status_date = "2026-12-14 08:00:00", active_on_shift = true, assistance_required = false, vehicle = new { id = 0 } } }));
 
@@ -79,13 +74,13 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void A_site_shows_its_detail_assets_history_and_is_found_by_search()
         {
-            string address = Unique("1 Harbour Road");
-            string physical_name = Unique("PS");
+            string address = HostFixture.Unique("1 Harbour Road");
+            string physical_name = HostFixture.Unique("PS");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, new_mode = true, info = new { id = 0, Name = physical_name, Address = address } }));
             int physical = host.IdOf(ZENDAFENMasterListType.fltSitePhysical, physical_name);
-            int logical = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_SiteLogicalMaster", new { master_type = ZENDAFENMenuMaster.MstSiteLogical, new_mode = true, info = new { id = 0, Name = Unique("LS"), SitePhysical = new { id = physical }, Building_Name = "B7" } }))["IDValue"]);
+            int logical = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_SiteLogicalMaster", new { master_type = ZENDAFENMenuMaster.MstSiteLogical, new_mode = true, info = new { id = 0, Name = HostFixture.Unique("LS"), SitePhysical = new { id = physical }, Building_Name = "B7" } }))["IDValue"]);
             Assert.Equal(logical, (int)host.Json(host.PostAsAdmin(Data, "SearchSiteDetail", new { input = new { address } })).Single()["log_site_id"]);
-            string asset_name = Unique("Pump");
+            string asset_name = HostFixture.Unique("Pump");
             PlaceAsset(logical, NewAsset(asset_name), "5", "P-5");
 
             JToken detail = host.Json(host.PostAsAdmin(Data, "Get_SiteDetail", new { logical_site_id = logical }));
@@ -114,26 +109,26 @@ namespace ZENDAFEN.Tests
             Assert.Equal(rejected + 1, Count(ZENDAFENNotificationType.RequestRejected));
 
             // Colleagues are counted in the department of the signed-in user.
-            string department = Unique("Dept");
+            string department = HostFixture.Unique("Dept");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_DepartmentMaster", new { master_type = ZENDAFENMenuMaster.MstUserDepartment, new_mode = true, info = new { id = 0, name = department } }));
             var dept = new { id = host.IdOf(ZENDAFENMasterListType.fltDepartment, department), name = department };
-            string lead = Unique("l").Replace(" ", "");
+            string lead = HostFixture.Unique("l");
             int lead_id = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Lead", Userid = lead, department = dept } }))["IDValue"]);
-            int colleague = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Colleague", Userid = Unique("c").Replace(" ", ""), department = dept } }))["IDValue"]);
+            int colleague = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Colleague", Userid = HostFixture.Unique("c"), department = dept } }))["IDValue"]);
             object assistance = new { notification_type = ZENDAFENNotificationType.UserDepartmentAssistanceRequired };
             Assert.Equal(0, (int)host.Json(host.Post(Data, "GetNotification", assistance, lead, "123456", lead_id)).Single()["cnt"]);
             host.Json(host.PostAsAdmin(Data, "UpdateUserAssistanceStatus", new { user_id = colleague, assistance_required = 1 }));
             Assert.Equal(1, (int)host.Json(host.Post(Data, "GetNotification", assistance, lead, "123456", lead_id)).Single()["cnt"]);
 
-            string region = Unique("Region");
-            host.Json(host.PostAsAdmin(Data, "SaveUpdate_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, new_mode = true, info = new { id = 0, Name = Unique("PS"), Region = region } }));
+            string region = HostFixture.Unique("Region");
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, new_mode = true, info = new { id = 0, Name = HostFixture.Unique("PS"), Region = region } }));
             Assert.Contains(region, host.Json(host.PostAsAdmin(Data, "GetAutoText", new { }))["mst_site_physical___Region"].ToObject<string[]>());
         }
 
         [Fact]
         public void Dashboards_count_the_records_made()
         {
-            string department = Unique("Dept");
+            string department = HostFixture.Unique("Dept");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_DepartmentMaster", new { master_type = ZENDAFENMenuMaster.MstUserDepartment, new_mode = true, info = new { id = 0, name = department } }));
             int department_id = host.IdOf(ZENDAFENMasterListType.fltDepartment, department);
             int[] site1 = host.Site(), site2 = host.Site();

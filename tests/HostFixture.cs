@@ -64,6 +64,12 @@ namespace ZENDAFEN.Tests
                 return (JObject)JObject.Parse(reply.Content.ReadAsStringAsync().Result)[operation + "Result"];
         }
 
+        /// <summary>The name with a suffix of its own, for records no other run has made.</summary>
+        public static string Unique(string name)
+        {
+            return name + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
         /// <summary>Signs in as the first user of db/data.sql.</summary>
         public JObject PostAsAdmin(string service, string operation, object body)
         {
@@ -123,7 +129,7 @@ namespace ZENDAFEN.Tests
         /// <summary>A new physical site and a new logical site on it: their ids.</summary>
         public int[] Site()
         {
-            string physical = "PS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string physical = Unique("PS");
             Json(PostAsAdmin("ZENDAFENDataService", "SaveUpdate_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, new_mode = true, info = new { id = 0, Name = physical } }));
             int physical_id = IdOf(ZENDAFENMasterListType.fltSitePhysical, physical);
             JObject logical = Json0(PostAsAdmin("ZENDAFENDataService", "SaveUpdate_SiteLogicalMaster", new { master_type = ZENDAFENMenuMaster.MstSiteLogical, new_mode = true, info = new { id = 0, Name = "LS" + physical, SitePhysical = new { id = physical_id } } }));

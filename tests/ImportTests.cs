@@ -19,11 +19,6 @@ namespace ZENDAFEN.Tests
             this.host = host;
         }
 
-        static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         JObject ImportMaster(ZENDAFENMenuMaster master_type, object rows)
         {
             return host.PostAsAdmin(Import, "Import_Master", new { master_type, format = "", json_data = rows as string ?? JsonConvert.SerializeObject(rows) });
@@ -32,7 +27,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Common_master_rows_are_imported_and_a_bad_row_is_reported_with_its_number()
         {
-            string a = Unique("Imported A"), b = Unique("Imported B");
+            string a = HostFixture.Unique("Imported A"), b = HostFixture.Unique("Imported B");
             JObject ret = ImportMaster(ZENDAFENMenuMaster.MstRequestType, new[] { new { name = a }, new { name = " " }, new { name = b } });
             Assert.Equal("Import Result: Success 2 Failed 1", (string)ret["Message"]);
             JToken failed = JArray.Parse((string)ret["JsonDataTable"]).Single();
@@ -55,8 +50,8 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Sites_are_imported_by_name_and_assets_placed_on_them_by_transaction()
         {
-            string physical = Unique("Imported PS"), logical = Unique("Imported LS"), owner = Unique("Owner"), asset = Unique("Imported Asset");
-            host.Json(host.PostAsAdmin("ZENDAFENDataService", "SaveUpdate_CommonMaster", new { master_type = ZENDAFENMenuMaster.MstSiteOwner, new_mode = true, info = new { id = 0, name = Unique("Owner"), inactive = false } }));
+            string physical = HostFixture.Unique("Imported PS"), logical = HostFixture.Unique("Imported LS"), owner = HostFixture.Unique("Owner"), asset = HostFixture.Unique("Imported Asset");
+            host.Json(host.PostAsAdmin("ZENDAFENDataService", "SaveUpdate_CommonMaster", new { master_type = ZENDAFENMenuMaster.MstSiteOwner, new_mode = true, info = new { id = 0, name = HostFixture.Unique("Owner"), inactive = false } }));
             Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstSitePhysical, new[] { new { name = physical, owner_name = owner, site_category = "", site_type = "", Country = "", Region = "West", Area = "", Address = "", Road_access = "", Access_Procedure = "", Notes = "", Latitude = "25.1", Longitude = "55.1" } })["Message"]);
             Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstSiteLogical, new[] { new { name = logical, site_physical = physical } })["Message"]);
             int logical_id = host.IdOf(ZENDAFENMasterListType.fltSiteLogical, logical);

@@ -17,11 +17,6 @@ namespace ZENDAFEN.Tests
             this.host = host;
         }
 
-        static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         JObject Save(string operation, ZENDAFENMenuMaster master_type, bool new_mode, object info)
         {
             JObject ret = host.PostAsAdmin(Data, operation, new { master_type, new_mode, info });
@@ -37,7 +32,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Users_are_saved_with_their_master_rights_and_sign_in_with_their_groups_rights()
         {
-            string group = Unique("Group");
+            string group = HostFixture.Unique("Group");
             Save("SaveUpdate_CommonMaster", ZENDAFENMenuMaster.MstUserGroup, true, new { id = 0, name = group, inactive = false });
             int group_id = host.IdOf(ZENDAFENMasterListType.fltUserGroup, group);
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_UserGroupRights", new { user_group_id = group_id, right_list = new[] { 1, 2 } }));
@@ -63,11 +58,11 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Physical_and_logical_sites_are_saved_edited_and_shown()
         {
-            string physical = Unique("PS");
+            string physical = HostFixture.Unique("PS");
             Save("SaveUpdate_SitePhysicalMaster", ZENDAFENMenuMaster.MstSitePhysical, true, new { id = 0, Name = physical, Region = "North", Latitude = 25.1, Longitude = 55.2 });
             int physical_id = host.IdOf(ZENDAFENMasterListType.fltSitePhysical, physical);
 
-            string logical = Unique("LS");
+            string logical = HostFixture.Unique("LS");
             JObject saved = Save("SaveUpdate_SiteLogicalMaster", ZENDAFENMenuMaster.MstSiteLogical, true, new { id = 0, Name = "  " + logical + " ", SitePhysical = new { id = physical_id }, Building_Name = "Tower A" });
             int id = int.Parse((string)saved["IDValue"]);
             // The name update that follows the save leaves the name without its surrounding blanks.
@@ -85,7 +80,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Assets_are_saved_edited_and_shown()
         {
-            string name = Unique("Chiller");
+            string name = HostFixture.Unique("Chiller");
             JObject saved = Save("SaveUpdate_AssetMaster", ZENDAFENMenuMaster.MstAsset, true, new { id = 0, name, Asset_Model_Number = "M1", Asset_Group = new { id = 0, name = "" }, Asset_SubGroup = new { id = 0, name = "" }, Asset_Manufacturer = new { id = 0, name = "" } });
             int id = int.Parse((string)saved["IDValue"]);
             Save("SaveUpdate_AssetMaster", ZENDAFENMenuMaster.MstAsset, false, new { id, name, Asset_Model_Number = "M2", Asset_Part_Number = "P9", Asset_Group = new { id = 0, name = "" }, Asset_SubGroup = new { id = 0, name = "" }, Asset_Manufacturer = new { id = 0, name = "" } });
@@ -99,7 +94,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Request_priorities_are_saved_edited_and_shown()
         {
-            string name = Unique("P1");
+            string name = HostFixture.Unique("P1");
             Save("SaveUpdate_RequestPriorityMaster", ZENDAFENMenuMaster.MstRequestPriority, true, new { id = 0, name, SLA_Hours = 4.0, service_impact = true });
             int id = (int)((JArray)host.Json(host.PostAsAdmin(Data, "List_Master", new { master_type = ZENDAFENMenuMaster.MstRequestPriority, new_id = 0 }))).Single(r => (string)r["name"] == name)["id"];
             Save("SaveUpdate_RequestPriorityMaster", ZENDAFENMenuMaster.MstRequestPriority, false, new { id, name, SLA_Hours = 8.0, SLA_TransitHours = 1.5, service_impact = false });
@@ -120,13 +115,13 @@ namespace ZENDAFEN.Tests
                 Assert.Equal(message, (string)ret["Message"]);
             }
 
-            Refused("SaveUpdate_CountryMaster", ZENDAFENMenuMaster.MstUserCountry, new { id = 0, name = Unique("C") }, "Short Name cannot be left blank");
-            Refused("SaveUpdate_CompanyMaster", ZENDAFENMenuMaster.MstUserCompany, new { id = 0, name = Unique("Co") }, "Country cannot be left blank");
-            Refused("SaveUpdate_SiteLogicalMaster", ZENDAFENMenuMaster.MstSiteLogical, new { id = 0, Name = Unique("L") }, "Physical Site cannot be left blank");
+            Refused("SaveUpdate_CountryMaster", ZENDAFENMenuMaster.MstUserCountry, new { id = 0, name = HostFixture.Unique("C") }, "Short Name cannot be left blank");
+            Refused("SaveUpdate_CompanyMaster", ZENDAFENMenuMaster.MstUserCompany, new { id = 0, name = HostFixture.Unique("Co") }, "Country cannot be left blank");
+            Refused("SaveUpdate_SiteLogicalMaster", ZENDAFENMenuMaster.MstSiteLogical, new { id = 0, Name = HostFixture.Unique("L") }, "Physical Site cannot be left blank");
             Refused("SaveUpdate_ProjectDeliverablesMaster", ZENDAFENMenuMaster.MstProjectDeliverables, new { id = 0, Name = " " }, "Description cannot be left blank");
             Refused("SaveUpdate_DepartmentMaster", ZENDAFENMenuMaster.MstUserDepartment, new { id = 0, name = "" }, "Name cannot be left blank");
 
-            string name = Unique("WH");
+            string name = HostFixture.Unique("WH");
             host.PostAsAdmin(Data, "SaveUpdate_WarehousesMaster", new { master_type = ZENDAFENMenuMaster.MstInventoryWarehouses, new_mode = true, info = new { id = 0, name } });
             Refused("SaveUpdate_WarehousesMaster", ZENDAFENMenuMaster.MstInventoryWarehouses, new { id = 0, name }, "Name should be unique");
         }

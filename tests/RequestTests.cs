@@ -16,11 +16,6 @@ namespace ZENDAFEN.Tests
             this.host = host;
         }
 
-        static string Unique(string name)
-        {
-            return name + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         int NewRequest(int[] site, string description, string assigned_to_user_ids = "")
         {
             JObject saved = host.PostAsAdmin(Data, "SaveUpdate_Request", new
@@ -96,7 +91,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void A_NOC_ticket_creates_its_request_and_then_updates_it()
         {
-            string incident_id = Unique("INC-");
+            string incident_id = HostFixture.Unique("INC-");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_RequestNOCTicket", new { info = new { customer = "Acme", incident_id, description = "Fibre cut", status_list = new[] { new { date_time = "2026-12-14 09:00:00", remark = "opened" } } } }));
             int id = Convert.ToInt32(host.Scalar("select id from et_request where tt_id = '" + incident_id + "'"));
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_RequestNOCTicket", new { info = new { customer = "Acme", incident_id, description = "Fibre cut, repaired", status_list = new object[0] } }));
@@ -119,7 +114,7 @@ namespace ZENDAFEN.Tests
         public void A_password_is_reset_with_the_code_sent_by_SMS_and_a_user_without_mobile_gets_none()
         {
             host.UseLocalMessaging();
-            string login = Unique("u");
+            string login = HostFixture.Unique("u");
             string mobile = "05" + new Random().Next(10000000, 99999999);
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Reset User", Userid = login, mobile_no_1 = mobile } }));
 
@@ -131,7 +126,7 @@ namespace ZENDAFEN.Tests
             Assert.Equal((int)APIReturnCode.Ok, (int)host.Post(Data, "LoginUser", new { login_id = login, password = "n3w-pass" }, login, "n3w-pass")["ReturnCode"]);
             Assert.Equal((int)APIReturnCode.InvalidUserNameOrPassword, (int)host.Post(Data, "LoginUser", new { login_id = login, password = "123456" }, login, "123456")["ReturnCode"]);
 
-            string other = Unique("u");
+            string other = HostFixture.Unique("u");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "No Mobile", Userid = other } }));
             JObject none = host.Post(Data, "GetOTPForUser", new { login_id = other });
             Assert.Equal((int)APIReturnCode.Error, (int)none["ReturnCode"]);
@@ -142,9 +137,9 @@ namespace ZENDAFEN.Tests
         public void A_user_assigned_to_a_request_gets_a_mail_and_an_SMS()
         {
             host.UseLocalMessaging();
-            string email = Unique("tech") + "@example.com";
+            string email = HostFixture.Unique("tech") + "@example.com";
             string mobile = "05" + new Random().Next(10000000, 99999999);
-            JObject user = host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Tech A", Userid = Unique("t"), mobile_no_1 = mobile, fenlavio_email = email, allow_sms = true, allow_mail = true } });
+            JObject user = host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Tech A", Userid = HostFixture.Unique("t"), mobile_no_1 = mobile, fenlavio_email = email, allow_sms = true, allow_mail = true } });
             int user_id = int.Parse((string)user["IDValue"]);
             int id = NewRequest(host.Site(), "Lift stuck");
 
