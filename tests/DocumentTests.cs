@@ -74,9 +74,9 @@ namespace ZENDAFEN.Tests
         {
             int[] site = host.Site();
             string description = "Printed " + Guid.NewGuid().ToString("N");
-            JObject request = host.Json0(host.PostAsAdmin(Data, "SaveUpdate_Request", new { master_type = ZENDAFENMenuMaster.EtRequest, new_mode = true, info = new { id = 0, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, status = new { id = 1 }, description } }));
+            int request = host.NewRequest(site, description);
 
-            JObject print = host.Json0(host.PostAsAdmin(Data, "GetDocumentPrint", new { print_type = ZENDAFENPrintType.Request, voucher_ids = (string)request["IDValue"], copies = 2 }));
+            JObject print = host.Json0(host.PostAsAdmin(Data, "GetDocumentPrint", new { print_type = ZENDAFENPrintType.Request, voucher_ids = request.ToString(), copies = 2 }));
             string pdf = Encoding.ASCII.GetString(print["DocumentFile"].ToObject<byte[]>());
             Assert.StartsWith("%PDF-", pdf);
             Assert.Contains("(ABCopy: 1)", pdf);

@@ -27,11 +27,6 @@ namespace ZENDAFEN.Tests
             return int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_AssetTransaction", new { master_type = ZENDAFENMenuMaster.EtAsset, new_mode = true, info = new { id = 0, site_logical = new { id = logical_site_id }, asset_master = new { id = asset_id }, Assets_Quantity = quantity, Serial_Number = serial, Modified_Date = "2026-12-01 00:00:00", udf = new { udf_value_1 = "red" } } }))["IDValue"]);
         }
 
-        int NewRequest(int[] site, string description, int priority, int severity, string date_logged)
-        {
-            return int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_Request", new { master_type = ZENDAFENMenuMaster.EtRequest, new_mode = true, info = new { id = 0, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, priority = new { id = priority }, severity = new { id = severity }, status = new { id = (int)ZENDAFENRequestStatus.Logged }, description, date_logged } }))["IDValue"]);
-        }
-
         [Fact]
         public void Asset_and_inventory_transactions_are_saved_edited_and_shown()
         {
@@ -90,7 +85,7 @@ namespace ZENDAFEN.Tests
             Assert.Equal(5.0, (double)host.Json(host.PostAsAdmin(Data, "Get_AssetForSite", new { logical_site_id = logical })).Single()["qty"]);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "GetSiteSelectionList", new { })), s => (int?)s["logical_site_id"] == logical);
 
-            int request = NewRequest(new[] { physical, logical }, "History", 1, 1, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            int request = host.NewRequest(new[] { physical, logical }, "History", 1, 1, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             host.Json(host.PostAsAdmin(Data, "UpdateRequestStatus", new { info = new { request_id = request, status = ZENDAFENRequestStatus.Closed, closure_type = ZENDAFENClosureType.ClosedAndResolved, time_stamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), status_id = 0, status_remark = "done" } }));
             Assert.Equal(request, (int)host.Json(host.PostAsAdmin(Data, "Get_SiteHistoryDetail", new { logical_site_id = logical })).Single()["vid"]);
         }
@@ -104,7 +99,7 @@ namespace ZENDAFEN.Tests
             }
 
             int rejected = Count(ZENDAFENNotificationType.RequestRejected);
-            int request = NewRequest(host.Site(), "To reject", 1, 1, "2026-12-14 10:00:00");
+            int request = host.NewRequest(host.Site(), "To reject", 1, 1, "2026-12-14 10:00:00");
             host.Json(host.PostAsAdmin(Data, "UpdateRequestStatus", new { info = new { request_id = request, status = ZENDAFENRequestStatus.Rejected, time_stamp = "2026-12-14 11:00:00", status_id = 0, status_remark = "no" } }));
             Assert.Equal(rejected + 1, Count(ZENDAFENNotificationType.RequestRejected));
 
@@ -145,7 +140,7 @@ namespace ZENDAFEN.Tests
             int[] site = host.Site();
             const int year = 2199;
             string logged = year + "-06-20 10:00:00";
-            int[] requests = { NewRequest(site, "Dash 1", 1, 1, logged), NewRequest(site, "Dash 2", 1, 1, logged), NewRequest(site, "Dash 3", 2, 2, logged) };
+            int[] requests = { host.NewRequest(site, "Dash 1", 1, 1, logged), host.NewRequest(site, "Dash 2", 1, 1, logged), host.NewRequest(site, "Dash 3", 2, 2, logged) };
             int pending = requests[2];
             host.Json(host.PostAsAdmin(Data, "UpdateRequestStatus", new { info = new { request_id = pending, status = ZENDAFENRequestStatus.Pending, time_stamp = logged, status_id = 0, status_remark = "parts" } }));
             object range(ZENDAFENRequestDashboardType DashboardType) => new { DashboardType, from_date = year + "-06-01 00:00:00", to_date = year + "-06-30 23:59:59" };

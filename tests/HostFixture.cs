@@ -136,6 +136,17 @@ namespace ZENDAFEN.Tests
             return new[] { physical_id, int.Parse((string)logical["IDValue"]) };
         }
 
+        /// <summary>A new logged request on the site (physical and logical ids): its id.</summary>
+        public int NewRequest(int[] site, string description, int priority = 0, int severity = 0, string date_logged = "2026-12-14 10:00:00", string assigned_to_user_ids = "")
+        {
+            return int.Parse((string)Json0(PostAsAdmin("ZENDAFENDataService", "SaveUpdate_Request", new
+            {
+                master_type = ZENDAFENMenuMaster.EtRequest,
+                new_mode = true,
+                info = new { id = 0, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, priority = new { id = priority }, severity = new { id = severity }, status = new { id = (int)ZENDAFENRequestStatus.Logged }, description, date_logged, assigned_to_user_ids }
+            }))["IDValue"]);
+        }
+
         /// <summary>The first value of a query against the program's database.</summary>
         public object Scalar(string sql)
         {

@@ -16,18 +16,6 @@ namespace ZENDAFEN.Tests
             this.host = host;
         }
 
-        int NewRequest(int[] site, string description, string assigned_to_user_ids = "")
-        {
-            JObject saved = host.PostAsAdmin(Data, "SaveUpdate_Request", new
-            {
-                master_type = ZENDAFENMenuMaster.EtRequest,
-                new_mode = true,
-                info = new { id = 0, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, status = new { id = (int)ZENDAFENRequestStatus.Logged }, description, date_logged = "2026-12-14 10:00:00", requested_user = "Tenant", assigned_to_user_ids }
-            });
-            host.Json(saved);
-            return int.Parse((string)saved["IDValue"]);
-        }
-
         JToken Display(int id)
         {
             return host.Json(host.PostAsAdmin(Data, "Display_Request", new { master_type = ZENDAFENMenuMaster.EtRequest, id }));
@@ -42,7 +30,7 @@ namespace ZENDAFEN.Tests
         public void A_request_is_saved_edited_shown_listed_and_found_for_its_user()
         {
             int[] site = host.Site();
-            int id = NewRequest(site, "Water leak", "1");
+            int id = host.NewRequest(site, "Water leak", assigned_to_user_ids: "1");
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_Request", new
             {
                 master_type = ZENDAFENMenuMaster.EtRequest,
@@ -61,7 +49,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void Each_status_change_writes_its_own_date_and_remark_and_closing_needs_a_closure_type()
         {
-            int id = NewRequest(host.Site(), "Broken lock");
+            int id = host.NewRequest(host.Site(), "Broken lock");
             host.Json(UpdateStatus(id, ZENDAFENRequestStatus.Assigned, ZENDAFENClosureType.NotApplicable, "2026-12-14 11:00:00"));
             host.Json(UpdateStatus(id, ZENDAFENRequestStatus.Rejected, ZENDAFENClosureType.NotApplicable, "2026-12-14 11:30:00", "duplicate"));
             JToken rejected = Display(id);
@@ -106,7 +94,7 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void GetNewVoucherNumber_gives_the_next_request_number()
         {
-            int id = NewRequest(host.Site(), "Numbered");
+            int id = host.NewRequest(host.Site(), "Numbered");
             Assert.Equal((id + 1).ToString(), (string)host.Json0(host.PostAsAdmin(Data, "GetNewVoucherNumber", new { VType = ZENDAFENMenuMaster.MstRequestCategory }))["IDValue"]);
         }
 
@@ -141,7 +129,7 @@ namespace ZENDAFEN.Tests
             string mobile = "05" + new Random().Next(10000000, 99999999);
             JObject user = host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Tech A", Userid = HostFixture.Unique("t"), mobile_no_1 = mobile, fenlavio_email = email, allow_sms = true, allow_mail = true } });
             int user_id = int.Parse((string)user["IDValue"]);
-            int id = NewRequest(host.Site(), "Lift stuck");
+            int id = host.NewRequest(host.Site(), "Lift stuck");
 
             host.Json0(host.PostAsAdmin(Data, "SaveUpdate_DocumentUser", new { vtype = ZENDAFENMenuMaster.EtRequest, vid = id, info_list = new[] { new { user = new { id = user_id, name = "Tech A" }, workunits = 1 } } }));
 

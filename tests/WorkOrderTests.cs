@@ -67,8 +67,7 @@ namespace ZENDAFEN.Tests
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "Get_WorkOrderForSite", new { logical_site_id = site[1] })), w => (int)w["id"] == id);
             Assert.Equal(1, (int)host.Json(host.PostAsAdmin(Data, "Get_UserForWorkOrder", new { workorder_id = id })).Single()["user"]["id"]);
 
-            JObject request = host.Json0(host.PostAsAdmin(Data, "SaveUpdate_Request", new { master_type = ZENDAFENMenuMaster.EtRequest, new_mode = true, info = new { id = 0, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, status = new { id = 1 }, description = "For a work order" } }));
-            int request_id = int.Parse((string)request["IDValue"]);
+            int request_id = host.NewRequest(site, "For a work order");
             int for_request = NewWorkOrders(site[1].ToString(), description + " R", request_id).Single();
             Assert.Equal(new[] { for_request }, host.Json(host.PostAsAdmin(Data, "List_WorkOrderForRequest", new { request_id })).Select(w => (int)w["id"]));
         }
