@@ -517,6 +517,7 @@ namespace ZENDAFEN
                                 info.Area = c.Area;
                                 info.Address = c.Address;
                                 info.Road_access = c.Road_access;
+                                info.Access_Procedure = c.Access_Procedure;
                                 info.Notes = c.Notes;
                                 info.udf.udf_value_1 = c.udf_value_1;
                                 info.udf.udf_value_2 = c.udf_value_2;
@@ -693,7 +694,8 @@ namespace ZENDAFEN
                                 info.alt_proficiency.id = GetID(apiData, ZENDAFENMasterListType.fltProficiency, c.alt_proficiency);
                                 info.cc_mobile_no_1 = c.cc_mobile_no_1;
                                 info.mobile_no_1 = c.mobile_no_1;
-                                info.cc_mobile_no_2 = c.mobile_no_2;
+                                info.cc_mobile_no_2 = c.cc_mobile_no_2;
+                                info.mobile_no_2 = c.mobile_no_2;
                                 info.visa_no = c.visa_no;
                                 info.id_no = c.id_no;
                                 info.car_license_plate_import = c.car_license_plate_import;
@@ -1566,7 +1568,8 @@ namespace ZENDAFEN
         /// <summary>
         /// Loads a short list of the given master type as a DataTable. With new_id 0 the whole list
         /// is loaded; with an id, the caller expects that record in the first row. Returns null
-        /// when the service call does not return Ok.
+        /// when the service call does not return Ok, and an empty table with the columns id and
+        /// name when it answers Ok with no rows.
         /// </summary>
         private static DataTable GetDataTable(APIExtendedData apiData, ZENDAFENMasterListType master_list_type, int new_id)
         {
@@ -1575,6 +1578,13 @@ namespace ZENDAFEN
             if (retObj.ReturnCode != APIReturnCode.Ok)
             {
                 return null;
+            }
+            if (string.IsNullOrWhiteSpace(retObj.JsonDataTable))
+            {
+                DataTable empty = new DataTable();
+                empty.Columns.Add("id");
+                empty.Columns.Add("name");
+                return empty;
             }
             return ABConvert.JsonToDataTable(retObj.JsonDataTable);
         }

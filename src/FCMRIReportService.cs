@@ -225,7 +225,7 @@ namespace ZENDAFEN
 
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));                             
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                             
                             string dtColumn = "date_logged";
                             switch (filter_data.cmb_misc1.value)
@@ -306,7 +306,7 @@ namespace ZENDAFEN
 
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                              
                             string dtColumn = "updated_at";
                             switch (filter_data.cmb_misc1.value)
@@ -358,7 +358,7 @@ namespace ZENDAFEN
                             getQueryType = DataAccess.GetQuerySubType.Rpt_InventoryTransactionRegister;
                              
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));
 
                             lstColumns.Add(new ZENDAFENReportColumn(ZENDAFENReportGridColumnType.String, "description", "Description", 100, false, 0));
@@ -380,7 +380,7 @@ namespace ZENDAFEN
                             getQueryType = DataAccess.GetQuerySubType.Rpt_AssetTransactionRegister;
                              
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));
 
                             lstColumns.Add(new ZENDAFENReportColumn(ZENDAFENReportGridColumnType.String, "Site_L_PK", "Logical Site Code", 100, false, 0));
@@ -441,7 +441,7 @@ namespace ZENDAFEN
                             DashboardWidgetItem.Title += FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestType, ABConvert.ToInt32(filter_data.request_type)) + " " + FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestPriority, ABConvert.ToInt32(filter_data.request_priority)) + " ";
 
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-							lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+							lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
 
                             cmdWhere += AddFilter(report_type, filter_data.request_type, " And r.request_type_pk in ({0}) ");
 							cmdWhere += AddFilter(report_type, filter_data.request_priority, " And r.priority_pk in ({0}) ");
@@ -469,7 +469,7 @@ namespace ZENDAFEN
                             DashboardWidgetItem.Title += FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestType, ABConvert.ToInt32(filter_data.request_type)) + " " + FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestPriority, ABConvert.ToInt32(filter_data.request_priority)) + " ";
 
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-							lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+							lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                             cmdWhere += AddFilter(report_type, filter_data.request_type, " And r.request_type_pk in ({0}) ");
 							cmdWhere += AddFilter(report_type, filter_data.request_priority, " And r.priority_pk in ({0}) ");
 
@@ -496,7 +496,7 @@ namespace ZENDAFEN
                             DashboardWidgetItem.Title += FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestType, ABConvert.ToInt32(filter_data.request_type)) + " " + FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestPriority, ABConvert.ToInt32(filter_data.request_priority)) + " Service/Non-Service Count";
 
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-							lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+							lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                             cmdWhere += AddFilter(report_type, filter_data.request_type, " And r.request_type_pk in ({0}) ");
 							cmdWhere += AddFilter(report_type, filter_data.request_priority, " And r.priority_pk in ({0}) ");
 							lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));
@@ -512,7 +512,7 @@ namespace ZENDAFEN
                             DashboardWidgetItem.Title += FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestType, ABConvert.ToInt32(filter_data.request_type)) + " " + FCMRIDataService.GetMasterName(apiData, ZENDAFENMenuMaster.MstRequestPriority, ABConvert.ToInt32(filter_data.request_priority)) + " ";
 
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-							lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+							lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
 
                             cmdWhere += AddFilter(report_type, filter_data.request_type, " And r.request_type_pk in ({0}) ");
 							cmdWhere += AddFilter(report_type, filter_data.request_priority, " And r.priority_pk in ({0}) ");
@@ -552,7 +552,7 @@ namespace ZENDAFEN
 
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
 
                             string dtColumn = "Date_Created";
                             switch (filter_data.cmb_misc1.value)
@@ -658,7 +658,7 @@ namespace ZENDAFEN
 						{
 							getQueryType = DataAccess.GetQuerySubType.Rpt_UserStatusLog;
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
 
                             cmdWhere += AddFilter(report_type, filter_data.department, " And u.department_id IN ({0}) ");
 							cmdWhere += AddFilter(report_type, filter_data.sub_department, " And u.subdepartment_id IN ({0}) ");
@@ -701,7 +701,7 @@ namespace ZENDAFEN
 
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, cmdWhere));                             
                             lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_from.value));
-                            lstParam.Add(new QueryParamML(ParamTypeML.Date, filter_data.period_to.value));
+                            lstParam.Add(new QueryParamML(ParamTypeML.DateTime, filter_data.period_to.value));
                             
                             string dtColumn = "Date_Created";
                             switch (filter_data.cmb_misc1.value)

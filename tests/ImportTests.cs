@@ -38,6 +38,16 @@ namespace ZENDAFEN.Tests
         }
 
         [Fact]
+        public void Users_are_imported_with_each_mobile_number_in_its_own_fields()
+        {
+            string login = HostFixture.Unique("iu");
+            Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstUser, new[] { new { name = "Imported User", Userid = login, cc_mobile_no_1 = "971", mobile_no_1 = "5551", cc_mobile_no_2 = "44", mobile_no_2 = "7700" } })["Message"]);
+            int id = Convert.ToInt32(host.Scalar("select id from mst_users where Userid = '" + login + "'"));
+            JToken shown = host.Json(host.PostAsAdmin("ZENDAFENDataService", "Display_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, id }));
+            Assert.Equal(new[] { "44", "7700" }, new[] { (string)shown["cc_mobile_no_2"], (string)shown["mobile_no_2"] });
+        }
+
+        [Fact]
         public void An_import_is_refused_whole_when_its_JSON_does_not_parse_has_no_rows_or_lacks_the_key_column()
         {
             Assert.Equal("Invalid excel format", (string)ImportMaster(ZENDAFENMenuMaster.MstRequestType, "not json")["Message"]);
@@ -51,8 +61,9 @@ namespace ZENDAFEN.Tests
         public void Sites_are_imported_by_name_and_assets_placed_on_them_by_transaction()
         {
             string physical = HostFixture.Unique("Imported PS"), logical = HostFixture.Unique("Imported LS"), owner = HostFixture.Unique("Owner"), asset = HostFixture.Unique("Imported Asset");
-            host.Json(host.PostAsAdmin("ZENDAFENDataService", "SaveUpdate_CommonMaster", new { master_type = ZENDAFENMenuMaster.MstSiteOwner, new_mode = true, info = new { id = 0, name = HostFixture.Unique("Owner"), inactive = false } }));
-            Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstSitePhysical, new[] { new { name = physical, owner_name = owner, site_category = "", site_type = "", Country = "", Region = "West", Area = "", Address = "", Road_access = "", Access_Procedure = "", Notes = "", Latitude = "25.1", Longitude = "55.1" } })["Message"]);
+            // The owner list is empty when the import starts.
+            host.Scalar("delete from mst_site_owners");
+            Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstSitePhysical, new[] { new { name = physical, owner_name = owner, site_category = "", site_type = "", Country = "", Region = "West", Area = "", Address = "", Road_access = "", Access_Procedure = "Call the guard", Notes = "", Latitude = "25.1", Longitude = "55.1" } })["Message"]);
             Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstSiteLogical, new[] { new { name = logical, site_physical = physical } })["Message"]);
             int logical_id = host.IdOf(ZENDAFENMasterListType.fltSiteLogical, logical);
             JToken site = host.Json(host.PostAsAdmin("ZENDAFENDataService", "Get_SiteDetail", new { logical_site_id = logical_id }));
@@ -62,6 +73,7 @@ namespace ZENDAFEN.Tests
             int physical_id = host.IdOf(ZENDAFENMasterListType.fltSitePhysical, physical);
             JToken shown = host.Json(host.PostAsAdmin("ZENDAFENDataService", "Display_SitePhysicalMaster", new { master_type = ZENDAFENMenuMaster.MstSitePhysical, id = physical_id }));
             Assert.Equal(host.IdOf(ZENDAFENMasterListType.fltSiteOwner, owner), (int)shown["Owner"]["id"]);
+            Assert.Equal("Call the guard", (string)shown["Access_Procedure"]);
 
             ImportMaster(ZENDAFENMenuMaster.MstAsset, new[] { new { Name = asset, Country = "", Asset_Type = "", Asset_Group = "", Asset_SubGroup = "", Asset_Manufacturer = "" } });
             JObject placed = host.PostAsAdmin(Import, "Import_Transaction", new { vtype = ZENDAFENMenuMaster.EtAsset, format = "", json_data = JsonConvert.SerializeObject(new[] { new { SiteLogical = logical_id.ToString(), Asset = asset, Quantity = "4", Manufacturer = "", Group = "", SubGroup = "" }, new { SiteLogical = "", Asset = asset, Quantity = "1", Manufacturer = "", Group = "", SubGroup = "" } }), from_date = "2026-01-01", to_date = "2026-12-31" });

@@ -81,6 +81,9 @@ namespace ZENDAFEN.Tests
             // Without a template the register lists the documents alone.
             filter["survey_template"]["value"] = "";
             Assert.Contains(JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_SurveyRegister, filter)["JsonDataTable"]), r => (int)r["document_no"] == survey);
+            // A period of one day holds the whole of that day.
+            filter["period_from"]["value"] = filter["period_to"]["value"] = "2026-06-01";
+            Assert.Contains(JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_SurveyRegister, filter)["JsonDataTable"]), r => (int)r["document_no"] == survey);
         }
 
         [Fact]
