@@ -259,7 +259,7 @@ CREATE TABLE `et_snag` (
   `document_type_name` varchar(100) NULL,
   `vno` int NULL,
   `description` text NULL,
-  `status` int NULL,
+  `status` int NULL DEFAULT 1,
   `user_id` int NULL,
   `site_l_id` int NULL,
   `category_pk` int NULL,

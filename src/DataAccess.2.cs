@@ -212,7 +212,7 @@ namespace ZENDAFEN
                                                                         " mst_departments.name as Department_Name, mst_sub_departments.name as Sub_Department_Name, t.Discarded_Template " +
                                                                         " from et_work_order t " +
                                                                         " left outer join mst_business_categories on mst_business_categories.id = t.Business_Category_PK " +
-                                                                        " left outer join mst_wo_category on mst_wo_category.id = t.WO_Category " +
+                                                                        " left outer join mst_wo_category on mst_wo_category.id = t.wo_category_pk " +
                                                                         " left outer join mst_departments on mst_departments.id = t.Department_PK " +
                                                                         " left outer join mst_sub_departments on mst_sub_departments.id = t.Sub_Department_PK " +
                                                                         " where t.vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrderTemplate + " order by t.Date_Created desc ");
@@ -427,7 +427,7 @@ namespace ZENDAFEN
                                                                       " u.use_tracking, u.tracking_timeout, u.uuid, u.project_pk, (case when ifnull(u.inactive,0) = 0 then 'Yes' else 'No' end) as Active, st.Latitude, st.Longitude, st.Status, fn_calc_distance(@0, @1, st.Longitude, st.Latitude) as distance, GetUserDocument(u.id) as user_documents, " +
                                                                       " u.function, u.team, (case when ifnull(u.active_on_shift, 0) = 1 then 'Yes' else 'No' end) as active_on_shift " +
                                                                       " from mst_users u " +
-                                                                     " left outer join et_users_status st on st.id = (select id from et_users_status where PK_User = u.id order by Status_date limit 1) " +
+                                                                     " left outer join et_users_status st on st.id = (select id from et_users_status where PK_User = u.id order by Status_date desc limit 1) " +
                                                                       " where 1=1 " +
                                                                       " order by u.name ");
 
@@ -1011,7 +1011,7 @@ namespace ZENDAFEN
                                                                     " left outer join mst_wo_category on mst_wo_category.id = wo.wo_category_pk " +
                                                                     " where wo.id in (@0) ");
 
-            m_ListGetSubQuery.Add(GetQuerySubType.PrintDocument_WorkOrderNotes, "select * from et_document_notes where vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrder + " and vid = @0 order by updated_at");
+            m_ListGetSubQuery.Add(GetQuerySubType.PrintDocument_WorkOrderNotes, "select * from et_document_notes where vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrder + " and vid in (@0) order by updated_at");
 
             m_ListGetSubQuery.Add(GetQuerySubType.PrintDocument_WorkOrderTask, "Select t.*, mst_wo_task_action.name as task_action_name " +
                                                                               " from et_document_tasks t " +

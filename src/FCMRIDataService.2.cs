@@ -64,6 +64,15 @@ namespace ZENDAFEN
                 #endregion
 
                 retResult = DataAccess.SetData(apiData, lstSetData);
+
+                if (retResult.ReturnCode == APIReturnCode.Ok)
+                {
+                    if (info.id == 0)
+                        info.id = ABConvert.ToInt32(lstSetData[0].NewInsertedID);
+
+                    retResult.IDValue = info.id.ToString();
+                    SaveUDF(apiData, master_type, info.id, info.udf);
+                }
             }
             catch (Exception ex)
             {

@@ -22,8 +22,8 @@ namespace ZENDAFEN
         #region Survey
         /// <summary>
         /// Saves each survey in the list once per site in its comma-separated logical_site_ids,
-        /// then deletes the surveys stored under this vid that the list no longer holds. The
-        /// returned result is the last one received from validation or saving.
+        /// then deletes the surveys stored under this vid and master_type that the list no longer
+        /// holds. The returned result is the last one received from validation or saving.
         /// </summary>
         internal static ABServiceRetObject SaveUpdate_SurveyTransaction(APIExtendedData apiData, ZENDAFENMenuMaster master_type, int vid, List<ZENDAFENSurveyTransactionInfo> info_list)
         {
@@ -37,9 +37,9 @@ namespace ZENDAFEN
                 {
                     if (survey.id != 0) { ids_existing.Add(survey.id); };
                 }
-                // Every survey already stored under this vid. Any id not sent back in info_list is
-                // collected for deletion.
-                var dc = GetMiscData(apiData, "select id from et_survey where vid = " + vid);
+                // Every survey already stored under this vid and master_type. Any id not sent back
+                // in info_list is collected for deletion.
+                var dc = GetMiscData(apiData, "select id from et_survey where vid = " + vid + " and vtype = " + master_type.GetHashCode());
                 // Built as "12,15," with a trailing comma, which is trimmed before the delete.
                 var ids_not_existing = "";
                 if (!ZENDAFENValidateData.IsNotValidDataSet(dc))

@@ -232,7 +232,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
                     else if (document_type == ZENDAFENMenuMaster.EtSurvey)
                     {
                         valid_status = (status == ZENDAFENSurveyStatus.Closed.GetHashCode());
-                        ref_type = "Request";
+                        ref_type = "Survey";
                         ref_id = document_id;
                     }
                 }

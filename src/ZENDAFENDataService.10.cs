@@ -49,6 +49,7 @@ namespace ZENDAFEN
                 info.description = ABConvert.ToString(dr_main["description"]);
                 info.status.SetValue(ABConvert.ToInt32(dr_main["status"]), ABConvert.ToString(dr_main["status_name"]));
                 info.vno = ABConvert.ToInt32(dr_main["vno"]);
+                info.document_type = (ZENDAFENMenuMaster)ABConvert.ToInt32(dr_main["document_type"]);
                 info.assigned_date = ABConvert.ToDateTimeString(dr_main["assigned_date"]);
                 info.closed_date = ABConvert.ToDateTimeString(dr_main["closed_date"]);
                 info.snag_date = ABConvert.ToDateTimeString(dr_main["updated_at"]);

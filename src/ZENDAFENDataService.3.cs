@@ -420,6 +420,7 @@ namespace ZENDAFEN
                 // The minimum stock level is read as a double, so fractional quantities pass
                 // through unchanged.
                 u.IMM_Minimum_Stock_Level = ABConvert.ToDouble(dr["IMM_Minimum_Stock_Level"]);
+                u.inactive = (ABConvert.ToInt32(dr["inactive"]) == 1);
 
                 ret.JsonDataTable = ABConvert.ClassToJson(u);
                 ret.ReturnCode = APIReturnCode.Ok;

@@ -133,7 +133,7 @@ namespace ZENDAFEN
                 // false.
                 obj.service_impact     = ABConvert.ToInt32(dr["service_impact"])==1?true:false;
                 obj.sla_clock_start    = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["sla_clock_start"]));
-                obj.project.SetValue(ABConvert.ToInt32(dr["project_pk"]), ABConvert.ToString(dr["project_pk"]));
+                obj.project.SetValue(ABConvert.ToInt32(dr["project_pk"]), ABConvert.ToString(dr["project_name"]));
                 // Casting an int to an enum never fails in C#, so a stored number outside
                 // ZENDAFENClosureType comes through as an unnamed enum value.
                 obj.closure_type       = (ZENDAFENClosureType)ABConvert.ToInt32(dr["closure_type"]);
@@ -284,7 +284,7 @@ namespace ZENDAFEN
                     obj.date_closed = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["date_closed"]));
                     obj.service_impact = ABConvert.ToInt32(dr["service_impact"])==1?true:false;
                     obj.sla_clock_start = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["sla_clock_start"]));
-                    obj.project.SetValue(ABConvert.ToInt32(dr["project_pk"]), ABConvert.ToString(dr["project_pk"]));
+                    obj.project.SetValue(ABConvert.ToInt32(dr["project_pk"]), ABConvert.ToString(dr["project_name"]));
                     obj.cancellation_reason.SetValue(ABConvert.ToInt32(dr["cancellation_reason_id"]), ABConvert.ToString(dr["cancellation_reason_name"]));
                     obj.cancellation_remark = ABConvert.ToString(dr["cancellation_remark"]);
                     obj.rejection_reason.SetValue(ABConvert.ToInt32(dr["rejection_reason_id"]), ABConvert.ToString(dr["rejection_reason_name"]));

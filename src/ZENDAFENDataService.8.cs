@@ -166,7 +166,7 @@ namespace ZENDAFEN
                         @" (select count(*) from et_request req_close " +
                         @" where req_close.date_closed is not null and month(req_close.date_closed) = month(et_request.date_logged) and year(req_close.date_closed) = year(et_request.date_logged)) as TotalClosed " +
                         @" from et_request " +
-                        @" where et_request.assigned_to_id = " + extn.user_id
+                        @" where et_request.id in (Select vid From et_document_users where vtype = " + ZENDAFENMenuMaster.EtRequest.GetHashCode() + " and User_id = " + extn.user_id + ")"
                         + @" And date_logged >= date_add(Now(), interval - 6 month) "
                         + @" Group By date_format(date_logged, '%m-%Y') ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
@@ -366,7 +366,7 @@ namespace ZENDAFEN
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
-                            retobj.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
+                            retobj.JsonDataTableExtn = ABConvert.DataTableToJSon(ds.Tables[0]);
                         }
                         break;
                 }

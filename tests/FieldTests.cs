@@ -39,7 +39,8 @@ namespace ZENDAFEN.Tests
             Assert.Equal("SN-2", (string)placed["Serial_Number"]);
             Assert.Equal("blue", (string)placed["udf"]["udf_value_1"]);
 
-            int item = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_InventoryItemMaster", new { master_type = ZENDAFENMenuMaster.MstInventoryItem, new_mode = true, info = new { id = 0, name = HostFixture.Unique("Filter") } }))["IDValue"]);
+            int item = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_InventoryItemMaster", new { master_type = ZENDAFENMenuMaster.MstInventoryItem, new_mode = true, info = new { id = 0, name = HostFixture.Unique("Filter"), inactive = true } }))["IDValue"]);
+            Assert.True((bool)host.Json(host.PostAsAdmin(Data, "Display_InventoryItemMaster", new { master_type = ZENDAFENMenuMaster.MstInventoryItem, id = item }))["inactive"]);
             int moved = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_InventoryItemTransaction", new { master_type = ZENDAFENMenuMaster.EtMaterialInstance, new_mode = true, info = new { id = 0, item = new { id = item }, IMI_Serial_No = "F-1", IMI_Measure_Quantity = 4.5, IMI_Datetime = "2026-12-02 10:00:00" } }))["IDValue"]);
             JToken stock = host.Json(host.PostAsAdmin(Data, "Display_InventoryItemTransaction", new { master_type = ZENDAFENMenuMaster.EtMaterialInstance, id = moved }));
             Assert.Equal(item, (int)stock["item"]["id"]);
@@ -60,7 +61,9 @@ namespace ZENDAFEN.Tests
             host.Json(host.PostAsAdmin(Data, "UpdateUserAssistanceStatus", new { user_id, assistance_required = 1 }));
             Assert.True((bool)host.Json(host.PostAsAdmin(Data, "DisplayUserStatus", new { user_id }))["assistance_required"]);
 
+            // A status of an earlier time, sent late: the list keeps the latest status and position.
             // One degree of latitude is about 111 km.
+            host.Json(host.PostAsAdmin(Data, "UpdateUserStatus", new { update_type = 1, info = new { user_id, workorder_id = 0, status = new { id = (int)ZENDAFENUserStatus.TravellingToSite, name = "TravellingToSite" }, Latitude = 20.0, Longitude = 55.0, Status_date = "2026-12-14 07:00:00", active_on_shift = true, assistance_required = false, vehicle = new { id = 0 } } }));
             JToken listed = host.Json(host.PostAsAdmin(Data, "GetUserSelectionList", new { longitude = 55.0, latitude = 26.0 })).Single(u => (int)u["id"] == user_id);
             Assert.InRange((double)listed["distance"], 110.0, 112.5);
             Assert.Equal("ArrivedAtSite", (string)listed["Status"]);
@@ -134,7 +137,10 @@ namespace ZENDAFEN.Tests
             Assert.Equal(2, (int)counts.Single(c => (string)c["CountType"] == "Open")["Value"]);
             Assert.Equal(0, (int)counts.Single(c => (string)c["CountType"] == "Closed")["Value"]);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "GetWorkOrderDashboard", new { })), d => (string)d["status"] == "Created");
-            Assert.Contains(host.Json(host.PostAsAdmin(Data, "GetWorkOrderDashboardMobile", new { })), d => (string)d["month"] == DateTime.Now.ToString("MM-yyyy"));
+            host.NewRequest(site1, department, date_logged: DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), assigned_to_user_ids: "1");
+            JObject mobile = host.Json0(host.PostAsAdmin(Data, "GetWorkOrderDashboardMobile", new { }));
+            Assert.Contains(JArray.Parse((string)mobile["JsonDataTable"]), d => (string)d["month"] == DateTime.Now.ToString("MM-yyyy"));
+            Assert.Contains(JArray.Parse((string)mobile["JsonDataTableExtn"]), d => (string)d["month"] == DateTime.Now.ToString("MM-yyyy"));
 
             // Requests logged in a month of their own: two P1 affecting, one P2 non-affecting pending.
             int[] site = host.Site();
@@ -152,7 +158,7 @@ namespace ZENDAFEN.Tests
             Assert.Equal(2, (int)JArray.Parse((string)byPriority["JsonDataTableExtn"]).Single()["cnt"]);
             Assert.Equal(1, (int)host.Json(host.PostAsAdmin(Data, "GetRequestDashboard", range(ZENDAFENRequestDashboardType.BasedOnSatus))).Single()["cnt"]);
             // The severity view counts P1 and P2 requests that are affecting or power alarms.
-            Assert.Equal(2, host.Json(host.PostAsAdmin(Data, "GetRequestDashboard", range(ZENDAFENRequestDashboardType.BasedOnServity))).Sum(s => (int)s["cnt"]));
+            Assert.Equal(2, (int)host.Json(host.PostAsAdmin(Data, "GetRequestDashboard", range(ZENDAFENRequestDashboardType.BasedOnServity))).Single(s => (string)s["servity"] == "affecting")["cnt"]);
             foreach (int id in requests)
                 host.Json(host.PostAsAdmin(Data, "Delete_Master", new { master_type = ZENDAFENMenuMaster.EtRequest, id }));
         }

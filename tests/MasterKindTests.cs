@@ -59,7 +59,7 @@ namespace ZENDAFEN.Tests
         public void Physical_and_logical_sites_are_saved_edited_and_shown()
         {
             string physical = HostFixture.Unique("PS");
-            Save("SaveUpdate_SitePhysicalMaster", ZENDAFENMenuMaster.MstSitePhysical, true, new { id = 0, Name = physical, Region = "North", Latitude = 25.1, Longitude = 55.2 });
+            Save("SaveUpdate_SitePhysicalMaster", ZENDAFENMenuMaster.MstSitePhysical, true, new { id = 0, Name = physical, Region = "North", Latitude = 25.1, Longitude = 55.2, udf = new { udf_value_1 = "Gate 4" } });
             int physical_id = host.IdOf(ZENDAFENMasterListType.fltSitePhysical, physical);
 
             string logical = HostFixture.Unique("LS");
@@ -73,7 +73,9 @@ namespace ZENDAFEN.Tests
             Assert.Equal(logical, (string)shown["Name"]);
             Assert.Equal("Tower B", (string)shown["Building_Name"]);
             Assert.Equal(physical_id, (int)shown["SitePhysical"]["id"]);
-            Assert.Equal("North", (string)Display("Display_SitePhysicalMaster", ZENDAFENMenuMaster.MstSitePhysical, physical_id)["Region"]);
+            JToken shown_physical = Display("Display_SitePhysicalMaster", ZENDAFENMenuMaster.MstSitePhysical, physical_id);
+            Assert.Equal("North", (string)shown_physical["Region"]);
+            Assert.Equal("Gate 4", (string)shown_physical["udf"]["udf_value_1"]);
             Assert.Single(host.Json(host.PostAsAdmin(Data, "List_Master", new { master_type = ZENDAFENMenuMaster.MstSiteLogical, new_id = id })));
         }
 

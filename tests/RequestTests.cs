@@ -31,19 +31,22 @@ namespace ZENDAFEN.Tests
         {
             int[] site = host.Site();
             int id = host.NewRequest(site, "Water leak", assigned_to_user_ids: "1");
+            string project = HostFixture.Unique("Project");
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_ProjectMaster", new { master_type = ZENDAFENMenuMaster.MstProject, new_mode = true, info = new { id = 0, Name = project } }));
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_Request", new
             {
                 master_type = ZENDAFENMenuMaster.EtRequest,
                 new_mode = false,
-                info = new { id, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, status = new { id = (int)ZENDAFENRequestStatus.Acknowledged }, description = "Water leak, level 2", date_logged = "2026-12-14 10:00:00" }
+                info = new { id, site_physical = new { id = site[0] }, site_logical = new { id = site[1] }, project = new { id = host.IdOf(ZENDAFENMasterListType.fltProject, project) }, status = new { id = (int)ZENDAFENRequestStatus.Acknowledged }, description = "Water leak, level 2", date_logged = "2026-12-14 10:00:00" }
             }));
 
             JToken shown = Display(id);
             Assert.Equal("Water leak, level 2", (string)shown["description"]);
             Assert.Equal("Acknowledged", (string)shown["status"]["name"]);
             Assert.Equal("2026-12-14 10:00:00", (string)shown["date_logged"]);
+            Assert.Equal(project, (string)shown["project"]["name"]);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_Request", new { status = 0 })), r => (int)r["id"] == id);
-            Assert.Contains(host.Json(host.PostAsAdmin(Data, "GetRequestForUser", new { })), r => (int)r["id"] == id);
+            Assert.Contains(host.Json(host.PostAsAdmin(Data, "GetRequestForUser", new { })), r => (int)r["id"] == id && (string)r["project"]["name"] == project);
         }
 
         [Fact]

@@ -60,6 +60,9 @@ namespace ZENDAFEN.Tests
             int[] ids = NewSurveys(site1[1] + "," + site2[1], template_id);
             Assert.Equal(new[] { site1[1], site2[1] }, ids.Select(id => (int)Display(id)["logical_site"]["id"]));
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_SurveyTransactionForUser", new { user_id = 1 })), s => (int)s["id"] == ids[1]);
+            // The surveys of a request whose number is that of a stand-alone survey leave that survey be.
+            host.Json0(host.PostAsAdmin(Data, "SaveUpdate_SurveyTransaction", new { master_type = ZENDAFENMenuMaster.EtRequest, vid = ids[0], info_list = new[] { new { id = 0, logical_site_ids = site1[1].ToString(), user = new { id = 1 }, survey_template = new { id = template_id }, status = ZENDAFENSurveyStatus.Created } } }));
+            Assert.Equal(ids[0], (int)Display(ids[0])["id"]);
 
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", new { info = new { survey_template_id = template_id, document_id = ids[0], document_type = Survey, user_id = 1, json_data = "{\"Temp\":\"21\"}" } }));
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", new { info = new { survey_template_id = template_id, document_id = ids[0], document_type = Survey, user_id = 1, json_data = "{\"Temp\":\"23\"}" } }));
@@ -82,7 +85,7 @@ namespace ZENDAFEN.Tests
             Assert.Equal((int)ZENDAFENSurveyStatus.Closed, (int)closed["status"]);
             Assert.Equal("2026-12-20 12:00:00", (string)closed["date_closed"]);
             Assert.Equal("done", (string)closed["completion_remark"]);
-            Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_Snag", new { status = 0 })), s => (string)s["description"] == snag && (int)s["document_id"] == id);
+            Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_Snag", new { status = 0 })), s => (string)s["description"] == snag && (int)s["document_id"] == id && (string)s["document_type_name"] == "Survey");
         }
 
         [Fact]
@@ -95,6 +98,7 @@ namespace ZENDAFEN.Tests
 
             // A client edits the snag it was shown.
             JObject snag = (JObject)host.Json(host.PostAsAdmin(Data, "Display_Snag", new { id }));
+            Assert.Equal((int)Survey, (int)snag["document_type"]);
             snag["status"] = JObject.FromObject(new { id = (int)ZENDAFENSnagStatus.Assigned, name = "Assigned" });
             snag["assigned_to_user_ids"] = "1";
             snag["sla_minutes"] = 90;

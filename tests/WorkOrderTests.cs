@@ -96,6 +96,7 @@ namespace ZENDAFEN.Tests
             Assert.Equal("2026-12-15 12:00:00", (string)closed["Date_Closed"]);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_WorkOrder", new { status = 1 })), w => (int)w["id"] == id);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_Snag", new { })), s => (int)s["document_id"] == id && (string)s["description"] == "Hinge worn");
+            Assert.Contains(host.Json(host.PostAsAdmin(Data, "Get_SiteHistoryDetail", new { logical_site_id = site[1] })), h => (string)h["GroupDescription"] == "Open Sang" && (string)h["description"] == "Hinge worn");
         }
 
         [Fact]
@@ -129,6 +130,8 @@ namespace ZENDAFEN.Tests
                 Assert.Equal(1, (int)host.Json(host.PostAsAdmin(Data, "Get_UserForWorkOrder", new { workorder_id = id })).Single()["user"]["id"]);
             }
 
+            host.Json0(host.PostAsAdmin(Data, "GetDocumentPrint", new { print_type = ZENDAFENPrintType.WorkOrder, voucher_ids = string.Join(",", ids), copies = 1 }));
+
             host.Json(host.PostAsAdmin(Data, "Delete_MultiWorkOrder", new { workorder_list = ids }));
             Assert.DoesNotContain(host.Json(host.PostAsAdmin(Data, "List_WorkOrder", new { status = 0 })), w => ids.Contains((int)w["id"]));
         }
@@ -138,8 +141,11 @@ namespace ZENDAFEN.Tests
         {
             int[] site1 = host.Site(), site2 = host.Site();
             string name = "FLM " + Guid.NewGuid().ToString("N");
-            JObject saved = host.Json0(host.PostAsAdmin(Data, "SaveUpdate_WorkOrder", new { master_type = ZENDAFENMenuMaster.EtWorkOrderTemplate, new_mode = true, info = new { id = 0, description = name, physical_site_ids = "", frequency = 30, template = new { id = 0, name }, status = new { id = 0 } } }));
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_CommonMaster", new { master_type = ZENDAFENMenuMaster.MstWorkOrderCategory, new_mode = true, info = new { id = 0, name, inactive = false } }));
+            var category = new { id = host.IdOf(ZENDAFENMasterListType.fltWorkOrderCategory, name), name };
+            JObject saved = host.Json0(host.PostAsAdmin(Data, "SaveUpdate_WorkOrder", new { master_type = ZENDAFENMenuMaster.EtWorkOrderTemplate, new_mode = true, info = new { id = 0, description = name, physical_site_ids = "", frequency = 30, template = new { id = 0, name }, category, status = new { id = 0 } } }));
             int template_id = int.Parse((string)saved["IDValue"]);
+            Assert.Equal(name, (string)host.Json(host.PostAsAdmin(Data, "List_WorkOrder", new { status = 2 })).Single(t => (int)t["id"] == template_id)["workorder_category_name"]);
 
             host.Json(host.PostAsAdmin(Data, "AddSiteToFLMTemplate", new { TempOrderID = template_id, LogicalSiteIDList = new[] { site1[1], site2[1] } }));
             host.Json(host.PostAsAdmin(Data, "RemoveSiteToFLMTemplate", new { TempOrderID = template_id, LogicalSiteIDList = new[] { site2[1] } }));
