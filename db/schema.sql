@@ -154,7 +154,6 @@ CREATE TABLE `et_document_users` (
   `vid` int NULL,
   `user_id` int NULL,
   `workunits` decimal(18,4) NULL,
-  `User_PK` int NULL,
   `updated_at` datetime NULL
 );
 

@@ -1024,7 +1024,7 @@ namespace ZENDAFEN
                                                                              " left outer join mst_inv_type on mst_inv_type.id = stc.IMM_Type_FK " +
                                                                              " where stc.vtype = " + (int)ZENDAFENMenuMaster.EtWorkOrder + " and stc.vid in (@0) ");
 
-            m_ListGetSubQuery.Add(GetQuerySubType.PrintDocument_WorkOrderUser, " select u.User_PK, mst_users.name as user_name, u.workunits, mst_users.department_id, mst_departments.name as department_name, " +
+            m_ListGetSubQuery.Add(GetQuerySubType.PrintDocument_WorkOrderUser, " select u.user_id as User_PK, mst_users.name as user_name, u.workunits, mst_users.department_id, mst_departments.name as department_name, " +
                                                                                    " mst_users.subdepartment_id, mst_sub_departments.name as sub_department_name, mst_users.designation_id, mst_designations.name as designation_name, " +
                                                                                    " mst_users.function, mst_users.mobile_no_1, mst_users.mobile_no_2, mst_users.team " +
                                                                                    " from et_document_users u " +
@@ -1111,7 +1111,7 @@ namespace ZENDAFEN
                                                                          " left outer join mst_designations on mst_designations.id = u.designation_id " +
                                                                          " left outer join mst_user_document_rules r on (ifnull(r.department_pk, 0) = ifnull(u.department_id, 0) and ifnull(r.designation_pk, 0) = ifnull(u.designation_id, 0)) " +
                                                                          " left outer join mst_user_document_types on mst_user_document_types.id = r.user_document_type_pk " +
-                                                                         " left outer join et_user_documents doc on doc.id = (select id from et_user_documents where user_pk = u.id and document_type_pk = r.user_document_type_pk) " +
+                                                                         " left outer join et_user_documents doc on doc.id = (select max(id) from et_user_documents where user_pk = u.id and document_type_pk = r.user_document_type_pk) " +
                                                                          " where mst_user_document_types.id is not null " +
                                                                          " And (doc.id is null OR (doc.date_expiry is not null and doc.date_expiry <= now()) ) " +
                                                                          " @0 " +
@@ -1223,7 +1223,7 @@ namespace ZENDAFEN
                                                                     " left outer join mst_site_physical on mst_site_physical.id = mst_site_logical.Site_P_PK " +
                                                                     " left outer join mst_site_owners on mst_site_owners.id = mst_site_physical.Owner_PK " +
                                                                     " where 1 = 1 @0 " +
-                                                                    " and survey.@3 is not null and survey.@3 >= @1 and survey.@3 <= @2 ");
+                                                                    " and ifnull(survey.@3, wo.@5) is not null and ifnull(survey.@3, wo.@5) >= @1 and ifnull(survey.@3, wo.@5) <= @2 ");
 
     #endregion
 
@@ -1235,7 +1235,7 @@ namespace ZENDAFEN
                                                                                                          " group by subcat.name ");
 
 
-            m_ListGetSubQuery.Add(GetQuerySubType.Rpt_DashboardWidget_Request_WeeklyCountWithSLA, " select timestampdiff(week, '2019-03-01', r.date_logged) week_no, count(*) as cnt, " +
+            m_ListGetSubQuery.Add(GetQuerySubType.Rpt_DashboardWidget_Request_WeeklyCountWithSLA, " select timestampdiff(week, @0, r.date_logged) week_no, count(*) as cnt, " +
                                                                                                    " (sum(case when r.completion_minute <= r.sla then 1 else 0 end) / count(*)) * 100 as sla_acheived " +
                                                                                                    " from et_request r " +
                                                                                                    " where r.date_logged >= @0 and r.date_logged <= @1 @2 " +

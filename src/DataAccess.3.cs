@@ -216,7 +216,8 @@ namespace ZENDAFEN
                     {
                         if (item.m_ParamType == ParamTypeML.ReplaceInQuery)
                         {
-                            strQuery = strQuery.Replace("@" + nSeq, ABConvert.ToString(item.m_ParamValue));
+                            // "@1" is replaced where no digit follows it, so "@10" keeps its own place.
+                            strQuery = System.Text.RegularExpressions.Regex.Replace(strQuery, "@" + nSeq + "(?![0-9])", m => ABConvert.ToString(item.m_ParamValue));
                         }
                         nSeq++;
                     }
@@ -282,6 +283,8 @@ namespace ZENDAFEN
 
         internal static string GetQuery(string strCurrentQuery, params QueryParamML[] objParameters)
         {
+            if (objParameters == null)
+                return strCurrentQuery;
             for (int i = objParameters.Length - 1; i >= 0; i--)
             {
                 QueryParamML item = objParameters[i];
@@ -458,7 +461,8 @@ namespace ZENDAFEN
                         {
                             if (item1.m_ParamType == ParamTypeML.ReplaceInQuery)
                             {
-                                strCurrentQuery = strCurrentQuery.Replace("@" + nSeq, ABConvert.ToString(item1.m_ParamValue));
+                                // "@1" is replaced where no digit follows it, so "@10" keeps its own place.
+                                strCurrentQuery = System.Text.RegularExpressions.Regex.Replace(strCurrentQuery, "@" + nSeq + "(?![0-9])", m => ABConvert.ToString(item1.m_ParamValue));
                             }
                             nSeq++;
                         }
@@ -616,9 +620,11 @@ namespace ZENDAFEN
                     return ifAction;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return string.Empty;
+                // Thrown on, so the batch stops and its caller reports the cause.
+                ZENDAFENLogger.LogException(null, System.Reflection.MethodBase.GetCurrentMethod(), ex, strCheckQuery);
+                throw;
             }
         }
         #endregion

@@ -16,9 +16,9 @@ namespace ZENDAFEN
 
         /// <summary>
         /// Returns the generated OTP when the SMS goes out and an empty string otherwise, so
-        /// callers should treat empty as a failed send.
+        /// callers should treat empty as a failed send. Without a message the SMS is the OTP alone.
         /// </summary>
-        internal static string SendOTP(string cell_no, string message = "")
+        internal static string SendOTP(string cell_no, string message = "<OTP>")
         {
             #region SANITIZATION
 
@@ -148,7 +148,8 @@ namespace ZENDAFEN
         {
             // Each channel is tried only when its flag is set. The result is true when at least
             // one of them succeeds.
-            bool sms_sent = send_sms && SendGenericSMS(cell_no, message);
+            // The text is URL-encoded for the gateway's query, as SendOTP does.
+            bool sms_sent = send_sms && SendGenericSMS(cell_no, HttpUtility.UrlEncode(message));
             bool email_sent = send_email && SendGenericEmail(email, subject, message);
 
             return sms_sent || email_sent;
@@ -275,18 +276,12 @@ namespace ZENDAFEN
             jsonobj.mail_subject = mail_detail.strSubject;
             jsonobj.mail_body = mail_detail.strMessage;
             jsonobj.htmlstring = mail_detail.htmlstring;
-            // The markers wrap the already serialized attachment JSON so that it can be unquoted
-            // below and embedded as raw JSON instead of as a string.
-            jsonobj.attachments = "AB_CLASS_START" + ABConvert.ClassToJson(lstAttachmentForEmail) + "AB_CLASS_END";
+            // The attachment JSON is embedded as raw JSON instead of as a string, so the text
+            // values keep their escapes and the relay can parse them.
+            jsonobj.attachments = JToken.Parse(ABConvert.ClassToJson(lstAttachmentForEmail));
             string str = jsonobj.ToString(Formatting.None);
-            // Escaped line breaks are turned into a marker first, so the following removal of
-            // every backslash does not destroy them. They are then restored as \n.
-            str = str.Replace("\\r\\n", "AB_Enter");
-            str = str.Replace("\\n", "AB_Enter");
-            // Removing every backslash also strips escaped quotes and backslashes inside the
-            // values. Text containing a " or \ can therefore produce JSON the relay cannot parse.
-            str = str.Replace("\\", "").Replace("\"AB_CLASS_START", "").Replace("AB_CLASS_END\"", "");
-            str = str.Replace("AB_Enter", "\\n");
+            // Escaped CRLF line breaks are sent as \n.
+            str = str.Replace("\\r\\n", "\\n");
 
             // The relay's response is ignored, and true is returned even when the post fails.
             postData(objZENDAFENGeneralConfigInfo.email_config.mail_server_ip, "SendEmail", str);
@@ -325,9 +320,11 @@ namespace ZENDAFEN
                 objsmtp.Credentials = new NetworkCredential(objZENDAFENGeneralConfigInfo.email_config.email_from, objZENDAFENGeneralConfigInfo.email_config.email_Password);
 
                 MailAddress fromAddress = new MailAddress(objZENDAFENGeneralConfigInfo.email_config.email_from, mail_detail.emailfromDisplayName);
-                MailAddress toAddress = new MailAddress(mail_detail.emailAddressTo);
 
-                mail = new MailMessage(fromAddress, toAddress);
+                // To may be a comma-separated list (see validateEmailID).
+                mail = new MailMessage();
+                mail.From = fromAddress;
+                mail.To.Add(mail_detail.emailAddressTo);
                 mail.Subject = mail_detail.strSubject;
 
 

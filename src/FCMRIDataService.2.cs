@@ -298,8 +298,13 @@ namespace ZENDAFEN
                     retResult = DataAccess.SetData(apiData, lstSetData);
                     #endregion
 
+                    // A new user's first password is the new_user_password setting.
                     if (new_mode)
-                        UpdatePassword(info.Userid, "123456");
+                    {
+                        ABServiceRetObject password_ret = UpdatePassword(info.Userid, System.Configuration.ConfigurationManager.AppSettings["new_user_password"]);
+                        if (password_ret.ReturnCode != APIReturnCode.Ok)
+                            retResult = password_ret;
+                    }
 
                     retResult.IDValue = info.id.ToString();
                     SaveUDF(apiData, master_type, info.id, info.udf);
@@ -747,6 +752,20 @@ namespace ZENDAFEN
                 if (string.IsNullOrWhiteSpace(info.json_data))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, "Invalid Input: json_data");
+                }
+
+                // An attachment is written where its url says, which must lie inside the
+                // attachment root of the general configuration.
+                if (info.lst_attachment != null && info.lst_attachment.Count > 0)
+                {
+                    var gen_config = Display_GeneralConfiguration(apiData);
+                    foreach (var item in info.lst_attachment)
+                    {
+                        if (!string.IsNullOrWhiteSpace(item.url) && (gen_config == null || string.IsNullOrWhiteSpace(gen_config.document_attachment_root) || !IsPathInsideFolder(gen_config.document_attachment_root, item.url)))
+                        {
+                            return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid attachment path");
+                        }
+                    }
                 }
 
 

@@ -192,14 +192,15 @@ namespace ZENDAFEN
                                     ret_val.IDValue = info.id.ToString();
                                     // A vid of 0 means this is the first survey of its group. The
                                     // row's vid is set to its own id so that later calls can pass
-                                    // that id as the vid. The result of this update is not
-                                    // checked.
+                                    // that id as the vid, and the later surveys of this call are
+                                    // saved with it. The result of this update is not checked.
                                     if (vid == 0)
                                     {
                                         //First time record.
                                         DataAccess.SetData(apiData, new List<SetDataInfo>() { new SetDataInfo(DataAccess.SetQuerySubType.ExecuteMisc,
                                             new QueryParamML(ParamTypeML.ReplaceInQuery, "Update et_survey set vid = " + info.id + " where id = " + info.id))
                                         });
+                                        vid = info.id;
                                     }
                                 }
                                 //Document Notes

@@ -598,13 +598,15 @@ namespace ZENDAFEN
                 {
                     ids = ids.Remove(ids.Length - 1);
                     strIdsCondition = strIdsCondition + " and id not in (" + ids + ")";
-
-                    list.Add(new SetDataInfo(DataAccess.SetQuerySubType.Delete_DocumentTask,
-                                                                new QueryParamML(ParamTypeML.Int, vtype.GetHashCode()),
-                                                                new QueryParamML(ParamTypeML.Int, vid),
-                                                                new QueryParamML(ParamTypeML.ReplaceInQuery, strIdsCondition)
-                        ));
                 }
+
+                // The tasks the list no longer holds are deleted; with no stored id in the list,
+                // that is all of them.
+                list.Add(new SetDataInfo(DataAccess.SetQuerySubType.Delete_DocumentTask,
+                                                            new QueryParamML(ParamTypeML.Int, vtype.GetHashCode()),
+                                                            new QueryParamML(ParamTypeML.Int, vid),
+                                                            new QueryParamML(ParamTypeML.ReplaceInQuery, strIdsCondition)
+                    ));
 
                 foreach (ZENDAFENDocumentTask info in info_list)
                 {

@@ -331,7 +331,9 @@ namespace ZENDAFEN
                     list_site_ids = info.physical_site_ids.Split(',');
 
                 // One work order is saved per site. When there are several sites in new mode,
-                // info.id is reset to 0 each time so that each site gets its own insert.
+                // info.id is reset to 0 each time so that each site gets its own insert. When
+                // every site is skipped, nothing is saved and this refusal is the reply.
+                s = new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input: logical_site_ids");
                 foreach (string site_id in list_site_ids)
                 {
                     DateTime Created_Timestamp = (new_mode == true ? DateTime.Now : ABConvert.ToDateTimeFromString(info.Date_Created));

@@ -156,8 +156,9 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
 
                 return out_list;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ZENDAFENLogger.LogException(apiData, System.Reflection.MethodBase.GetCurrentMethod(), ex, ex.Message);
                 return null;
             }
         }

@@ -14,9 +14,10 @@ namespace ZENDAFEN
 
         /// <summary>
         /// Per-user cache of lookup tables, keyed by user id and then by list type. It lives in a
-        /// static field, so it is shared by every call in the process, and it is set to null at the
-        /// start of each import.
+        /// thread-static field, so imports running side by side on other threads do not share it,
+        /// and it is set to null at the start of each import.
         /// </summary>
+        [ThreadStatic]
         static Dictionary<int, Dictionary<ZENDAFENMasterListType, DataTable>> dicSupportData;
       
         #endregion Support Data
@@ -285,8 +286,8 @@ namespace ZENDAFEN
                                 info.id = 0;
                                 info.name = c.name;
                                 // Only "YES", in any letter case, sets the strict work-order list
-                                // flag.
-                                info.strict_wo_list = c.strict_wo_list.ToUpper() == "YES" ? true : false;
+                                // flag; a blank or missing cell leaves it off.
+                                info.strict_wo_list = ABConvert.ToString(c.strict_wo_list).ToUpper() == "YES" ? true : false;
                                 info.inactive = false;
                                 retObj = FCMRIDataService.SaveUpdate_DepartmentMaster(apiData, master_type, true, info);
                                 if (retObj == null || retObj.ReturnCode != APIReturnCode.Ok)
@@ -327,8 +328,8 @@ namespace ZENDAFEN
                                 info.id = 0;
                                 info.name = c.name;
                                 // Only "YES", in any letter case, sets the strict work-order list
-                                // flag.
-                                info.strict_wo_list = c.strict_wo_list.ToUpper() == "YES" ? true : false;
+                                // flag; a blank or missing cell leaves it off.
+                                info.strict_wo_list = ABConvert.ToString(c.strict_wo_list).ToUpper() == "YES" ? true : false;
                                 info.inactive = false;
                                 retObj = FCMRIDataService.SaveUpdate_SubDepartmentMaster(apiData, master_type, true, info);
                                 if (retObj == null || retObj.ReturnCode != APIReturnCode.Ok)
@@ -459,7 +460,7 @@ namespace ZENDAFEN
                                 ZENDAFENProjectDeliverablesMasterInfo info = new ZENDAFENProjectDeliverablesMasterInfo();
                                 info.id = 0;
                                 info.Name = c.name;
-                                info.Projects.id = GetID(apiData, ZENDAFENMasterListType.fltProjectDeliverables, c.project_name);
+                                info.Projects.id = GetID(apiData, ZENDAFENMasterListType.fltProject, c.project_name);
                                 info.Unit_Of_Deliverable.id = GetID(apiData, ZENDAFENMasterListType.fltUnitDeliverable, c.unit_name);
                                 info.Rate = ABConvert.ToDouble(c.rate);
                                 info.Site.id = GetID(apiData, ZENDAFENMasterListType.fltSitePhysical, c.site_name);
@@ -978,8 +979,13 @@ namespace ZENDAFEN
                                 info.id = 0;
                                 info.name = c.name;
                                 // The task type cell must hold the enum member name. A blank cell
-                                // maps to 0.
-                                info.type = (ZENDAFENWorkorderTaskType)GetComboValue(c.type, typeof(ZENDAFENWorkorderTaskType));
+                                // maps to 0, and any other name fails the row.
+                                try { info.type = (ZENDAFENWorkorderTaskType)GetComboValue(c.type, typeof(ZENDAFENWorkorderTaskType)); }
+                                catch (ArgumentException)
+                                {
+                                    ZENDAFENUtility.AddInFail(dtFail, i, c.name, "Invalid type: " + c.type);
+                                    continue;
+                                }
                                 info.response_text = c.response_text;
                                 info.response_selection = c.response_selection;
                                 info.code = c.code;

@@ -588,6 +588,8 @@ namespace ZENDAFEN
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, dtColumn));
 
                             lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, surveyTemplateFields));
+                            // The same date of a work order; it keeps its approval in date_approved.
+                            lstParam.Add(new QueryParamML(ParamTypeML.ReplaceInQuery, dtColumn == "approval_datetime" ? "date_approved" : dtColumn));
 
                             lstColumns.Add(new ZENDAFENReportColumn(ZENDAFENReportGridColumnType.String, "document_type", "Document Type", 100, false, 0));
                             lstColumns.Add(new ZENDAFENReportColumn(ZENDAFENReportGridColumnType.String, "document_no", "Document No", 100, false, 0));

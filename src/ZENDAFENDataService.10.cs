@@ -284,9 +284,11 @@ namespace ZENDAFEN
                                     ));
                             }
                         }
-                        // The result of this batch is not checked; the reply still reflects only
-                        // the main update.
-                        DataAccess.SetData(api_ext_data, sp_list);
+                        // A failure of this batch is the reply; otherwise the reply is the main
+                        // update's.
+                        ABServiceRetObject users_ret_obj = DataAccess.SetData(api_ext_data, sp_list);
+                        if (users_ret_obj.ReturnCode != APIReturnCode.Ok)
+                            return users_ret_obj;
                     }
                 }
                 return service_ret_obj;
@@ -300,8 +302,10 @@ namespace ZENDAFEN
         //------------------------------------------------------------------------------------------------------------------------
         public ABServiceRetObject Update_SnagStatus(ZENDAFENUpdateSnagStatusInput info)
         {
-            // Unlike Update_Snag, a null info is not checked here and would fail in the switch
-            // outside the try block.
+            // As in Update_Snag, a null body is rejected before the switch below reads it.
+            if (info == null)
+                return new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData: info");
+
             ABServiceRetObject service_ret_obj = new ABServiceRetObject(APIReturnCode.Error, "Error");
 
             // work on closure state

@@ -230,26 +230,38 @@ namespace ZENDAFEN
                 DataSet ds_attch = DataAccess.GetData(extdata, DataAccess.GetQuerySubType.List_DocumentAttachment, out error,
                                                       new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtRequest.GetHashCode()),
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, " And document_id In ("+ids+") "));
+                if (!string.IsNullOrWhiteSpace(error))
+                    return new ABServiceRetObject(APIReturnCode.Error, error);
                 //stc
                 DataSet ds_stc = DataAccess.GetData(extdata, DataAccess.GetQuerySubType.Display_DocumentSTC, out error,
                                                       new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtRequest.GetHashCode()),
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, " And stc.vid In (" + ids + ") "));
+                if (!string.IsNullOrWhiteSpace(error))
+                    return new ABServiceRetObject(APIReturnCode.Error, error);
                 //document asset
                 DataSet ds_doc_asset = DataAccess.GetData(extdata, DataAccess.GetQuerySubType.Display_DocumentAsset, out error,
                                                       new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtRequest.GetHashCode()),
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, " And ast.vid In (" + ids + ") "));
+                if (!string.IsNullOrWhiteSpace(error))
+                    return new ABServiceRetObject(APIReturnCode.Error, error);
                 //document task
                 DataSet ds_doc_task = DataAccess.GetData(extdata, DataAccess.GetQuerySubType.Display_DocumentTask, out error,
                                                       new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtRequest.GetHashCode()),
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, " And t.vid In (" + ids + ") "));
+                if (!string.IsNullOrWhiteSpace(error))
+                    return new ABServiceRetObject(APIReturnCode.Error, error);
                 //survey
                 DataSet ds_survey = DataAccess.GetData(extdata, DataAccess.GetQuerySubType.Display_SurveyTransaction, out error,
                                                       new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtRequest.GetHashCode()),
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, " And s.vid In (" + ids + ") "));
+                if (!string.IsNullOrWhiteSpace(error))
+                    return new ABServiceRetObject(APIReturnCode.Error, error);
                 //notes
                 DataSet ds_notes = DataAccess.GetData(extdata, DataAccess.GetQuerySubType.Display_DocumentNotes, out error,
                                                       new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtRequest.GetHashCode()),
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, " And vid In (" + ids + ") "));
+                if (!string.IsNullOrWhiteSpace(error))
+                    return new ABServiceRetObject(APIReturnCode.Error, error);
                 List<ZENDAFENRequestInfo> list = new List<ZENDAFENRequestInfo>();
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
@@ -621,8 +633,7 @@ namespace ZENDAFEN
                     setdata.Clear();
 
                     // Tasks and STC rows are copied from the source work order in a second batch.
-                    // The returned retobj is the header insert's result, and the outcome of this
-                    // batch does not change it.
+                    // The returned retobj is the header insert's result unless this batch fails.
                     setdata.Add(new SetDataInfo(DataAccess.SetQuerySubType.WorkOrderSaveAsTemplateTask,
                                         new QueryParamML(ParamTypeML.Int, workorder_id),
                                         new QueryParamML(ParamTypeML.Int, template_id),
@@ -633,7 +644,9 @@ namespace ZENDAFEN
                                         new QueryParamML(ParamTypeML.Int, template_id),
                                         new QueryParamML(ParamTypeML.DateTime, DateTime.Now),
                                         new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtWorkOrder.GetHashCode())));
-                    DataAccess.SetData(extdata, setdata);
+                    ABServiceRetObject copy_ret = DataAccess.SetData(extdata, setdata);
+                    if (copy_ret.ReturnCode != APIReturnCode.Ok)
+                        retobj = copy_ret;
                 }
 
                 return retobj;

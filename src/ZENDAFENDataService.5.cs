@@ -284,7 +284,7 @@ namespace ZENDAFEN {
         {
             ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
             try {
-                if (login_id == null) { login_id = "demo_user"; }
+                if (login_id == null) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input : login_id"); }
 
                 string RetError = string.Empty;
                 DataSet ds = DataAccess.GetData(null, 

@@ -35,6 +35,7 @@ namespace ZENDAFEN
 
                 DataSet ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                       new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -48,6 +49,7 @@ namespace ZENDAFEN
                         + @" Group By date_format(Date_Created, '%m-%Y') ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -60,6 +62,7 @@ namespace ZENDAFEN
                         + @") Group By WO_Category ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn2 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -73,6 +76,7 @@ namespace ZENDAFEN
                         + @") Group By mst_sub_departments.name ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn6 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -86,6 +90,7 @@ namespace ZENDAFEN
                         + @") Group By mst_departments.name ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn3 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -102,6 +107,7 @@ namespace ZENDAFEN
                         " Limit 10 ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn4 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -118,6 +124,7 @@ namespace ZENDAFEN
                         + @", " + ZENDAFENWorkOrderStatus.Rejected.GetHashCode() + @")";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn5 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -150,7 +157,8 @@ namespace ZENDAFEN
 
                 Query = @" select date_format(Date_Created, '%m-%Y') as month, count(*) as TotalCreated, " +
                           @" (select count(*) from et_work_order wo_close " +
-                          @" where wo_close.vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + " and wo_close.date_closed is not null and month(wo_close.date_closed) = month(et_work_order.Date_Created) and year(wo_close.date_closed) = year(et_work_order.Date_Created)) as TotalClosed " +
+                          @" where wo_close.vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + " and wo_close.date_closed is not null and month(wo_close.date_closed) = month(et_work_order.Date_Created) and year(wo_close.date_closed) = year(et_work_order.Date_Created)" +
+                          @" and wo_close.id in (Select vid From et_document_users where vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + " and User_id = " + extn.user_id + ")) as TotalClosed " +
                           @" from et_work_order " +
                           @" where vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() +
                           @" and et_work_order.id in (Select vid From et_document_users where vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + " and User_id = " + extn.user_id + ")"
@@ -158,19 +166,22 @@ namespace ZENDAFEN
                           + @" Group By date_format(Date_Created, '%m-%Y') ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
                 }
                 Query = @" select date_format(date_logged, '%m-%Y') as month, count(*) as TotalCreated, " +
                         @" (select count(*) from et_request req_close " +
-                        @" where req_close.date_closed is not null and month(req_close.date_closed) = month(et_request.date_logged) and year(req_close.date_closed) = year(et_request.date_logged)) as TotalClosed " +
+                        @" where req_close.date_closed is not null and month(req_close.date_closed) = month(et_request.date_logged) and year(req_close.date_closed) = year(et_request.date_logged)" +
+                        @" and req_close.id in (Select vid From et_document_users where vtype = " + ZENDAFENMenuMaster.EtRequest.GetHashCode() + " and User_id = " + extn.user_id + ")) as TotalClosed " +
                         @" from et_request " +
                         @" where et_request.id in (Select vid From et_document_users where vtype = " + ZENDAFENMenuMaster.EtRequest.GetHashCode() + " and User_id = " + extn.user_id + ")"
                         + @" And date_logged >= date_add(Now(), interval - 6 month) "
                         + @" Group By date_format(date_logged, '%m-%Y') ";
                 ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                      new QueryParamML(ParamTypeML.ReplaceInQuery, Query));
+                if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                 if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                 {
                     retobj.JsonDataTableExtn = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -216,6 +227,7 @@ namespace ZENDAFEN
                                 @" order by priority ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -246,6 +258,7 @@ namespace ZENDAFEN
                                 @" order by priority ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTableExtn = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -264,6 +277,7 @@ namespace ZENDAFEN
                               @" order by priority ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTableExtn2 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -280,6 +294,7 @@ namespace ZENDAFEN
                             @" order by priority, category ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                             new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTableExtn3 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -297,6 +312,7 @@ namespace ZENDAFEN
                             @" order by req_type ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                             new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTableExtn4 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -314,6 +330,7 @@ namespace ZENDAFEN
                             @" order by req_type ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                             new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTableExtn5 = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -330,6 +347,7 @@ namespace ZENDAFEN
                                 @" order by description_type ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -349,6 +367,7 @@ namespace ZENDAFEN
                               @" order by description_type ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
@@ -364,6 +383,7 @@ namespace ZENDAFEN
                                 @" order by description_type ";
                         ds = DataAccess.GetData(extn, DataAccess.GetQuerySubType.GetMisc, out ResultMessage,
                                                              new QueryParamML(ParamTypeML.ReplaceInQuery, Query), new QueryParamML(ParamTypeML.DateTime, from_date), new QueryParamML(ParamTypeML.DateTime, to_date));
+                        if (!String.IsNullOrWhiteSpace(ResultMessage)) return new ABServiceRetObject(APIReturnCode.Error, ResultMessage);
                         if (!ZENDAFENValidateData.IsNotValidDataSet(ds))
                         {
                             retobj.JsonDataTableExtn = ABConvert.DataTableToJSon(ds.Tables[0]);

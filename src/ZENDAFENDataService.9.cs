@@ -136,6 +136,8 @@ namespace ZENDAFEN
                 }
 
                 string err = string.Empty;
+                // GetData runs on the read connection, whose account may only read, so the
+                // caller's query can read but not change data.
                 DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetMisc, out err,
                     new QueryParamML(ParamTypeML.ReplaceInQuery, query));
 
@@ -473,7 +475,7 @@ namespace ZENDAFEN
                 }
 
                 DateTime dt0 = DateTime.Now;
-                string dir_name = "ZENDAFEN_ZIP_" + dt0.Year + dt0.Month.ToString("D2") + dt0.Day.ToString("D2") + dt0.Hour.ToString("D2") + dt0.Minute.ToString("D2") + dt0.Second.ToString("D2");
+                string dir_name = "ZENDAFEN_ZIP_" + dt0.Year + dt0.Month.ToString("D2") + dt0.Day.ToString("D2") + dt0.Hour.ToString("D2") + dt0.Minute.ToString("D2") + dt0.Second.ToString("D2") + "_" + Guid.NewGuid().ToString("N");
                 string dir_path = ZENDAFENUtility.GetServiceExecutionDirectory(ZENDAFENFilePath.Temp) + "\\" + dir_name;
 
                 if (Directory.Exists(dir_path))
@@ -490,13 +492,18 @@ namespace ZENDAFEN
 
                 foreach (DataRow dr in dt.Tables[0].Rows)
                 {
-                    File.Copy((ABConvert.ToString(dr["dir_path"])), dir_path + "\\" + ABConvert.ToString(dr["file_name"]));
+                    // A second file of the same name goes in with its row number in front.
+                    string file_path = dir_path + "\\" + ABConvert.ToString(dr["file_name"]);
+                    if (File.Exists(file_path)) { file_path = dir_path + "\\" + (dt.Tables[0].Rows.IndexOf(dr) + 1) + "_" + ABConvert.ToString(dr["file_name"]); }
+                    File.Copy((ABConvert.ToString(dr["dir_path"])), file_path);
                 }
 
                 ZipFile.CreateFromDirectory(dir_path, dir_path + ".zip");
 
                 bool flag;
                 serRet.DocumentFile = ABConvert.FileToByteArray(dir_path + ".zip", ABConvert.MaxArrayLength, out flag);
+                Directory.Delete(dir_path, true);
+                File.Delete(dir_path + ".zip");
                 serRet.ReturnCode = APIReturnCode.Ok;
                 serRet.Message = "";
 
@@ -601,26 +608,50 @@ namespace ZENDAFEN
                 DataSet dAttachment = DataAccess.GetData(exd, DataAccess.GetQuerySubType.List_DocumentAttachment, out err,
                     new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSnag.GetHashCode()),
                     new QueryParamML(ParamTypeML.ReplaceInQuery, " And document_id In (" + snagIdsIn + ") "));
+                if (!string.IsNullOrWhiteSpace(err))
+                {
+                    return new ABServiceRetObject(APIReturnCode.Error, err);
+                }
 
                 DataSet dSTC = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_DocumentSTC, out err,
                     new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSnag.GetHashCode()),
                     new QueryParamML(ParamTypeML.ReplaceInQuery, " And stc.vid In (" + snagIdsIn + ") "));
+                if (!string.IsNullOrWhiteSpace(err))
+                {
+                    return new ABServiceRetObject(APIReturnCode.Error, err);
+                }
 
                 DataSet dAsset = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_DocumentAsset, out err,
                      new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSnag.GetHashCode()),
                      new QueryParamML(ParamTypeML.ReplaceInQuery, " And ast.vid In (" + snagIdsIn + ") "));
+                if (!string.IsNullOrWhiteSpace(err))
+                {
+                    return new ABServiceRetObject(APIReturnCode.Error, err);
+                }
 
                 DataSet dTask = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_DocumentTask, out err,
                      new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSnag.GetHashCode()),
                      new QueryParamML(ParamTypeML.ReplaceInQuery, " And t.vid In (" + snagIdsIn + ") "));
+                if (!string.IsNullOrWhiteSpace(err))
+                {
+                    return new ABServiceRetObject(APIReturnCode.Error, err);
+                }
 
                 DataSet dSurvey = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyTransaction, out err,
                      new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSnag.GetHashCode()),
                      new QueryParamML(ParamTypeML.ReplaceInQuery, " And s.vid In (" + snagIdsIn + ") "));
+                if (!string.IsNullOrWhiteSpace(err))
+                {
+                    return new ABServiceRetObject(APIReturnCode.Error, err);
+                }
 
                 DataSet dNotes = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_DocumentNotes, out err,
                      new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSnag.GetHashCode()),
                      new QueryParamML(ParamTypeML.ReplaceInQuery, " And vid In (" + snagIdsIn + ") "));
+                if (!string.IsNullOrWhiteSpace(err))
+                {
+                    return new ABServiceRetObject(APIReturnCode.Error, err);
+                }
 
                 List<ZENDAFENSnagInfo> infoList = new List<ZENDAFENSnagInfo>();
                 foreach (DataRow dr in dt.Tables[0].Rows)

@@ -235,10 +235,10 @@ namespace ZENDAFEN
                                 , new QueryParamML(ParamTypeML.ReplaceInQuery, subquery));
                             // The full logical-site list is fetched only when listing all physical
                             // sites. It is returned in JsonDataTableExtn, and it is not filtered
-                            // by owner rights.
-                            if (new_id == 0)
+                            // by owner rights. It runs only when the query above succeeded, as it
+                            // writes to the same error_msg.
+                            if (new_id == 0 && String.IsNullOrWhiteSpace(error_msg))
                             {
-                                // This call writes to the same error_msg as the query above it.
                                 ds1 = DataAccess.GetData(apiExtnData, DataAccess.GetQuerySubType.List_SiteLogical, out error_msg
                                     , new QueryParamML(ParamTypeML.ReplaceInQuery, ""));
                             }

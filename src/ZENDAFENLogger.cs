@@ -62,7 +62,6 @@ namespace ZENDAFEN
             if (messageType == MessageType.Query)
                 logFilePath = ZENDAFENUtility.GetServiceExecutionDirectory(ZENDAFENFilePath.ServiceLog) + "\\QueryLogFilePath" + dateTime.ToString("ddMMyyyyHH") + ".txt";
 
-            // Query has no case below, so query lines carry an empty type field.
             string messageTypeString = "";
             switch (messageType)
             {
@@ -81,13 +80,17 @@ namespace ZENDAFEN
                         messageTypeString = "Info";
                         break;
                     }
+                case MessageType.Query:
+                    {
+                        messageTypeString = "Query";
+                        break;
+                    }
             }
 
 
             // The fields are time, type, exception message, Type.Method, developer id and message,
-            // joined by " ## ". The developer id is always empty here, and hh is the 12-hour clock
-            // with no AM/PM field.
-            string logLine = string.Format("{0} ## {1} ## {2} ## {3} ## {4} ## {5}", dateTime.ToString("dd-MM-yyyy hh:mm:ss"), messageTypeString, (ex == null ? string.Empty : ex.Message), logger, developerID, message);
+            // joined by " ## ". The developer id is always empty here, and HH is the 24-hour clock.
+            string logLine = string.Format("{0} ## {1} ## {2} ## {3} ## {4} ## {5}", dateTime.ToString("dd-MM-yyyy HH:mm:ss"), messageTypeString, (ex == null ? string.Empty : ex.Message), logger, developerID, message);
 
             // String literals are interned, so every lock on this same text in the process shares
             // one monitor. This serializes appends from concurrent pool threads.

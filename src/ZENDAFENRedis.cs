@@ -18,9 +18,12 @@ namespace ZENDAFEN
         {
             static Lazy<ConnectionMultiplexer> lazyConnection = new Lazy<ConnectionMultiplexer>(() =>
             {
+                // With AbortOnConnectFail off, a server that is down at the first request is
+                // connected to in the background once it is up, instead of failing for good.
                 var config = new ConfigurationOptions
                 {
                     ConnectTimeout = 1000,
+                    AbortOnConnectFail = false,
                     EndPoints =
                 {
                     {"localhost"}

@@ -679,11 +679,11 @@ namespace ZENDAFEN
                 // object.
                 obj_ret = FCMRIReportService.GetReportData(report_type, new ZENDAFENReportFilter(), true);
 
-                // A null or non-Ok result from GetReportData is returned as Ok with an empty
-                // message and no columns.
+                // A non-Ok result from GetReportData is returned as it is, and a null one as an
+                // error.
                 if (obj_ret == null || obj_ret.ReturnCode != APIReturnCode.Ok)
                 {
-                    return new ABServiceRetObject(APIReturnCode.Ok, "");
+                    return obj_ret ?? new ABServiceRetObject(APIReturnCode.Error, "Error");
                 }
 
                 // The layout arrives in JsonDataTableExtn and is moved into JsonDataTable. The

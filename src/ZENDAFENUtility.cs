@@ -14,8 +14,7 @@ namespace ZENDAFEN
     {
         /// <summary>
         /// Sets the current thread to en-US with month-first dates, so dates formatted or parsed on
-        /// this thread use MM/dd/yyyy. The short time pattern is 12-hour, while the long and full
-        /// patterns are 24-hour.
+        /// this thread use MM/dd/yyyy. The short, long and full time patterns are 24-hour.
         /// </summary>
         internal static void SetThreadCulture()
         {
@@ -23,7 +22,7 @@ namespace ZENDAFEN
             System.Globalization.DateTimeFormatInfo info = new System.Globalization.DateTimeFormatInfo();
             info.DateSeparator = "/";
             info.ShortDatePattern = "MM/dd/yyyy";
-            info.ShortTimePattern = "hh:mm";
+            info.ShortTimePattern = "HH:mm";
             info.LongTimePattern = "HH:mm:ss";
             info.FullDateTimePattern = "MM/dd/yyyy HH:mm:ss";
 

@@ -285,9 +285,9 @@ namespace ZENDAFEN
         }
     }
     /// <summary>
-    /// Checklist step within a document. The constructor creates type and approval_info, but
-    /// SetDefaultValuesAndCleanData does not restore them, so on a received task either can still
-    /// be null.
+    /// Checklist step within a document. The constructor creates type and approval_info.
+    /// SetDefaultValuesAndCleanData restores type but not approval_info, so on a received task
+    /// approval_info can still be null.
     /// </summary>
     [DataContract]
     public class ZENDAFENDocumentTask : ICMRIAPIClasses
@@ -327,6 +327,10 @@ namespace ZENDAFEN
         }
         public void SetDefaultValuesAndCleanData()
         {
+            if (type == null)
+            {
+                type = new IDName();
+            }
             if (completed_user == null)
             {
                 completed_user = new IDName();

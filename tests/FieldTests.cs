@@ -142,6 +142,22 @@ namespace ZENDAFEN.Tests
             Assert.Contains(JArray.Parse((string)mobile["JsonDataTable"]), d => (string)d["month"] == DateTime.Now.ToString("MM-yyyy"));
             Assert.Contains(JArray.Parse((string)mobile["JsonDataTableExtn"]), d => (string)d["month"] == DateTime.Now.ToString("MM-yyyy"));
 
+            // Another user's mobile dashboard closes only what is assigned to that user: someone
+            // else's work order and request closed this month are not counted.
+            string login = HostFixture.Unique("m"), now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            int user = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Mobile User", Userid = login } }))["IDValue"]);
+            host.Json0(host.PostAsAdmin(Data, "SaveUpdate_WorkOrder", new { master_type = ZENDAFENMenuMaster.EtWorkOrder, new_mode = true, info = new { id = 0, logical_site_ids = site1[1].ToString(), description = login, status = new { id = 0 }, UserList = new[] { new { user = new { id = user, name = "Mobile User" }, workunits = 1.0 } } } }));
+            host.NewRequest(site1, login, date_logged: now, assigned_to_user_ids: user.ToString());
+            int other_order = (int)((JArray)host.Json(host.PostAsAdmin(Data, "List_WorkOrder", new { status = 0 }))).First(w => (string)w["description"] == department)["id"];
+            foreach (ZENDAFENWorkOrderStatus status in new[] { ZENDAFENWorkOrderStatus.Confirmed, ZENDAFENWorkOrderStatus.Closed })
+                host.Json(host.PostAsAdmin(Data, "UpdateWorkorderStatus", new { workorder_id = other_order, status = new { id = (int)status, name = status.ToString() }, closure_type = ZENDAFENClosureType.ClosedAndResolved, time_stamp = now, status_id = 0, status_remark = "" }));
+            int other_request = host.NewRequest(site1, department, date_logged: now);
+            host.Json(host.PostAsAdmin(Data, "UpdateRequestStatus", new { info = new { request_id = other_request, status = ZENDAFENRequestStatus.Closed, closure_type = ZENDAFENClosureType.ClosedAndResolved, time_stamp = now, status_id = 0, status_remark = "" } }));
+            host.Json(host.Post(Data, "LoginUser", new { login_id = login, password = "123456" }, login, "123456"));
+            JObject own = host.Json0(host.Post(Data, "GetWorkOrderDashboardMobile", new { }, login, "123456", user));
+            Assert.Equal(0, (int)JArray.Parse((string)own["JsonDataTable"]).Single()["TotalClosed"]);
+            Assert.Equal(0, (int)JArray.Parse((string)own["JsonDataTableExtn"]).Single()["TotalClosed"]);
+
             // Requests logged in a month of their own: two P1 affecting, one P2 non-affecting pending.
             int[] site = host.Site();
             const int year = 2199;

@@ -48,6 +48,23 @@ namespace ZENDAFEN.Tests
         }
 
         [Fact]
+        public void Departments_deliverables_and_tasks_are_imported_and_a_bad_task_type_fails_its_row_alone()
+        {
+            string department = HostFixture.Unique("Imported Dept");
+            Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstUserDepartment, new[] { new { name = department } })["Message"]);
+            Assert.True(host.IdOf(ZENDAFENMasterListType.fltDepartment, department) > 0);
+
+            string project = HostFixture.Unique("Imported Project"), deliverable = HostFixture.Unique("Imported PD");
+            host.Json0(host.PostAsAdmin("ZENDAFENDataService", "SaveUpdate_ProjectMaster", new { master_type = ZENDAFENMenuMaster.MstProject, new_mode = true, info = new { id = 0, Name = project } }));
+            Assert.Equal("Import Result: Success 1", (string)ImportMaster(ZENDAFENMenuMaster.MstProjectDeliverables, new[] { new { name = deliverable, project_name = project } })["Message"]);
+            Assert.Equal(host.IdOf(ZENDAFENMasterListType.fltProject, project), Convert.ToInt32(host.Scalar("select Projects_FK from mst_project_deliverables where name = '" + deliverable + "'")));
+
+            JObject tasks = ImportMaster(ZENDAFENMenuMaster.MstWorkOrderTask, new[] { new { name = HostFixture.Unique("Imported Task"), type = "Reading" }, new { name = HostFixture.Unique("Imported Task"), type = "reading" } });
+            Assert.Equal("Import Result: Success 1 Failed 1", (string)tasks["Message"]);
+            Assert.Equal("2", (string)JArray.Parse((string)tasks["JsonDataTable"]).Single()["Seq"]);
+        }
+
+        [Fact]
         public void An_import_is_refused_whole_when_its_JSON_does_not_parse_has_no_rows_or_lacks_the_key_column()
         {
             Assert.Equal("Invalid excel format", (string)ImportMaster(ZENDAFENMenuMaster.MstRequestType, "not json")["Message"]);
@@ -85,8 +102,8 @@ namespace ZENDAFEN.Tests
         [Fact]
         public void An_exception_that_leaves_an_operation_is_answered_as_an_error_and_the_host_goes_on()
         {
-            // The department import reads strict_wo_list from every row; a row without it throws.
-            using (var reply = host.PostRaw(Import, "Import_Master", new { master_type = ZENDAFENMenuMaster.MstUserDepartment, format = "", json_data = "[{\"name\":\"x\"}]" }, "admin", "admin", 1))
+            // The department import reads the name of its first row; a null row throws.
+            using (var reply = host.PostRaw(Import, "Import_Master", new { master_type = ZENDAFENMenuMaster.MstUserDepartment, format = "", json_data = "[null]" }, "admin", "admin", 1))
             {
                 Assert.Equal(System.Net.HttpStatusCode.InternalServerError, reply.StatusCode);
                 Assert.Equal((int)APIReturnCode.Error, (int)JObject.Parse(reply.Content.ReadAsStringAsync().Result)["ReturnCode"]);

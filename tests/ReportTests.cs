@@ -77,6 +77,10 @@ namespace ZENDAFEN.Tests
             JToken row = JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_SurveyRegister, filter)["JsonDataTable"]).Single();
             Assert.Equal(survey, (int)row["document_no"]);
             Assert.Equal("\"21\"", (string)row["RoomTemp"]);
+            // Values kept for a work order are listed beside those of the survey.
+            int order = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_WorkOrder", new { master_type = ZENDAFENMenuMaster.EtWorkOrder, new_mode = true, info = new { id = 0, logical_site_ids = site[1].ToString(), description, status = new { id = 0 } } }))["IDValue"]);
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", new { info = new { survey_template_id = template_id, document_id = order, document_type = ZENDAFENMenuMaster.EtWorkOrder, user_id = 1, json_data = "{\"RoomTemp\":\"19\"}" } }));
+            Assert.Contains(JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_SurveyRegister, filter)["JsonDataTable"]), r => (string)r["document_type"] == "Work Order" && (string)r["RoomTemp"] == "\"19\"");
 
             // Without a template the register lists the documents alone.
             filter["survey_template"]["value"] = "";
@@ -84,6 +88,38 @@ namespace ZENDAFEN.Tests
             // A period of one day holds the whole of that day.
             filter["period_from"]["value"] = filter["period_to"]["value"] = "2026-06-01";
             Assert.Contains(JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_SurveyRegister, filter)["JsonDataTable"]), r => (int)r["document_no"] == survey);
+        }
+
+        [Fact]
+        public void The_pending_document_register_goes_by_a_users_latest_document()
+        {
+            string department = "Dept " + Guid.NewGuid().ToString("N"), type = "Permit " + Guid.NewGuid().ToString("N");
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_DepartmentMaster", new { master_type = ZENDAFENMenuMaster.MstUserDepartment, new_mode = true, info = new { id = 0, name = department } }));
+            int department_id = host.IdOf(ZENDAFENMasterListType.fltDepartment, department);
+            host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserDocumentTypeMaster", new { master_type = ZENDAFENMenuMaster.MstUserDocumentType, new_mode = true, info = new { id = 0, name = type } }));
+            int type_id = host.IdOf(ZENDAFENMasterListType.fltUserDocumentType, type);
+            host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserDocumentRuleMaster", new { master_type = ZENDAFENMenuMaster.MstUserDocumentRule, new_mode = true, info = new { id = 0, name = type, department = new { id = department_id }, user_document_type = new { id = type_id } } }));
+            int user = int.Parse((string)host.Json0(host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Permit Holder", Userid = HostFixture.Unique("p"), department = new { id = department_id, name = department } } }))["IDValue"]);
+            JObject filter = Filter(ZENDAFENMenuMaster.Rpt_UserPendingDocument);
+            filter["department"]["value"] = department_id.ToString();
+            object document(string date_expiry) => new { master_type = ZENDAFENMenuMaster.EtUserDocument, new_mode = true, info = new { id = 0, user = new { id = user }, document_type = new { id = type_id }, date_issued = "2019-01-01", date_expiry } };
+
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_UserDocument", document("2020-01-01")));
+            Assert.Equal(user, (int)JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_UserPendingDocument, filter)["JsonDataTable"]).Single()["id"]);
+            // The renewal is the document that counts.
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_UserDocument", document("2099-01-01")));
+            Assert.Null((string)Data_(ZENDAFENMenuMaster.Rpt_UserPendingDocument, filter)["JsonDataTable"]);
+        }
+
+        [Fact]
+        public void The_weekly_request_widget_numbers_the_weeks_of_its_period()
+        {
+            host.NewRequest(host.Site(), "Weekly", date_logged: "2198-07-09 10:00:00");
+            JObject filter = Filter(ZENDAFENMenuMaster.Rpt_DashboardWidget_Request_WeeklyCountWithSLA);
+            filter["period_from"]["value"] = "2198-07-01";
+            filter["period_to"]["value"] = "2198-07-31";
+            filter["cmb_misc1"]["value"] = "No";
+            Assert.Equal(1, (int)JArray.Parse((string)Data_(ZENDAFENMenuMaster.Rpt_DashboardWidget_Request_WeeklyCountWithSLA, filter)["JsonDataTable"]).Single()["week_no"]);
         }
 
         [Fact]
@@ -103,6 +139,8 @@ namespace ZENDAFEN.Tests
             Assert.Equal(new[] { "Name", "State" }, columns.Select(c => (string)c["caption"]));
             Assert.Equal(new[] { false, true }, columns.Select(c => (bool)c["total_required"]));
             Assert.Equal(120, (int)columns[0]["width"]);
+            // Columns of what is no report are refused, not answered empty.
+            Assert.NotEqual((int)APIReturnCode.Ok, (int)host.PostAsAdmin(Report, "GetReportColumn", new { report_type = ZENDAFENMenuMaster.EtRequest, view_id = 0 })["ReturnCode"]);
 
             host.Json(host.PostAsAdmin(Report, "SetAsDefaultView", new { report_type, view_id }));
             JArray views = (JArray)host.Json(host.PostAsAdmin(Report, "GetReportViewList", new { report_type }));

@@ -130,7 +130,7 @@ namespace ZENDAFEN.Tests
             host.UseLocalMessaging();
             string email = HostFixture.Unique("tech") + "@example.com";
             string mobile = "05" + new Random().Next(10000000, 99999999);
-            JObject user = host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Tech A", Userid = HostFixture.Unique("t"), mobile_no_1 = mobile, fenlavio_email = email, allow_sms = true, allow_mail = true } });
+            JObject user = host.PostAsAdmin(Data, "SaveUpdate_UserMaster", new { master_type = ZENDAFENMenuMaster.MstUser, new_mode = true, info = new { id = 0, Name = "Tech A & B", Userid = HostFixture.Unique("t"), mobile_no_1 = mobile, fenlavio_email = email, allow_sms = true, allow_mail = true } });
             int user_id = int.Parse((string)user["IDValue"]);
             int id = host.NewRequest(host.Site(), "Lift stuck");
 
@@ -139,7 +139,10 @@ namespace ZENDAFEN.Tests
             string mail = host.MailTo(email).Single();
             Assert.Contains("Subject: Work Order Added", mail);
             Assert.Contains("Dear Tech A", mail);
-            Assert.StartsWith("Dear Tech A", host.SmsTo(mobile).Single());
+            // The whole text reaches the gateway, the ampersand of the name included.
+            string sms = host.SmsTo(mobile).Single();
+            Assert.StartsWith("Dear Tech A & B", sms);
+            Assert.EndsWith("has been assigned to you", sms);
         }
     }
 }

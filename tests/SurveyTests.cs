@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -58,14 +60,23 @@ namespace ZENDAFEN.Tests
             int template_id = NewTemplate("Audit " + Guid.NewGuid().ToString("N"));
             int[] site1 = host.Site(), site2 = host.Site();
             int[] ids = NewSurveys(site1[1] + "," + site2[1], template_id);
-            Assert.Equal(new[] { site1[1], site2[1] }, ids.Select(id => (int)Display(id)["logical_site"]["id"]));
+            // They make one group, shown under the first one's id, newest first.
+            JArray group() => (JArray)host.Json(host.PostAsAdmin(Data, "Display_SurveyTransaction", new { master_type = Survey, id = ids[0] }));
+            Assert.Equal(new[] { site2[1], site1[1] }, group().Select(s => (int)s["logical_site"]["id"]));
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_SurveyTransactionForUser", new { user_id = 1 })), s => (int)s["id"] == ids[1]);
             // The surveys of a request whose number is that of a stand-alone survey leave that survey be.
             host.Json0(host.PostAsAdmin(Data, "SaveUpdate_SurveyTransaction", new { master_type = ZENDAFENMenuMaster.EtRequest, vid = ids[0], info_list = new[] { new { id = 0, logical_site_ids = site1[1].ToString(), user = new { id = 1 }, survey_template = new { id = template_id }, status = ZENDAFENSurveyStatus.Created } } }));
-            Assert.Equal(ids[0], (int)Display(ids[0])["id"]);
+            Assert.Equal(new[] { ids[1], ids[0] }, group().Select(s => (int)s["id"]));
 
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", new { info = new { survey_template_id = template_id, document_id = ids[0], document_type = Survey, user_id = 1, json_data = "{\"Temp\":\"21\"}" } }));
-            host.Json(host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", new { info = new { survey_template_id = template_id, document_id = ids[0], document_type = Survey, user_id = 1, json_data = "{\"Temp\":\"23\"}" } }));
+            // Its photos are written under the attachment root, and a path outside it is refused.
+            host.UseLocalMessaging();
+            string photo = "/tmp/zendafen-attachments/survey/" + ids[0] + "/photo.txt", outside = "/tmp/zendafen-outside-" + ids[0];
+            object values(string json_data, string url) => new { info = new { survey_template_id = template_id, document_id = ids[0], document_type = Survey, user_id = 1, json_data, lst_attachment = new[] { new { url, attachment_base64 = Convert.ToBase64String(Encoding.UTF8.GetBytes("pic")) } } } };
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", values("{\"Temp\":\"23\"}", photo)));
+            Assert.Equal("pic", File.ReadAllText(photo));
+            Assert.Equal((int)APIReturnCode.InvalidData, (int)host.PostAsAdmin(Data, "SaveUpdate_SurveyValues", values("{\"Temp\":\"25\"}", outside + "/photo.txt"))["ReturnCode"]);
+            Assert.False(Directory.Exists(outside));
             Assert.Equal("{\"Temp\":\"23\"}", (string)host.Json(host.PostAsAdmin(Data, "Display_SurveyValues", new { document_type = Survey, document_id = ids[0], survey_template_id = template_id }))["json_data"]);
         }
 
@@ -141,6 +152,10 @@ namespace ZENDAFEN.Tests
             JObject failed = host.PostAsAdmin(Data, "Get_Data", new { query = "select no_such_column from mst_users" });
             Assert.Equal((int)APIReturnCode.Error, (int)failed["ReturnCode"]);
             Assert.Contains("Unknown column", (string)failed["Message"]);
+            // It reads; it changes nothing.
+            JObject update = host.PostAsAdmin(Data, "Get_Data", new { query = "update mst_users set updated_at = updated_at where id = 1" });
+            Assert.Equal((int)APIReturnCode.Error, (int)update["ReturnCode"]);
+            Assert.Contains("command denied", (string)update["Message"]);
         }
     }
 }

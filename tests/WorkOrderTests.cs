@@ -54,6 +54,8 @@ namespace ZENDAFEN.Tests
             JToken created = Display(id);
             Assert.Equal("Assigned", (string)created["status"]["name"]);
             Assert.Equal(site[0], (int)created["site_info"]["site_physical"]["id"]);
+            // A work order on a physical site alone, with no logical site, is refused.
+            Assert.Equal((int)APIReturnCode.InvalidData, (int)host.PostAsAdmin(Data, "SaveUpdate_WorkOrder", new { master_type = WO, new_mode = true, info = new { id = 0, physical_site_ids = site[0].ToString(), description, status = new { id = 0 } } })["ReturnCode"]);
 
             host.Json(host.PostAsAdmin(Data, "SaveUpdate_WorkOrder", new { master_type = WO, new_mode = false, info = new { id, logical_site_ids = site[1].ToString(), description = description + " B", Date_Created = (string)created["Date_Created"], Date_Scheduled = "2026-12-16 09:00:00", status = new { id = (int)ZENDAFENWorkOrderStatus.Assigned } } }));
             JToken edited = Display(id);
@@ -173,6 +175,12 @@ namespace ZENDAFEN.Tests
             Assert.Equal(2.5, (double)host.Json(host.PostAsAdmin(Data, "Display_DocumentUser", new { vtype = WO, vid = id })).Single()["workunits"]);
             Assert.Contains(host.Json(host.PostAsAdmin(Data, "Display_DocumentNotes", new { vtype = WO, vid = id })), n => (string)n["note"] == "Parts ordered");
             Assert.Equal(0.5, (double)host.Json(host.PostAsAdmin(Data, "Display_DocumentSTC", new { vtype = WO, vid = id, item_type = (int)ZENDAFENItemType.Consumable })).Single()["qty"]);
+
+            // A task sent without its type is saved, and an empty list removes the tasks.
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_DocumentTask", new { vtype = WO, vid = id, info_list = new[] { new { id = 0, instruction = "Read meter", task_order = 1 } } }));
+            Assert.Equal("Read meter", (string)host.Json(host.PostAsAdmin(Data, "Display_DocumentTask", new { vtype = WO, vid = id })).Single()["instruction"]);
+            host.Json(host.PostAsAdmin(Data, "SaveUpdate_DocumentTask", new { vtype = WO, vid = id, info_list = new object[0] }));
+            Assert.Equal(JTokenType.Null, host.Json(host.PostAsAdmin(Data, "Display_DocumentTask", new { vtype = WO, vid = id })).Type);
         }
     }
 }
