@@ -478,16 +478,6 @@ namespace ZENDAFEN
                 string dir_name = "ZENDAFEN_ZIP_" + dt0.Year + dt0.Month.ToString("D2") + dt0.Day.ToString("D2") + dt0.Hour.ToString("D2") + dt0.Minute.ToString("D2") + dt0.Second.ToString("D2") + "_" + Guid.NewGuid().ToString("N");
                 string dir_path = ZENDAFENUtility.GetServiceExecutionDirectory(ZENDAFENFilePath.Temp) + "\\" + dir_name;
 
-                if (Directory.Exists(dir_path))
-                {
-                    Directory.Delete(dir_path, true);
-                }
-
-                if (File.Exists(dir_path + ".zip"))
-                {
-                    File.Delete(dir_path + ".zip");
-                }
-
                 Directory.CreateDirectory(dir_path);
 
                 foreach (DataRow dr in dt.Tables[0].Rows)
