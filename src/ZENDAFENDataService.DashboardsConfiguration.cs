@@ -42,7 +42,7 @@ namespace ZENDAFEN
                 }
                 Query = @" select date_format(Date_Created, '%m-%Y') as month, count(*) as TotalCreated, " +
                         @" (select count(*) from et_work_order wo_close " +
-                        @" where wo_close.vtype = 101 and wo_close.date_closed is not null and month(wo_close.date_closed) = month(et_work_order.Date_Created) and year(wo_close.date_closed) = year(et_work_order.Date_Created)) as TotalClosed " +
+                        @" where wo_close.vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + @" and wo_close.date_closed is not null and month(wo_close.date_closed) = month(et_work_order.Date_Created) and year(wo_close.date_closed) = year(et_work_order.Date_Created)) as TotalClosed " +
                         @" from et_work_order " +
                         @" where vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode()
                         + @" And Date_Created >= date_add(Now(), interval - 6 month) "
@@ -157,7 +157,7 @@ namespace ZENDAFEN
 
                 Query = @" select date_format(Date_Created, '%m-%Y') as month, count(*) as TotalCreated, " +
                           @" (select count(*) from et_work_order wo_close " +
-                          @" where wo_close.vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + " and wo_close.date_closed is not null and month(wo_close.date_closed) = month(et_work_order.Date_Created) and year(wo_close.date_closed) = year(et_work_order.Date_Created)" +
+                          @" where wo_close.vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + @" and wo_close.date_closed is not null and month(wo_close.date_closed) = month(et_work_order.Date_Created) and year(wo_close.date_closed) = year(et_work_order.Date_Created)" +
                           @" and wo_close.id in (Select vid From et_document_users where vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() + " and User_id = " + extn.user_id + ")) as TotalClosed " +
                           @" from et_work_order " +
                           @" where vtype = " + ZENDAFENMenuMaster.EtWorkOrder.GetHashCode() +

@@ -76,9 +76,7 @@ namespace ZENDAFEN
 
                 // The result of SetData is returned as is, so its code and message reach the
                 // caller unchanged.
-                ABServiceRetObject rob = DataAccess.SetData(ed, updDataList);
-                
-                return rob;
+                return DataAccess.SetData(ed, updDataList);
             }
             catch (Exception ex)
             {

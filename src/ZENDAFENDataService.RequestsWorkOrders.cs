@@ -131,7 +131,7 @@ namespace ZENDAFEN
                 obj.date_closed        = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["date_closed"]));
                 // service_impact is true only for exactly 1. Any other stored value reads as
                 // false.
-                obj.service_impact     = ABConvert.ToInt32(dr["service_impact"])==1?true:false;
+                obj.service_impact     = ABConvert.ToInt32(dr["service_impact"]) == 1;
                 obj.sla_clock_start    = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["sla_clock_start"]));
                 obj.project.SetValue(ABConvert.ToInt32(dr["project_pk"]), ABConvert.ToString(dr["project_name"]));
                 // Casting an int to an enum never fails in C#, so a stored number outside
@@ -294,7 +294,7 @@ namespace ZENDAFEN
                     obj.date_rejected = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["date_rejected"]));
                     obj.date_arrived = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["date_arrived"]));
                     obj.date_closed = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["date_closed"]));
-                    obj.service_impact = ABConvert.ToInt32(dr["service_impact"])==1?true:false;
+                    obj.service_impact = ABConvert.ToInt32(dr["service_impact"]) == 1;
                     obj.sla_clock_start = ABConvert.ToDateTimeString(ABConvert.ToDateTime(dr["sla_clock_start"]));
                     obj.project.SetValue(ABConvert.ToInt32(dr["project_pk"]), ABConvert.ToString(dr["project_name"]));
                     obj.cancellation_reason.SetValue(ABConvert.ToInt32(dr["cancellation_reason_id"]), ABConvert.ToString(dr["cancellation_reason_name"]));

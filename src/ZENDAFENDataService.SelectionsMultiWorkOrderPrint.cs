@@ -433,7 +433,7 @@ namespace ZENDAFEN
         }
         #endregion
 
-        #region Get Site Configuation List
+        #region Get Site Configuration List
         public ABServiceRetObject GetSiteSelectionList()
         {
             ABServiceRetObject retObj = new ABServiceRetObject(APIReturnCode.Error, "Error");
@@ -498,7 +498,7 @@ namespace ZENDAFEN
 
                 List<SetDataInfo> dataQueryList = new List<SetDataInfo>();
 
-                string delet_in = string.Empty;
+                string delete_in = string.Empty;
                 foreach (int aId in workorder_list)
                 {
                     // Zero ids are dropped. A list that is empty, or that holds only zeros, ends
@@ -510,20 +510,20 @@ namespace ZENDAFEN
                     // The string grows as digits and commas, for example 12, 0 and 15 give
                     // "12,15,". The ids are ints, so only digits, minus signs and commas can
                     // appear.
-                    delet_in += aId + ",";
+                    delete_in += aId + ",";
                 }
-                if (string.IsNullOrWhiteSpace(delet_in))
+                if (string.IsNullOrWhiteSpace(delete_in))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, "No workorder to delete");
                 }
 
                 // This strips the trailing comma, turning "12,15," into "12,15". The emptiness
                 // check above guarantees there is at least one character to remove.
-                delet_in = delet_in.Remove(delet_in.Length - 1);
+                delete_in = delete_in.Remove(delete_in.Length - 1);
                 // ReplaceInQuery splices the text directly into the query, so the value must
                 // remain a bare comma-separated list of integers. All chosen work orders are
                 // deleted through one query entry.
-                dataQueryList.Add(new SetDataInfo(DataAccess.SetQuerySubType.Delete_MultiWorkOrder, new QueryParamML(ParamTypeML.ReplaceInQuery, delet_in)));
+                dataQueryList.Add(new SetDataInfo(DataAccess.SetQuerySubType.Delete_MultiWorkOrder, new QueryParamML(ParamTypeML.ReplaceInQuery, delete_in)));
 
                 return DataAccess.SetData(ext_data, dataQueryList);
 
@@ -935,7 +935,7 @@ namespace ZENDAFEN
             }
         }
 
-        #region Work Order Dashbord
+        #region Work Order Dashboard
         public ABServiceRetObject GetWorkOrderDashboardCount(string from_date, string to_date, int department_id)
         {
             ABServiceRetObject retObj = new ABServiceRetObject(APIReturnCode.Error, "Error");

@@ -562,8 +562,8 @@ namespace ZENDAFEN
                 if (api_ext_data == null)
                     return service_ret_obj;
 
-                List<ZENDAFENUserGroupRightType> sv_list_actlog = FCMRIDataService.Display_UserGroupRights(api_ext_data, user_group_id);
-                service_ret_obj.JsonDataTable = ABConvert.ClassToJson(sv_list_actlog);
+                List<ZENDAFENUserGroupRightType> group_rights = FCMRIDataService.Display_UserGroupRights(api_ext_data, user_group_id);
+                service_ret_obj.JsonDataTable = ABConvert.ClassToJson(group_rights);
                 service_ret_obj.ReturnCode = APIReturnCode.Ok;
                 service_ret_obj.Message = "";
                 return service_ret_obj;

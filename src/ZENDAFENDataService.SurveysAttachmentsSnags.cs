@@ -29,13 +29,13 @@ namespace ZENDAFEN
                     return serRet;
                 }
 
-                ZENDAFENGeneralConfigInfo genral_config = FCMRIDataService.Display_GeneralConfiguration(exd);
-                if (genral_config == null)
+                ZENDAFENGeneralConfigInfo general_config = FCMRIDataService.Display_GeneralConfiguration(exd);
+                if (general_config == null)
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, "");
                 }
 
-                serRet.JsonDataTable = ABConvert.ClassToJson(genral_config);
+                serRet.JsonDataTable = ABConvert.ClassToJson(general_config);
                 serRet.ReturnCode = APIReturnCode.Ok;
                 serRet.Message = "";
 
@@ -99,18 +99,18 @@ namespace ZENDAFEN
                     return new ABServiceRetObject(APIReturnCode.Error, "No Search Criterion Selected");
                 }
                 
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.SearchSiteDetail, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.SearchSiteDetail, out err,
                     new QueryParamML(ParamTypeML.ReplaceInQuery, where));
                 if (!string.IsNullOrWhiteSpace(err))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, ""); 
                 }
 
-                serRet.JsonDataTable = ABConvert.DataTableToJSon(dt.Tables[0]);
+                serRet.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
                 serRet.ReturnCode = APIReturnCode.Ok;
                 serRet.Message = "";
 
@@ -138,19 +138,19 @@ namespace ZENDAFEN
                 string err = string.Empty;
                 // GetData runs on the read connection, whose account may only read, so the
                 // caller's query can read but not change data.
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetMisc, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetMisc, out err,
                     new QueryParamML(ParamTypeML.ReplaceInQuery, query));
 
                 if (!string.IsNullOrWhiteSpace(err))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, "");
                 }
 
-                serRet.JsonDataTable = ABConvert.DataTableToJSon(dt.Tables[0]);
+                serRet.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
                 serRet.ReturnCode = APIReturnCode.Ok;
                 serRet.Message = "";
 
@@ -241,7 +241,7 @@ namespace ZENDAFEN
                     where += " And ifnull(s.status, 0) = " + ZENDAFENSurveyStatus.Closed.GetHashCode();
                 }
 
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyTransaction, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyTransaction, out err,
                     new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSurvey.GetHashCode()),
                     new QueryParamML(ParamTypeML.ReplaceInQuery, where));
 
@@ -249,13 +249,13 @@ namespace ZENDAFEN
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, "");
                 }
 
                 List<ZENDAFENSurveyTransactionInfo> infoList = new List<ZENDAFENSurveyTransactionInfo>();
-                foreach (DataRow dr in dt.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     ZENDAFENSurveyTransactionInfo info = new ZENDAFENSurveyTransactionInfo();
 
@@ -317,7 +317,7 @@ namespace ZENDAFEN
                 string where = " and s.user_id = " + user_id;
                 string err = string.Empty;
 
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyTransaction, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyTransaction, out err,
                     new QueryParamML(ParamTypeML.Int, ZENDAFENMenuMaster.EtSurvey.GetHashCode()),
                     new QueryParamML(ParamTypeML.ReplaceInQuery, where));
 
@@ -325,13 +325,13 @@ namespace ZENDAFEN
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound");
                 }
 
                 List<ZENDAFENSurveyTransactionInfo> infoList = new List<ZENDAFENSurveyTransactionInfo>();
-                foreach (DataRow dr in dt.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     ZENDAFENSurveyTransactionInfo info = new ZENDAFENSurveyTransactionInfo();
 
@@ -413,7 +413,7 @@ namespace ZENDAFEN
                 }
 
                 string err = string.Empty;
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyValues, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.Display_SurveyValues, out err,
                     new QueryParamML(ParamTypeML.Int, document_type.GetHashCode()),
                     new QueryParamML(ParamTypeML.Int, document_id),
                     new QueryParamML(ParamTypeML.Int, survey_template_id));
@@ -422,12 +422,12 @@ namespace ZENDAFEN
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, "");
                 }
 
-                DataRow dr = dt.Tables[0].Rows[0];
+                DataRow dr = ds.Tables[0].Rows[0];
 
                 info.id = ABConvert.ToInt32(dr["id"]);
                 info.survey_template_id = survey_template_id;
@@ -462,14 +462,14 @@ namespace ZENDAFEN
                 }
 
                 string err = string.Empty;
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetDocumentAttachment, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetDocumentAttachment, out err,
                     new QueryParamML(ParamTypeML.ReplaceInQuery, KeepIdList(attachment_ids)));
 
                 if (!string.IsNullOrWhiteSpace(err))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound");
                 }
@@ -480,11 +480,11 @@ namespace ZENDAFEN
 
                 Directory.CreateDirectory(dir_path);
 
-                foreach (DataRow dr in dt.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     // A second file of the same name goes in with its row number in front.
                     string file_path = dir_path + "\\" + ABConvert.ToString(dr["file_name"]);
-                    if (File.Exists(file_path)) { file_path = dir_path + "\\" + (dt.Tables[0].Rows.IndexOf(dr) + 1) + "_" + ABConvert.ToString(dr["file_name"]); }
+                    if (File.Exists(file_path)) { file_path = dir_path + "\\" + (ds.Tables[0].Rows.IndexOf(dr) + 1) + "_" + ABConvert.ToString(dr["file_name"]); }
                     File.Copy((ABConvert.ToString(dr["dir_path"])), file_path);
                 }
 
@@ -534,19 +534,19 @@ namespace ZENDAFEN
                     where += " And ifnull(s.status, 0) = " + ZENDAFENSnagStatus.Assigned.GetHashCode();
                 }
 
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.List_Snag, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.List_Snag, out err,
                     new QueryParamML(ParamTypeML.ReplaceInQuery, where));
 
                 if (!string.IsNullOrWhiteSpace(err))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, "");
                 }
 
-                serRet.JsonDataTable = ABConvert.DataTableToJSon(dt.Tables[0]);
+                serRet.JsonDataTable = ABConvert.DataTableToJSon(ds.Tables[0]);
                 serRet.JsonDataTableExtn = FCMRIDataService.GetSiteCoordinate(exd, ZENDAFENMenuMaster.EtSnag, where);
                 serRet.JsonDataTableExtn2 = FCMRIDataService.GetUserCoordinate(exd, ZENDAFENMenuMaster.EtSnag, where);
                 serRet.ReturnCode = APIReturnCode.Ok;
@@ -575,14 +575,14 @@ namespace ZENDAFEN
 
                 string err = string.Empty;
 
-                DataSet dt = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetSnagListForUser, out err,
+                DataSet ds = DataAccess.GetData(exd, DataAccess.GetQuerySubType.GetSnagListForUser, out err,
                     new QueryParamML(ParamTypeML.Int, exd.user_id));
 
                 if (!string.IsNullOrWhiteSpace(err))
                 {
                     return new ABServiceRetObject(APIReturnCode.Error, err);
                 }
-                if (ABConvert.IsEmptyDataSet(dt))
+                if (ABConvert.IsEmptyDataSet(ds))
                 {
                     return new ABServiceRetObject(APIReturnCode.Ok, "");
                 }
@@ -644,7 +644,7 @@ namespace ZENDAFEN
                 }
 
                 List<ZENDAFENSnagInfo> infoList = new List<ZENDAFENSnagInfo>();
-                foreach (DataRow dr in dt.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
                     ZENDAFENSnagInfo info = new ZENDAFENSnagInfo();
 
