@@ -97,7 +97,7 @@ namespace ZENDAFEN
                             if (ret_val.ReturnCode != APIReturnCode.Ok) { return ret_val; }
                             var sqlList = new List<SetDataInfo>();
                             bool changed_status = false;
-                            var new_mode_id_location = 0;
+                            var main_save_index = 0;
                             // Status dates and the change note apply only to a stored survey. A
                             // new survey (id 0) has no earlier status to compare with.
                             if (info.id != 0)
@@ -150,7 +150,7 @@ namespace ZENDAFEN
                             // Records the index of the main save, because the Closed update above
                             // may sit before it. For example, with one queued update this index is
                             // 1 and NewInsertedID is read from sqlList[1].
-                            new_mode_id_location = sqlList.Count;
+                            main_save_index = sqlList.Count;
                             // The parameter order must match the SaveUpdate_SurveyTransaction
                             // query. Status is passed both as its integer and as its name.
                             sqlList.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveUpdate_SurveyTransaction,
@@ -188,7 +188,7 @@ namespace ZENDAFEN
                                 if (info.id == 0)
                                 {
                                     //Save it first time
-                                    info.id = ABConvert.ToInt32(sqlList[new_mode_id_location].NewInsertedID);
+                                    info.id = ABConvert.ToInt32(sqlList[main_save_index].NewInsertedID);
                                     ret_val.IDValue = info.id.ToString();
                                     // A vid of 0 means this is the first survey of its group. The
                                     // row's vid is set to its own id so that later calls can pass

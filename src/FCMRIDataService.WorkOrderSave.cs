@@ -13,7 +13,6 @@ namespace ZENDAFEN
 
         internal static ABServiceRetObject SaveUpdate_DocumentSTC(APIExtendedData apiData, ZENDAFENMenuMaster vtype, int vid, ZENDAFENItemType item_type, List<ZENDAFENDocumentSTC> info_list)
         {
-            ABServiceRetObject s = new ABServiceRetObject(APIReturnCode.Error, "Error");
             try
             {
                 // Ids already saved are read before being deleted. This lets the added and removed
@@ -131,7 +130,6 @@ namespace ZENDAFEN
 
         internal static ABServiceRetObject SaveUpdate_Asset(APIExtendedData apiData, ZENDAFENMenuMaster vtype, int vid, List<ZENDAFENDocumentSTC> info_list)
         {
-            ABServiceRetObject s = new ABServiceRetObject(APIReturnCode.Error, "Error");
             try
             {
 
@@ -255,21 +253,19 @@ namespace ZENDAFEN
             info_list.Add(new SetDataInfo(DataAccess.SetQuerySubType.ExecuteMisc, new QueryParamML[] {
                 new QueryParamML(ParamTypeML.ReplaceInQuery, Query)
             }));
-            ABServiceRetObject ret = DataAccess.SetData(apiData, info_list);
-
-            return ret;
+            return DataAccess.SetData(apiData, info_list);
         }
 
         internal static ABServiceRetObject SaveUpdate_WorkOrder(APIExtendedData apiData, ZENDAFENMenuMaster master_type, bool new_mode, ZENDAFENWorkOrderInfo info)
         {
-            ABServiceRetObject s = new ABServiceRetObject(APIReturnCode.Error, "Error");
+            ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
             bool status_changed_from_web = false;
             try
             {
                 info.SetDefaultValuesAndCleanData();
-                s = info.IsValid(master_type);
-                if (s.ReturnCode != APIReturnCode.Ok)
-                    return s;
+                ret = info.IsValid(master_type);
+                if (ret.ReturnCode != APIReturnCode.Ok)
+                    return ret;
 
                 // Cancelled forces ClosedAndCancelled and every open status forces NotApplicable.
                 // Only Closed keeps the closure type the caller sent, and it must be a real
@@ -333,7 +329,7 @@ namespace ZENDAFEN
                 // One work order is saved per site. When there are several sites in new mode,
                 // info.id is reset to 0 each time so that each site gets its own insert. When
                 // every site is skipped, nothing is saved and this refusal is the reply.
-                s = new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input: logical_site_ids");
+                ret = new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Input: logical_site_ids");
                 foreach (string site_id in list_site_ids)
                 {
                     DateTime Created_Timestamp = (new_mode == true ? DateTime.Now : ABConvert.ToDateTimeFromString(info.Date_Created));
@@ -478,16 +474,16 @@ namespace ZENDAFEN
                     new QueryParamML(ParamTypeML.DateTime,  info.date_approved)
                      }));
                     
-                    // If a save fails, the loop still goes on to the next site, and s holds only
+                    // If a save fails, the loop still goes on to the next site, and ret holds only
                     // the result of the last site.
-                    s = DataAccess.SetData(apiData, info_list);
-                    if (s.ReturnCode == APIReturnCode.Ok)
+                    ret = DataAccess.SetData(apiData, info_list);
+                    if (ret.ReturnCode == APIReturnCode.Ok)
                     {
                         if(info.id == 0)
                         {
                             info.id = ABConvert.ToInt32(info_list[last_index].NewInsertedID);
                         }
-                        s.IDValue = info.id.ToString();
+                        ret.IDValue = info.id.ToString();
 
                         Save_ActionLog(apiData, master_type, info.id, ZENDAFENActionType.SaveWorkOrder, "", "Save Work Order");
 
@@ -539,7 +535,7 @@ namespace ZENDAFEN
                     }
                 }
 
-                return s;
+                return ret;
             }
             catch (Exception ex)
             {
@@ -553,7 +549,6 @@ namespace ZENDAFEN
         /// </summary>
         internal static List<string> Display_SnagDescription(APIExtendedData apiData, ZENDAFENMenuMaster document_type, int document_id)
         {
-            ABServiceRetObject s = new ABServiceRetObject(APIReturnCode.Error, "Error");
             try
             {
                 string errorString = string.Empty;
@@ -572,9 +567,9 @@ namespace ZENDAFEN
 
                 List<string> notes = new List<string>();
 
-                foreach (DataRow drr in ds.Tables[0].Rows)
+                foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    notes.Add(ABConvert.ToString(drr["description"]));
+                    notes.Add(ABConvert.ToString(dr["description"]));
                 }
                 return notes;
             }
@@ -590,7 +585,7 @@ namespace ZENDAFEN
             if (workorder_id == 0)
                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid Data: workorder_id");
 
-            ABServiceRetObject s = new ABServiceRetObject(APIReturnCode.Error, "Error");
+            ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
             try
             {
                 // Only the start time and the count of tasks whose completed flag is null or 0 are
@@ -712,8 +707,8 @@ namespace ZENDAFEN
                             new QueryParamML(ParamTypeML.DateTime, time_stamp) }));
                 }
 
-                s = DataAccess.SetData(apiData, info_list);
-                if (s.ReturnCode == APIReturnCode.Ok)
+                ret = DataAccess.SetData(apiData, info_list);
+                if (ret.ReturnCode == APIReturnCode.Ok)
                 {
                     List<ZENDAFENDocumentNotes> notes_list = new List<ZENDAFENDocumentNotes>();                    
                     notes_list.Add(new ZENDAFENDocumentNotes("Workorder Status Changed to " + Status.ToString() + " by " + apiData.name, "System Generated"));
@@ -733,7 +728,7 @@ namespace ZENDAFEN
                     SaveSnagDescription(apiData, ZENDAFENMenuMaster.EtWorkOrder, workorder_id, site_p_pk, Status.GetHashCode(), closure_type, snag_description_list);
                 }
 
-                return s;
+                return ret;
             }
             catch (Exception ex)
             {

@@ -56,14 +56,9 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.Name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
 
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -125,11 +120,8 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -287,13 +279,7 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
-
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -377,13 +363,7 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
-
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -444,13 +424,7 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
-
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -514,13 +488,9 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
 
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -578,11 +548,8 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -667,12 +634,7 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
-
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -726,10 +688,8 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -755,10 +715,8 @@ namespace ZENDAFEN
         }
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -795,10 +753,8 @@ namespace ZENDAFEN
         }
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if(String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
@@ -853,10 +809,8 @@ namespace ZENDAFEN
         /// </summary>
         public ABServiceRetObject IsValid(ZENDAFENMenuMaster master_type)
         {
-            ABServiceRetObject retObjectFailure = new ABServiceRetObject(APIReturnCode.InvalidData, "InvalidData");
             if (String.IsNullOrWhiteSpace(this.name)) { return new ABServiceRetObject(APIReturnCode.InvalidData, "Name cannot be left blank"); }
-            ABServiceRetObject retObjectSucess = new ABServiceRetObject(APIReturnCode.Ok, "");
-            return retObjectSucess;
+            return new ABServiceRetObject(APIReturnCode.Ok, "");
         }
     }
 
