@@ -325,7 +325,7 @@ namespace ZENDAFEN
             Delete_EtSurvey,
             Delete_UDF_Configuration,
             Delete_GeneralConfiguration,
-            DeletSnagDescription,
+            DeleteSnagDescription,
             DeleteUserGroupRights,
             DeleteReportColumns,
             DeleteReportView,
@@ -386,7 +386,7 @@ namespace ZENDAFEN
             UpdatePassword,
             UpdateUserStatus,
             UpdateUser,
-            UpadetLogicalSiteName,
+            UpdateLogicalSiteName,
             UpdateWorkOrderDateField,
             UpdateUserVehicleHistory,
             UpdateWorkorderStatus,
@@ -457,12 +457,12 @@ namespace ZENDAFEN
                     if (item.objParameters != null)
                     {
                         int nSeq = 0;
-                        foreach (QueryParamML item1 in item.objParameters)
+                        foreach (QueryParamML itemP in item.objParameters)
                         {
-                            if (item1.m_ParamType == ParamTypeML.ReplaceInQuery)
+                            if (itemP.m_ParamType == ParamTypeML.ReplaceInQuery)
                             {
                                 // "@1" is replaced where no digit follows it, so "@10" keeps its own place.
-                                strCurrentQuery = System.Text.RegularExpressions.Regex.Replace(strCurrentQuery, "@" + nSeq + "(?![0-9])", m => ABConvert.ToString(item1.m_ParamValue));
+                                strCurrentQuery = System.Text.RegularExpressions.Regex.Replace(strCurrentQuery, "@" + nSeq + "(?![0-9])", m => ABConvert.ToString(itemP.m_ParamValue));
                             }
                             nSeq++;
                         }
@@ -477,17 +477,17 @@ namespace ZENDAFEN
                     if (item.objParameters != null)
                     {
                         int nSeq = 0;
-                        foreach (QueryParamML item1 in item.objParameters)
+                        foreach (QueryParamML itemP in item.objParameters)
                         {
-                            if (item1.m_ParamType == ParamTypeML.ReplaceInQuery)
+                            if (itemP.m_ParamType == ParamTypeML.ReplaceInQuery)
                             {
                                 nSeq++;
                                 continue;
                             }
 
-                            if (item1.m_ParamType == ParamTypeML.Date || item1.m_ParamType == ParamTypeML.DateTime)
+                            if (itemP.m_ParamType == ParamTypeML.Date || itemP.m_ParamType == ParamTypeML.DateTime)
                             {
-                                if (ABConvert.ToDateTime(item1.m_ParamValue) == ABConvert.DBMinimumDate)
+                                if (ABConvert.ToDateTime(itemP.m_ParamValue) == ABConvert.DBMinimumDate)
                                 {
                                     //>> Fix as who data in DB have this date as minimum
                                     command.Parameters.AddWithValue("@" + nSeq, DBNull.Value);
@@ -496,13 +496,13 @@ namespace ZENDAFEN
                                     //<<< Fix as who data in DB have this date as minimum
                                 }
                             }
-                            if (item1.m_ParamType == ParamTypeML.Guid && ABConvert.ToGuid(item1.m_ParamValue) == Guid.Empty)
+                            if (itemP.m_ParamType == ParamTypeML.Guid && ABConvert.ToGuid(itemP.m_ParamValue) == Guid.Empty)
                             {
                                 command.Parameters.AddWithValue("@" + nSeq, DBNull.Value);
                             }
                             else
                             {
-                                command.Parameters.AddWithValue("@" + nSeq, item1.m_ParamValue);
+                                command.Parameters.AddWithValue("@" + nSeq, itemP.m_ParamValue);
                             }
                             nSeq++;
                         }
@@ -670,17 +670,17 @@ namespace ZENDAFEN
                         itemP.m_ParamValue = Dt.ToString("yyyy-MM-dd 00:00:00");
                         break;
                     case ParamTypeML.DateTime:
-                        DateTime DtMay = ABConvert.ToDateTime(itemP.m_ParamValue);
-                        if (DtMay == DBMinimumDate || DtMay == DateTime.MinValue)
+                        DateTime DtTime = ABConvert.ToDateTime(itemP.m_ParamValue);
+                        if (DtTime == DBMinimumDate || DtTime == DateTime.MinValue)
                         {
                             itemP.m_ParamValue = "0000-00-00 00:00:00";
                             break;
                         }
-                        if (DtMay.Kind != DateTimeKind.Utc)
+                        if (DtTime.Kind != DateTimeKind.Utc)
                         {
                             throw new Exception("DateTime kind is not UTC");
                         }
-                        itemP.m_ParamValue = DtMay.ToString("yyyy-MM-dd HH:mm:ss");
+                        itemP.m_ParamValue = DtTime.ToString("yyyy-MM-dd HH:mm:ss");
                         break;
                 }
                 nSeq++;

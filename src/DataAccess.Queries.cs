@@ -1294,7 +1294,7 @@ namespace ZENDAFEN
 
             m_ListSetSubQuery.Add(SetQuerySubType.Delete_GeneralConfiguration, " delete from con_general");
 
-            m_ListSetSubQuery.Add(SetQuerySubType.DeletSnagDescription, " delete from et_snag where document_type = @0 and document_id = @1");
+            m_ListSetSubQuery.Add(SetQuerySubType.DeleteSnagDescription, " delete from et_snag where document_type = @0 and document_id = @1");
 
             m_ListSetSubQuery.Add(SetQuerySubType.DeleteUserGroupRights, " delete from con_user_group_rights where user_group_id = @0");
 
@@ -1606,7 +1606,7 @@ namespace ZENDAFEN
             m_ListSetSubQuery.Add(SetQuerySubType.UpdateUser, " update mst_users set active_on_shift = @1, assistance_required = @2" +
                                                               " where id = @0");
 
-            m_ListSetSubQuery.Add(SetQuerySubType.UpadetLogicalSiteName, " update mst_site_logical set name = trim(name) where id = @0");
+            m_ListSetSubQuery.Add(SetQuerySubType.UpdateLogicalSiteName, " update mst_site_logical set name = trim(name) where id = @0");
 
             m_ListSetSubQuery.Add(SetQuerySubType.UpdateWorkOrderDateField, " update et_work_order set @1 = @2 where id = @0");
 

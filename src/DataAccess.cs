@@ -32,7 +32,7 @@ namespace ZENDAFEN
             // Each value is unboxed to int, so enum types whose underlying type is not int throw
             // InvalidCastException here. An empty enum yields an empty string.
             foreach (int enum_value in enum_values)
-                strReturnValue += String.Format(" when {0} then '{1}' ", (int) enum_value, Enum.GetName(enum_type, (int) enum_value));
+                strReturnValue += String.Format(" when {0} then '{1}' ", enum_value, Enum.GetName(enum_type, enum_value));
 
             return strReturnValue;
         }

@@ -235,12 +235,12 @@ namespace ZENDAFEN
                 {
                     if (!String.IsNullOrWhiteSpace(attachmentPath) && File.Exists(attachmentPath))
                     {
-                        bool isFileData;
-                        byte[] fileData = ABConvert.FileToByteArray(attachmentPath, ABConvert.MaxArrayLength, out isFileData);
+                        bool sizeExceeded;
+                        byte[] fileData = ABConvert.FileToByteArray(attachmentPath, ABConvert.MaxArrayLength, out sizeExceeded);
 
-                        // Only files that ABConvert.FileToByteArray reads with isFileData false
+                        // Only files that ABConvert.FileToByteArray reads with sizeExceeded false
                         // and non-null data are attached. Anything else is skipped without notice.
-                        if (!isFileData && fileData != null)
+                        if (!sizeExceeded && fileData != null)
                         {
                             lstAttachmentForEmail.Add(new AttachmentInfo(Path.GetFileName(attachmentPath), fileData));
                         }

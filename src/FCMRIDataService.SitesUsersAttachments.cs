@@ -188,7 +188,7 @@ namespace ZENDAFEN
 
                     #region Update Site Logical Name
                     lstSetData.Clear();
-                    lstSetData.Add(new SetDataInfo(DataAccess.SetQuerySubType.UpadetLogicalSiteName
+                    lstSetData.Add(new SetDataInfo(DataAccess.SetQuerySubType.UpdateLogicalSiteName
                                 , new QueryParamML(ParamTypeML.Int, info.id)
                             ));
                     DataAccess.SetData(apiData, lstSetData);

@@ -248,7 +248,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
                         ));
                 }
                 else
-                    SetDataValues.Add(new SetDataInfo(DataAccess.SetQuerySubType.DeletSnagDescription,
+                    SetDataValues.Add(new SetDataInfo(DataAccess.SetQuerySubType.DeleteSnagDescription,
                         new QueryParamML(ParamTypeML.Int, document_type.GetHashCode()), new QueryParamML(ParamTypeML.Int, document_id)
                     ));
 

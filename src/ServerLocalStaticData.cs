@@ -58,7 +58,7 @@ namespace ZENDAFEN
 
         }
 
-        internal static void InitialiseDictionary()
+        internal static void InitialiseRedis()
         {
             if (Redis == null)
             {
@@ -68,7 +68,7 @@ namespace ZENDAFEN
 
         internal static APIExtendedData GetAPIExtendedData(string user_id)
         {
-            InitialiseDictionary();
+            InitialiseRedis();
             string key = user_id + "|APIExtendedData";
             try
             {
@@ -77,7 +77,7 @@ namespace ZENDAFEN
                 {
                     return null;
                 }
-                return (ABConvert.JsonToClass(typeof(APIExtendedData), (string)data) as APIExtendedData);
+                return ABConvert.JsonToClass(typeof(APIExtendedData), (string)data) as APIExtendedData;
             }
             catch (Exception)
             {
@@ -87,11 +87,11 @@ namespace ZENDAFEN
 
         internal static void SetAPIExtendedData(string user_id, APIExtendedData apiData)
         {
-            InitialiseDictionary();
+            InitialiseRedis();
             string key = user_id + "|APIExtendedData";
             try
             {
-                var value = (ABConvert.ClassToJson(apiData));
+                var value = ABConvert.ClassToJson(apiData);
                 Redis.SetData(key, value);
             }
             catch (Exception)
@@ -101,13 +101,13 @@ namespace ZENDAFEN
 
         internal static void DeleteAllKeysStartWith(string startwith)
         {
-            InitialiseDictionary();
+            InitialiseRedis();
             Redis.DeleteAllKeysStartWith(startwith);
         }
 
         internal static void ResetAPIExtendedData(string user_id)
         {
-            InitialiseDictionary();
+            InitialiseRedis();
             string key = user_id + "|APIExtendedData";
             Redis.DeleteData(key);
         }

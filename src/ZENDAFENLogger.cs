@@ -54,7 +54,7 @@ namespace ZENDAFEN
         {
             string developerID = string.Empty;
             
-            string logger = methodBase.ReflectedType.Name + "." + methodBase.Name;
+            string methodName = methodBase.ReflectedType.Name + "." + methodBase.Name;
             message = string.IsNullOrWhiteSpace(message) ? string.Empty : message;
             // ddMMyyyy gives one general log file per day. Query logs add HH, so they roll over
             // every hour.
@@ -90,11 +90,11 @@ namespace ZENDAFEN
 
             // The fields are time, type, exception message, Type.Method, developer id and message,
             // joined by " ## ". The developer id is always empty here, and HH is the 24-hour clock.
-            string logLine = string.Format("{0} ## {1} ## {2} ## {3} ## {4} ## {5}", dateTime.ToString("dd-MM-yyyy HH:mm:ss"), messageTypeString, (ex == null ? string.Empty : ex.Message), logger, developerID, message);
+            string logLine = string.Format("{0} ## {1} ## {2} ## {3} ## {4} ## {5}", dateTime.ToString("dd-MM-yyyy HH:mm:ss"), messageTypeString, (ex == null ? string.Empty : ex.Message), methodName, developerID, message);
 
             // String literals are interned, so every lock on this same text in the process shares
             // one monitor. This serializes appends from concurrent pool threads.
-            lock ("ABServer.Logger.LockObject")
+            lock (ServerLocalStaticData.LockLoggerObject)
             {
                 System.IO.File.AppendAllLines(logFilePath, new string[] { logLine });
             }

@@ -61,10 +61,10 @@ namespace ZENDAFEN
             }
             else
             {
-                var data = RedisConnectorHelper.Connection.GetServer("localhost:6379");
-                if (data != null)
+                var server = RedisConnectorHelper.Connection.GetServer("localhost:6379");
+                if (server != null)
                 {
-                    foreach (RedisKey key in data.Keys())
+                    foreach (RedisKey key in server.Keys())
                     {
                         retList.Add(key.ToString());
                     }
@@ -77,11 +77,11 @@ namespace ZENDAFEN
         public void DeleteAllKeysStartWith(String StartWith)
         {
             List<String> retList = GetAllKeys();
-            foreach (String startString in retList)
+            foreach (String key in retList)
             {
-                if(startString.StartsWith(StartWith))
+                if(key.StartsWith(StartWith))
                 {
-                    DeleteData(startString);
+                    DeleteData(key);
                 }
             }
         }
