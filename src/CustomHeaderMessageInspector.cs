@@ -17,19 +17,19 @@ namespace ZENDAFEN
             // A null header set becomes empty so BeforeSendReply can always iterate.
             requiredHeaders = headers ?? new Dictionary<string, string>();
         }
-        public object AfterReceiveRequest(ref System.ServiceModel.Channels.Message request, IClientChannel channel, InstanceContext instanceContext)
+        public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
         {
             return null;
         }
 
         public void BeforeSendReply(ref Message reply, object correlationState)
         {
-            // Requires an HTTP binding. Without the "httpResponse" property the as-cast yields
+            // Requires an HTTP binding. Without that property the as-cast yields
             // null and the next line throws.
-            HttpResponseMessageProperty httpHeader = reply.Properties["httpResponse"] as HttpResponseMessageProperty;
+            HttpResponseMessageProperty httpHeader = reply.Properties[HttpResponseMessageProperty.Name] as HttpResponseMessageProperty;
             if (httpHeader.StatusCode == HttpStatusCode.MethodNotAllowed)
             {
-                httpHeader.StatusCode = System.Net.HttpStatusCode.Accepted;
+                httpHeader.StatusCode = HttpStatusCode.Accepted;
             }
             foreach (var kvp in requiredHeaders)
             {
