@@ -58,49 +58,49 @@ namespace ZENDAFEN
             DataTable dtFail = new DataTable();
             int total_success = 0;
 
-            DateTime dTmpDate2;
-            DateTime dTmpDate3;
+            DateTime fromDate;
+            DateTime toDate;
             // A missing or blank date falls back to the database minimum date rather than staying
             // unset.
             if (from_date != null && (!String.IsNullOrWhiteSpace(from_date)))
             {
-                dTmpDate2 = ABConvert.ToDateTimeFromString(from_date);
+                fromDate = ABConvert.ToDateTimeFromString(from_date);
             }
             else
             {
-                dTmpDate2 = ABConvert.DBMinimumDate;
+                fromDate = ABConvert.DBMinimumDate;
             }
             // A missing or blank date falls back to the database minimum date rather than staying
             // unset.
             if (to_date != null && (!String.IsNullOrWhiteSpace(to_date)))
             {
-                dTmpDate3 = ABConvert.ToDateTimeFromString(to_date);
+                toDate = ABConvert.ToDateTimeFromString(to_date);
             }
             else
             {
-                dTmpDate3 = ABConvert.DBMinimumDate;
+                toDate = ABConvert.DBMinimumDate;
             }
 
             // All common masters share one import shape with only a name, so they are handled
             // together, before the per-type switch.
             if (ABConvert.IsCommonMaster(master_type))
             {
-                var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENCommonMasterImport>), json_data) as List<ZENDAFENCommonMasterImport>;
-                if (dic == null)
+                var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENCommonMasterImport>), json_data) as List<ZENDAFENCommonMasterImport>;
+                if (rows == null)
                 {
                     return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                 }
-                else if (dic.Count == 0)
+                else if (rows.Count == 0)
                 {
                     return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                 }
-                else if (dic[0].name == null)
+                else if (rows[0].name == null)
                 {
                     return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                 }
-                for (int i = 0; i < dic.Count; i++)
+                for (int i = 0; i < rows.Count; i++)
                 {
-                    var c = dic[i];
+                    var c = rows[i];
                     // A blank name fails just this row, and the index i, counted from 0,
                     // identifies it in the result.
                     if (string.IsNullOrWhiteSpace(c.name))
@@ -131,22 +131,22 @@ namespace ZENDAFEN
                 {
                     case ZENDAFENMenuMaster.MstRequestPriority:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENRequestPriorityMasterImport>), json_data) as List<ZENDAFENRequestPriorityMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENRequestPriorityMasterImport>), json_data) as List<ZENDAFENRequestPriorityMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -173,22 +173,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstAssetSubGroup:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENAssetSubGroupMasterImport>), json_data) as List<ZENDAFENAssetSubGroupMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENAssetSubGroupMasterImport>), json_data) as List<ZENDAFENAssetSubGroupMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -215,22 +215,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUserCountry:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENCountryMasterImport>), json_data) as List<ZENDAFENCountryMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENCountryMasterImport>), json_data) as List<ZENDAFENCountryMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -261,22 +261,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUserDepartment:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENDepartmentMasterImport>), json_data) as List<ZENDAFENDepartmentMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENDepartmentMasterImport>), json_data) as List<ZENDAFENDepartmentMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -303,22 +303,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUserSubDepartment:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENSubDepartmentMasterImport>), json_data) as List<ZENDAFENSubDepartmentMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENSubDepartmentMasterImport>), json_data) as List<ZENDAFENSubDepartmentMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -345,22 +345,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUserCompany:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENCompanyMasterImport>), json_data) as List<ZENDAFENCompanyMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENCompanyMasterImport>), json_data) as List<ZENDAFENCompanyMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -396,22 +396,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstProjectUnitDeliverable:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENUnitOfDeliverableMasterImport>), json_data) as List<ZENDAFENUnitOfDeliverableMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENUnitOfDeliverableMasterImport>), json_data) as List<ZENDAFENUnitOfDeliverableMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -436,22 +436,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstProjectDeliverables:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENProjectDeliverableMasterImport>), json_data) as List<ZENDAFENProjectDeliverableMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENProjectDeliverableMasterImport>), json_data) as List<ZENDAFENProjectDeliverableMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -484,22 +484,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstSitePhysical:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENSitePhysicalMasterImport>), json_data) as List<ZENDAFENSitePhysicalMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENSitePhysicalMasterImport>), json_data) as List<ZENDAFENSitePhysicalMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -544,22 +544,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstSiteLogical:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENSiteLogicalMasterImport>), json_data) as List<ZENDAFENSiteLogicalMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENSiteLogicalMasterImport>), json_data) as List<ZENDAFENSiteLogicalMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -654,22 +654,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUser:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENUserMasterImport>), json_data) as List<ZENDAFENUserMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENUserMasterImport>), json_data) as List<ZENDAFENUserMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -745,22 +745,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstProject:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENProjectMasterImport>), json_data) as List<ZENDAFENProjectMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENProjectMasterImport>), json_data) as List<ZENDAFENProjectMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -792,22 +792,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstAsset:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENAssetMasterImport>), json_data) as List<ZENDAFENAssetMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENAssetMasterImport>), json_data) as List<ZENDAFENAssetMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].Name == null)
+                            else if (rows[0].Name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.Name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -849,22 +849,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstInventoryWarehouses:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<CMRIwarehousesMasterImport>), json_data) as List<CMRIwarehousesMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<CMRIwarehousesMasterImport>), json_data) as List<CMRIwarehousesMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -905,22 +905,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstInventoryItem:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENInventoryItemMasterImport>), json_data) as List<ZENDAFENInventoryItemMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENInventoryItemMasterImport>), json_data) as List<ZENDAFENInventoryItemMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].Name == null)
+                            else if (rows[0].Name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.Name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -954,22 +954,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstWorkOrderTask:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENWorkOrderTaskMasterImport>), json_data) as List<ZENDAFENWorkOrderTaskMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENWorkOrderTaskMasterImport>), json_data) as List<ZENDAFENWorkOrderTaskMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -1016,22 +1016,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUserDocumentType:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENUserDocumentTypeMasterImport>), json_data) as List<ZENDAFENUserDocumentTypeMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENUserDocumentTypeMasterImport>), json_data) as List<ZENDAFENUserDocumentTypeMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -1056,22 +1056,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstSiteTimeRelated:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENSiteTimeRelatedMasterImport>), json_data) as List<ZENDAFENSiteTimeRelatedMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENSiteTimeRelatedMasterImport>), json_data) as List<ZENDAFENSiteTimeRelatedMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -1100,22 +1100,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.MstUserDocumentRule:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENUserDocumentRuleMasterImport>), json_data) as List<ZENDAFENUserDocumentRuleMasterImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENUserDocumentRuleMasterImport>), json_data) as List<ZENDAFENUserDocumentRuleMasterImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].name == null)
+                            else if (rows[0].name == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "name column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.name))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Name cannot be left blank");
@@ -1145,22 +1145,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.EtWorkOrder:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENWorkOrderImport>), json_data) as List<ZENDAFENWorkOrderImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENWorkOrderImport>), json_data) as List<ZENDAFENWorkOrderImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].description == null)
+                            else if (rows[0].description == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Description column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.description))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Description cannot be left blank");
@@ -1237,22 +1237,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.EtRequest:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENRequestImport>), json_data) as List<ZENDAFENRequestImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENRequestImport>), json_data) as List<ZENDAFENRequestImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].description == null)
+                            else if (rows[0].description == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Description column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.description))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Description cannot be left blank");
@@ -1297,22 +1297,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.EtMaterialInstance:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENInventoryItemTransactionImport>), json_data) as List<ZENDAFENInventoryItemTransactionImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENInventoryItemTransactionImport>), json_data) as List<ZENDAFENInventoryItemTransactionImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].Item == null)
+                            else if (rows[0].Item == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Item column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 if (string.IsNullOrWhiteSpace(c.Item))
                                 {
                                     ZENDAFENUtility.AddInFail(dtFail, i, "", "Item cannot be left blank");
@@ -1377,22 +1377,22 @@ namespace ZENDAFEN
                         break;
                     case ZENDAFENMenuMaster.EtAsset:
                         {
-                            var dic = ABConvert.JsonToClass(typeof(List<ZENDAFENAssetTransactionImport>), json_data) as List<ZENDAFENAssetTransactionImport>;
-                            if (dic == null)
+                            var rows = ABConvert.JsonToClass(typeof(List<ZENDAFENAssetTransactionImport>), json_data) as List<ZENDAFENAssetTransactionImport>;
+                            if (rows == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "Invalid excel format");
                             }
-                            else if (dic.Count == 0)
+                            else if (rows.Count == 0)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "No row to import");
                             }
-                            else if (dic[0].SiteLogical == null)
+                            else if (rows[0].SiteLogical == null)
                             {
                                 return new ABServiceRetObject(APIReturnCode.InvalidData, "SiteLogical column not define");
                             }
-                            for (int i = 0; i < dic.Count; i++)
+                            for (int i = 0; i < rows.Count; i++)
                             {
-                                var c = dic[i];
+                                var c = rows[i];
                                 // The SiteLogical check only rejects blank cells. Non-numeric text
                                 // passes this check and reaches the numeric conversion below.
                                 if (string.IsNullOrWhiteSpace(c.SiteLogical))
@@ -1579,8 +1579,7 @@ namespace ZENDAFEN
         /// </summary>
         private static DataTable GetDataTable(APIExtendedData apiData, ZENDAFENMasterListType master_list_type, int new_id)
         {
-            ABServiceRetObject retObj = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            retObj = FCMRIDataService.ShortList_Master(apiData, master_list_type, new_id);
+            ABServiceRetObject retObj = FCMRIDataService.ShortList_Master(apiData, master_list_type, new_id);
             if (retObj.ReturnCode != APIReturnCode.Ok)
             {
                 return null;

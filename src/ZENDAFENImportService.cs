@@ -180,21 +180,21 @@ namespace ZENDAFEN
                 return retObj;
             }
 
-            bool OutofMemmoryEx = false;
+            bool sizeExceeded = false;
 
-            // The read is capped at ABConvert.MaxArrayLength. The flag reports an out-of-memory
-            // condition through the out parameter instead of an exception.
-            byte[] imageBytes = ABConvert.FileToByteArray(filePath, ABConvert.MaxArrayLength, out OutofMemmoryEx);
-            // The null check runs before the memory flag is checked. If both conditions hold, the
+            // The read is capped at ABConvert.MaxArrayLength. The flag reports a file over the cap or an
+            // out-of-memory condition through the out parameter instead of an exception.
+            byte[] fileBytes = ABConvert.FileToByteArray(filePath, ABConvert.MaxArrayLength, out sizeExceeded);
+            // The null check runs before the size flag is checked. If both conditions hold, the
             // caller sees the stream-conversion message, not "File size exceed".
-            if (imageBytes == null)
+            if (fileBytes == null)
             {
                 retObj.ReturnCode = APIReturnCode.InvalidData;
                 retObj.Message = "No import format available for the master/voucher (stream conversion fail)";
                 return retObj;
             }
 
-            if (OutofMemmoryEx == true)
+            if (sizeExceeded)
             {
                 retObj.ReturnCode = APIReturnCode.InvalidData;
                 retObj.Message = "File size exceed";
@@ -205,7 +205,7 @@ namespace ZENDAFEN
             retObj.Message = "";
             // The raw file bytes are serialized as JSON, so the client must deserialize this back
             // into a byte array before writing the .xlsx file.
-            retObj.JsonDataTable = ABConvert.ClassToJson(imageBytes);
+            retObj.JsonDataTable = ABConvert.ClassToJson(fileBytes);
             return retObj;
         }
     }

@@ -257,14 +257,14 @@ namespace ZENDAFEN
                     // x.name must hold the exact member name of an ZENDAFENReportControlType.
                     // Otherwise Enum.Parse throws, and the catch below turns that into an Error
                     // result for the whole call.
-                    var tyf = (ZENDAFENReportControlType)ABConvert.ToInt32((Enum.Parse(typeof(ZENDAFENReportControlType), x.name)));
+                    var control_type = (ZENDAFENReportControlType)Enum.Parse(typeof(ZENDAFENReportControlType), x.name);
 
                     var name = x.name;
                     var caption = x.caption;
                     var multi_select = x.multi_select;
                     var sequence = x.sequence;
 
-                    switch (tyf)
+                    switch (control_type)
                     {
                         // The date controls take a caption and sequence but no master list or
                         // multi-select settings.
@@ -630,7 +630,7 @@ namespace ZENDAFEN
                 // would change which views are found.
                 DataSet ds_TableList = DataAccess.GetData(extnData, DataAccess.GetQuerySubType.GetReportViewList, out message,
                     new QueryParamML[] {
-                        new QueryParamML(ParamTypeML.Int, ((int)report_type))
+                        new QueryParamML(ParamTypeML.Int, (int)report_type)
                     });
 
                 // A non-empty message from DataAccess is treated as a failure, whatever the
@@ -706,7 +706,7 @@ namespace ZENDAFEN
                 // match the GetReportColumn query.
                 DataSet ds = DataAccess.GetData(extnData, DataAccess.GetQuerySubType.GetReportColumn, out message,
                     new QueryParamML[] {
-                        new QueryParamML(ParamTypeML.Int, ((int)report_type)),
+                        new QueryParamML(ParamTypeML.Int, (int)report_type),
                         new QueryParamML(ParamTypeML.Int, view_id)
                     });
 
@@ -785,7 +785,7 @@ namespace ZENDAFEN
                 // The parameters go in the order report type, then view id. This order must match
                 // the DeleteReportView query.
                 lstData.Add(new SetDataInfo(DataAccess.SetQuerySubType.DeleteReportView, new QueryParamML[] { 
-                new QueryParamML(ParamTypeML.Int, ((int)report_type)), new QueryParamML(ParamTypeML.Int, view_id)}));
+                new QueryParamML(ParamTypeML.Int, (int)report_type), new QueryParamML(ParamTypeML.Int, view_id)}));
                 // The result of SetData is returned to the client as given.
                 return DataAccess.SetData(extnData, lstData);
             }
@@ -813,7 +813,7 @@ namespace ZENDAFEN
                 // The parameter order (report type, then view id) must match the SetAsDefaultView
                 // query.
                 lstData.Add(new SetDataInfo(DataAccess.SetQuerySubType.SetAsDefaultView, new QueryParamML[] { 
-                new QueryParamML(ParamTypeML.Int, ((int)report_type)), new QueryParamML(ParamTypeML.Int, view_id)}));
+                new QueryParamML(ParamTypeML.Int, (int)report_type), new QueryParamML(ParamTypeML.Int, view_id)}));
                 return DataAccess.SetData(extnData, lstData);
             }
             catch (Exception ex)
