@@ -128,7 +128,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_RequestSubCategoryMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject abServiceRetObject = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENRequestSubCategoryMasterInfo uI = new ZENDAFENRequestSubCategoryMasterInfo();
+            ZENDAFENRequestSubCategoryMasterInfo scI = new ZENDAFENRequestSubCategoryMasterInfo();
 
             try
             {
@@ -148,14 +148,14 @@ namespace ZENDAFEN
                     return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound");
 
                 DataRow row = dataSet.Tables[0].Rows[0];
-                uI.id = ABConvert.ToInt32(row["id"]);
-                uI.name = ABConvert.ToString(row["name"]);
-                uI.inactive = (ABConvert.ToInt32(row["inactive"]) == 1);
+                scI.id = ABConvert.ToInt32(row["id"]);
+                scI.name = ABConvert.ToString(row["name"]);
+                scI.inactive = (ABConvert.ToInt32(row["inactive"]) == 1);
                 // Both the category key and its display name must be present in the query result.
                 // A missing column throws and the reply becomes Error.
-                uI.under_category.SetValue(ABConvert.ToInt32(row["category_id"]), ABConvert.ToString(row["category_name"]));
+                scI.under_category.SetValue(ABConvert.ToInt32(row["category_id"]), ABConvert.ToString(row["category_name"]));
 
-                abServiceRetObject.JsonDataTable = ABConvert.ClassToJson(uI);
+                abServiceRetObject.JsonDataTable = ABConvert.ClassToJson(scI);
                 abServiceRetObject.ReturnCode = APIReturnCode.Ok;
                 abServiceRetObject.Message = "";
 
@@ -321,7 +321,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_UnitDeliverableMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject abServiceRetObject = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENUnitDeliverableMasterInfo pI = new ZENDAFENUnitDeliverableMasterInfo();
+            ZENDAFENUnitDeliverableMasterInfo udI = new ZENDAFENUnitDeliverableMasterInfo();
 
             try
             {
@@ -342,14 +342,14 @@ namespace ZENDAFEN
 
                 DataRow row = dataSet.Tables[0].Rows[0];
 
-                pI.id = ABConvert.ToInt32(row["id"]);
-                pI.name = ABConvert.ToString(row["name"]);
+                udI.id = ABConvert.ToInt32(row["id"]);
+                udI.name = ABConvert.ToString(row["name"]);
                 // The rate is read as a double, so decimal values from the database may lose
                 // precision on the way to JSON.
-                pI.UOD_Default_Rate = ABConvert.ToDouble(row["UOD_Default_Rate"]);
-                pI.inactive = (ABConvert.ToInt32(row["inactive"]) == 1);
+                udI.UOD_Default_Rate = ABConvert.ToDouble(row["UOD_Default_Rate"]);
+                udI.inactive = (ABConvert.ToInt32(row["inactive"]) == 1);
 
-                abServiceRetObject.JsonDataTable = ABConvert.ClassToJson(pI);
+                abServiceRetObject.JsonDataTable = ABConvert.ClassToJson(udI);
                 abServiceRetObject.ReturnCode = APIReturnCode.Ok;
                 abServiceRetObject.Message = "";
 
@@ -543,7 +543,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_SiteLogicalMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject abServiceRetObject = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENSiteLogicalMasterInfo pI = new ZENDAFENSiteLogicalMasterInfo();
+            ZENDAFENSiteLogicalMasterInfo lI = new ZENDAFENSiteLogicalMasterInfo();
 
             try
             {
@@ -571,81 +571,81 @@ namespace ZENDAFEN
                 // The query is expected to return at most one row per id.
                 DataRow row = dataSet.Tables[0].Rows[0];
 
-                pI.id = ABConvert.ToInt32(row["id"]);
-                pI.SitePhysical.SetValue(ABConvert.ToInt32(row["Site_P_PK"]), ABConvert.ToString(row["Site_P_Name"]));
-                pI.Gen2 = ABConvert.ToString(row["Gen2"]);
-                pI.Gen3 = ABConvert.ToString(row["Gen3"]);
-                pI.LTE = ABConvert.ToString(row["LTE"]);
-                pI.Name = ABConvert.ToString(row["name"]);
-                pI.L_latitude = ABConvert.ToDouble(row["L_latitude"]);
-                pI.L_longitude = ABConvert.ToDouble(row["L_longitude"]);
-                pI.GID = ABConvert.ToString(row["GID"]);
-                pI.DPAS_Code = ABConvert.ToString(row["DPAS_Code"]);
-                pI.Sub_Area = ABConvert.ToString(row["Sub_Area"]);
-                pI.L_Address = ABConvert.ToString(row["L_Address"]);
-                pI.L_Road_Access = ABConvert.ToString(row["L_Road_Access"]);
-                pI.PAT_Date = ABConvert.ToString(row["PAT_Date"]);
-                pI.Building_Name = ABConvert.ToString(row["Building_Name"]);
-                pI.Floor_Number = ABConvert.ToString(row["Floor_Number"]);
-                pI.Room_Type = ABConvert.ToString(row["Room_Type"]);
-                pI.Site_Boundary = ABConvert.ToString(row["Site_Boundary"]);
-                pI.Shared = ABConvert.ToString(row["Shared"]);
-                pI.ETC_Site_ID = ABConvert.ToString(row["ETC_Site_ID"]);
-                pI.L_Access_Procedure = ABConvert.ToString(row["L_Access_Procedure"]);
-                pI.Site_Priority = ABConvert.ToString(row["Site_Priority"]);
-                pI.Entry_Key = ABConvert.ToString(row["Entry_Key"]);
-                pI.EKMS = ABConvert.ToString(row["EKMS"]);
-                pI.HONEYWELL = ABConvert.ToString(row["HONEYWELL"]);
-                pI.MANUAL_KEY = ABConvert.ToString(row["MANUAL_KEY"]);
-                pI.ACCESS_CARD = ABConvert.ToString(row["ACCESS_CARD"]);
-                pI.PRIORITY = ABConvert.ToString(row["PRIORITY"]);
-                pI.Cabinet_Location = ABConvert.ToString(row["Cabinet_Location"]);
-                pI.Power_Source = ABConvert.ToString(row["Power_Source"]);
-                pI.Account_Number = ABConvert.ToString(row["Account_Number"]);
-                pI.Meter_Number = ABConvert.ToString(row["Meter_Number"]);
-                pI.Counter = ABConvert.ToString(row["Counter"]);
-                pI.Room_Maintenance_Scope = ABConvert.ToString(row["Room_Maintenance_Scope"]);
+                lI.id = ABConvert.ToInt32(row["id"]);
+                lI.SitePhysical.SetValue(ABConvert.ToInt32(row["Site_P_PK"]), ABConvert.ToString(row["Site_P_Name"]));
+                lI.Gen2 = ABConvert.ToString(row["Gen2"]);
+                lI.Gen3 = ABConvert.ToString(row["Gen3"]);
+                lI.LTE = ABConvert.ToString(row["LTE"]);
+                lI.Name = ABConvert.ToString(row["name"]);
+                lI.L_latitude = ABConvert.ToDouble(row["L_latitude"]);
+                lI.L_longitude = ABConvert.ToDouble(row["L_longitude"]);
+                lI.GID = ABConvert.ToString(row["GID"]);
+                lI.DPAS_Code = ABConvert.ToString(row["DPAS_Code"]);
+                lI.Sub_Area = ABConvert.ToString(row["Sub_Area"]);
+                lI.L_Address = ABConvert.ToString(row["L_Address"]);
+                lI.L_Road_Access = ABConvert.ToString(row["L_Road_Access"]);
+                lI.PAT_Date = ABConvert.ToString(row["PAT_Date"]);
+                lI.Building_Name = ABConvert.ToString(row["Building_Name"]);
+                lI.Floor_Number = ABConvert.ToString(row["Floor_Number"]);
+                lI.Room_Type = ABConvert.ToString(row["Room_Type"]);
+                lI.Site_Boundary = ABConvert.ToString(row["Site_Boundary"]);
+                lI.Shared = ABConvert.ToString(row["Shared"]);
+                lI.ETC_Site_ID = ABConvert.ToString(row["ETC_Site_ID"]);
+                lI.L_Access_Procedure = ABConvert.ToString(row["L_Access_Procedure"]);
+                lI.Site_Priority = ABConvert.ToString(row["Site_Priority"]);
+                lI.Entry_Key = ABConvert.ToString(row["Entry_Key"]);
+                lI.EKMS = ABConvert.ToString(row["EKMS"]);
+                lI.HONEYWELL = ABConvert.ToString(row["HONEYWELL"]);
+                lI.MANUAL_KEY = ABConvert.ToString(row["MANUAL_KEY"]);
+                lI.ACCESS_CARD = ABConvert.ToString(row["ACCESS_CARD"]);
+                lI.PRIORITY = ABConvert.ToString(row["PRIORITY"]);
+                lI.Cabinet_Location = ABConvert.ToString(row["Cabinet_Location"]);
+                lI.Power_Source = ABConvert.ToString(row["Power_Source"]);
+                lI.Account_Number = ABConvert.ToString(row["Account_Number"]);
+                lI.Meter_Number = ABConvert.ToString(row["Meter_Number"]);
+                lI.Counter = ABConvert.ToString(row["Counter"]);
+                lI.Room_Maintenance_Scope = ABConvert.ToString(row["Room_Maintenance_Scope"]);
                 // These dates go through ToDateTime and then ToDateTimeString, while Due_Date in
                 // the project deliverables master is formatted straight from the raw value.
                 // Changing either path can change how null or odd database values come out in the
                 // JSON.
-                pI.RFS_Date = ABConvert.ToDateTimeString(ABConvert.ToDateTime(row["RFS_Date"]));
-                pI.GPON_Migration_Date = ABConvert.ToDateTimeString(ABConvert.ToDateTime(row["GPON_Migration_Date"]));
-                pI.GPON_Migration_Planned = ABConvert.ToString(row["GPON_Migration_Planned"]);
-                pI.PERMIT = ABConvert.ToString(row["PERMIT"]);
-                pI.SECURITY = ABConvert.ToString(row["SECURITY"]);
-                pI.ROOM_DIMENSION = ABConvert.ToString(row["ROOM_DIMENSION"]);
-                pI.RAISED_FLOOR = ABConvert.ToString(row["RAISED_FLOOR"]);
-                pI.STANDBY_OULET = ABConvert.ToString(row["STANDBY_OULET"]);
-                pI.CONTACT_DETAILS = ABConvert.ToString(row["CONTACT_DETAILS"]);
-                pI.PROJECT_TYPE = ABConvert.ToString(row["PROJECT_TYPE"]);
-                pI.REMARKS_CANCELLED_SITES = ABConvert.ToString(row["REMARKS_CANCELLED_SITES"]);
-                pI.Store_Manager = ABConvert.ToString(row["Store_Manager"]);
-                pI.Mobile_Number = ABConvert.ToString(row["Mobile_Number"]);
-                pI.Email = ABConvert.ToString(row["Email"]);
-                pI.Store_Timing = ABConvert.ToString(row["Store_Timing"]);
-                pI.FM_Company_Name = ABConvert.ToString(row["FM_Company_Name"]);
-                pI.FM_Company_Contact = ABConvert.ToString(row["FM_Company_Contact"]);
-                pI.Security_Number_Email = ABConvert.ToString(row["Security_Number_Email"]);
-                pI.Remarks = ABConvert.ToString(row["Remarks"]);
+                lI.RFS_Date = ABConvert.ToDateTimeString(ABConvert.ToDateTime(row["RFS_Date"]));
+                lI.GPON_Migration_Date = ABConvert.ToDateTimeString(ABConvert.ToDateTime(row["GPON_Migration_Date"]));
+                lI.GPON_Migration_Planned = ABConvert.ToString(row["GPON_Migration_Planned"]);
+                lI.PERMIT = ABConvert.ToString(row["PERMIT"]);
+                lI.SECURITY = ABConvert.ToString(row["SECURITY"]);
+                lI.ROOM_DIMENSION = ABConvert.ToString(row["ROOM_DIMENSION"]);
+                lI.RAISED_FLOOR = ABConvert.ToString(row["RAISED_FLOOR"]);
+                lI.STANDBY_OULET = ABConvert.ToString(row["STANDBY_OULET"]);
+                lI.CONTACT_DETAILS = ABConvert.ToString(row["CONTACT_DETAILS"]);
+                lI.PROJECT_TYPE = ABConvert.ToString(row["PROJECT_TYPE"]);
+                lI.REMARKS_CANCELLED_SITES = ABConvert.ToString(row["REMARKS_CANCELLED_SITES"]);
+                lI.Store_Manager = ABConvert.ToString(row["Store_Manager"]);
+                lI.Mobile_Number = ABConvert.ToString(row["Mobile_Number"]);
+                lI.Email = ABConvert.ToString(row["Email"]);
+                lI.Store_Timing = ABConvert.ToString(row["Store_Timing"]);
+                lI.FM_Company_Name = ABConvert.ToString(row["FM_Company_Name"]);
+                lI.FM_Company_Contact = ABConvert.ToString(row["FM_Company_Contact"]);
+                lI.Security_Number_Email = ABConvert.ToString(row["Security_Number_Email"]);
+                lI.Remarks = ABConvert.ToString(row["Remarks"]);
                 // Only the value 1 counts as inactive. Zero, null and any other number all map to
                 // active.
-                pI.inactive = (ABConvert.ToInt32(row["inactive"]) == 1);
-                pI.ring_number = ABConvert.ToString(row["ring_number"]);
-                pI.moc_id = ABConvert.ToString(row["moc_id"]);
-                pI.owner_access_ring_id = ABConvert.ToString(row["owner_access_ring_id"]);
-                pI.candidate_code = ABConvert.ToString(row["candidate_code"]);
+                lI.inactive = (ABConvert.ToInt32(row["inactive"]) == 1);
+                lI.ring_number = ABConvert.ToString(row["ring_number"]);
+                lI.moc_id = ABConvert.ToString(row["moc_id"]);
+                lI.owner_access_ring_id = ABConvert.ToString(row["owner_access_ring_id"]);
+                lI.candidate_code = ABConvert.ToString(row["candidate_code"]);
                 // SetValue keeps the key and the display name together, so the client gets both
                 // from a single read and needs no second lookup.
-                pI.candidate_status.SetValue(ABConvert.ToInt32(row["candidate_status_pk"]), ABConvert.ToString(row["candidate_status_name"]));
-                pI.L_Site_Type = ABConvert.ToString(row["L_Site_Type"]);
+                lI.candidate_status.SetValue(ABConvert.ToInt32(row["candidate_status_pk"]), ABConvert.ToString(row["candidate_status_name"]));
+                lI.L_Site_Type = ABConvert.ToString(row["L_Site_Type"]);
                 
                 // Custom fields are fetched after the main row, keyed by the id read from the row
                 // rather than the requested id, and under the same master_type. If this call
                 // throws, the whole reply becomes Error even though the main record was found.
-                pI.udf = FCMRIDataService.Display_UDF(extendedData, master_type, pI.id);
+                lI.udf = FCMRIDataService.Display_UDF(extendedData, master_type, lI.id);
 
-                abServiceRetObject.JsonDataTable = ABConvert.ClassToJson(pI);
+                abServiceRetObject.JsonDataTable = ABConvert.ClassToJson(lI);
                 abServiceRetObject.ReturnCode = APIReturnCode.Ok;
                 abServiceRetObject.Message = "";
 

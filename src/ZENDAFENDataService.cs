@@ -464,7 +464,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_RequestPriorityMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENRequestPriorityMasterInfo objCommonMasterInfo = new ZENDAFENRequestPriorityMasterInfo();
+            ZENDAFENRequestPriorityMasterInfo objRequestPriorityMasterInfo = new ZENDAFENRequestPriorityMasterInfo();
 
             try
             {
@@ -479,15 +479,15 @@ namespace ZENDAFEN
                 if (ABConvert.IsEmptyDataSet(ds)) { return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound"); }
 
                 DataRow dr = ds.Tables[0].Rows[0];
-                objCommonMasterInfo.id = ABConvert.ToInt32(dr["id"]);
-                objCommonMasterInfo.name = ABConvert.ToString(dr["name"]);
-                objCommonMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
+                objRequestPriorityMasterInfo.id = ABConvert.ToInt32(dr["id"]);
+                objRequestPriorityMasterInfo.name = ABConvert.ToString(dr["name"]);
+                objRequestPriorityMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
                 // service_impact follows the same rule as inactive: true only for a stored 1.
-                objCommonMasterInfo.service_impact = ABConvert.ToInt32(dr["service_impact"]) == 1;
+                objRequestPriorityMasterInfo.service_impact = ABConvert.ToInt32(dr["service_impact"]) == 1;
                 // SLA values are read as doubles, so fractional hours such as 1.5 are kept.
-                objCommonMasterInfo.SLA_Hours = ABConvert.ToDouble(dr["SLA_Hours"]);
-                objCommonMasterInfo.SLA_TransitHours = ABConvert.ToDouble(dr["SLA_TransitHours"]);
-                ret.JsonDataTable = ABConvert.ClassToJson(objCommonMasterInfo);
+                objRequestPriorityMasterInfo.SLA_Hours = ABConvert.ToDouble(dr["SLA_Hours"]);
+                objRequestPriorityMasterInfo.SLA_TransitHours = ABConvert.ToDouble(dr["SLA_TransitHours"]);
+                ret.JsonDataTable = ABConvert.ClassToJson(objRequestPriorityMasterInfo);
                 ret.ReturnCode = APIReturnCode.Ok;
                 ret.Message = "";
 
@@ -527,7 +527,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_SnagPriorityMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENSnagPriorityMasterInfo objCommonMasterInfo = new ZENDAFENSnagPriorityMasterInfo();
+            ZENDAFENSnagPriorityMasterInfo objSnagPriorityMasterInfo = new ZENDAFENSnagPriorityMasterInfo();
 
             try
             {
@@ -542,12 +542,12 @@ namespace ZENDAFEN
                 if (ABConvert.IsEmptyDataSet(ds)) { return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound"); }
 
                 DataRow dr = ds.Tables[0].Rows[0];
-                objCommonMasterInfo.id = ABConvert.ToInt32(dr["id"]);
-                objCommonMasterInfo.name = ABConvert.ToString(dr["name"]);
-                objCommonMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
-                objCommonMasterInfo.SLA_minutes = ABConvert.ToDouble(dr["SLA_minutes"]);
+                objSnagPriorityMasterInfo.id = ABConvert.ToInt32(dr["id"]);
+                objSnagPriorityMasterInfo.name = ABConvert.ToString(dr["name"]);
+                objSnagPriorityMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
+                objSnagPriorityMasterInfo.SLA_minutes = ABConvert.ToDouble(dr["SLA_minutes"]);
 
-                ret.JsonDataTable = ABConvert.ClassToJson(objCommonMasterInfo);
+                ret.JsonDataTable = ABConvert.ClassToJson(objSnagPriorityMasterInfo);
                 ret.ReturnCode = APIReturnCode.Ok;
                 ret.Message = "";
 
@@ -586,7 +586,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_AssetSubGroupMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENAssetSubGroupMasterInfo objCommonMasterInfo = new ZENDAFENAssetSubGroupMasterInfo();
+            ZENDAFENAssetSubGroupMasterInfo objAssetSubGroupMasterInfo = new ZENDAFENAssetSubGroupMasterInfo();
 
             try
             {
@@ -601,14 +601,14 @@ namespace ZENDAFEN
                 if (ABConvert.IsEmptyDataSet(ds)) { return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound"); }
 
                 DataRow dr = ds.Tables[0].Rows[0];
-                objCommonMasterInfo.id = ABConvert.ToInt32(dr["id"]);
-                objCommonMasterInfo.name = ABConvert.ToString(dr["name"]);
-                objCommonMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
+                objAssetSubGroupMasterInfo.id = ABConvert.ToInt32(dr["id"]);
+                objAssetSubGroupMasterInfo.name = ABConvert.ToString(dr["name"]);
+                objAssetSubGroupMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
                 // The result row must contain group_id and group_name columns. The group object is
                 // filled in place rather than replaced.
-                objCommonMasterInfo.group.SetValue(ABConvert.ToInt32(dr["group_id"]), ABConvert.ToString(dr["group_name"]));
+                objAssetSubGroupMasterInfo.group.SetValue(ABConvert.ToInt32(dr["group_id"]), ABConvert.ToString(dr["group_name"]));
 
-                ret.JsonDataTable = ABConvert.ClassToJson(objCommonMasterInfo);
+                ret.JsonDataTable = ABConvert.ClassToJson(objAssetSubGroupMasterInfo);
                 ret.ReturnCode = APIReturnCode.Ok;
                 ret.Message = "";
 
@@ -646,7 +646,7 @@ namespace ZENDAFEN
         public ABServiceRetObject Display_CountryMaster(ZENDAFENMenuMaster master_type, int id)
         {
             ABServiceRetObject ret = new ABServiceRetObject(APIReturnCode.Error, "Error");
-            ZENDAFENCountryMasterInfo objCommonMasterInfo = new ZENDAFENCountryMasterInfo();
+            ZENDAFENCountryMasterInfo objCountryMasterInfo = new ZENDAFENCountryMasterInfo();
 
             try
             {
@@ -661,16 +661,16 @@ namespace ZENDAFEN
                 if (ABConvert.IsEmptyDataSet(ds)) { return new ABServiceRetObject(APIReturnCode.NoRecordFound, "NoRecordFound"); }
 
                 DataRow dr = ds.Tables[0].Rows[0];
-                objCommonMasterInfo.id = ABConvert.ToInt32(dr["id"]);
-                objCommonMasterInfo.name = ABConvert.ToString(dr["name"]);
+                objCountryMasterInfo.id = ABConvert.ToInt32(dr["id"]);
+                objCountryMasterInfo.name = ABConvert.ToString(dr["name"]);
                 // The column names (Short_Name, Contact_Inf, Location_Inf) differ from the
                 // property names. Renaming a column in the query requires a matching change here.
-                objCommonMasterInfo.short_name = ABConvert.ToString(dr["Short_Name"]);
-                objCommonMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
-                objCommonMasterInfo.contact_info = ABConvert.ToString(dr["Contact_Inf"]);
-                objCommonMasterInfo.location_info = ABConvert.ToString(dr["Location_Inf"]);
+                objCountryMasterInfo.short_name = ABConvert.ToString(dr["Short_Name"]);
+                objCountryMasterInfo.inactive = ABConvert.ToInt32(dr["inactive"]) == 1;
+                objCountryMasterInfo.contact_info = ABConvert.ToString(dr["Contact_Inf"]);
+                objCountryMasterInfo.location_info = ABConvert.ToString(dr["Location_Inf"]);
 
-                ret.JsonDataTable = ABConvert.ClassToJson(objCommonMasterInfo);
+                ret.JsonDataTable = ABConvert.ClassToJson(objCountryMasterInfo);
                 ret.ReturnCode = APIReturnCode.Ok;
                 ret.Message = "";
 
