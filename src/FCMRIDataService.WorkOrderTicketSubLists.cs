@@ -191,10 +191,10 @@ namespace ZENDAFEN
             info.status_list = new List<CMRINOCRequestTicketStatus>();
             foreach (DataRow nr in dt.Rows)
             {
-                CMRINOCRequestTicketStatus list = new CMRINOCRequestTicketStatus();
-                list.date_time = ABConvert.ToDateTimeString(nr["noc_status_date"]);
-                list.remark = ABConvert.ToString(nr["noc_status_remark"]);
-                info.status_list.Add(list);
+                CMRINOCRequestTicketStatus status = new CMRINOCRequestTicketStatus();
+                status.date_time = ABConvert.ToDateTimeString(nr["noc_status_date"]);
+                status.remark = ABConvert.ToString(nr["noc_status_remark"]);
+                info.status_list.Add(status);
             }
             
             return info;
@@ -217,18 +217,18 @@ namespace ZENDAFEN
 
             foreach (DataRow dr in drArray)
             {
-                ZENDAFENDocumentUser list = new ZENDAFENDocumentUser();
-                list.user.SetValue(ABConvert.ToInt32(dr["user_id"]), ABConvert.ToString(dr["user_name"]));
-                list.workunits = ABConvert.ToDouble(dr["workunits"]);
-                list.department.SetValue(ABConvert.ToInt32(dr["department_id"]), ABConvert.ToString(dr["department_name"]));
-                list.sub_department.SetValue(ABConvert.ToInt32(dr["subdepartment_id"]), ABConvert.ToString(dr["sub_department_name"]));
-                list.designation.SetValue(ABConvert.ToInt32(dr["designation_id"]), ABConvert.ToString(dr["designation_name"]));
-                list.function = ABConvert.ToString(dr["function"]);
-                list.mobile_no_1 = ABConvert.ToString(dr["mobile_no_1"]);
-                list.mobile_no_2 = ABConvert.ToString(dr["mobile_no_2"]);
-                list.team = ABConvert.ToString(dr["team"]);
-                list.status = ABConvert.ToString(dr["status"]);
-                user_list.Add(list);
+                ZENDAFENDocumentUser doc_user = new ZENDAFENDocumentUser();
+                doc_user.user.SetValue(ABConvert.ToInt32(dr["user_id"]), ABConvert.ToString(dr["user_name"]));
+                doc_user.workunits = ABConvert.ToDouble(dr["workunits"]);
+                doc_user.department.SetValue(ABConvert.ToInt32(dr["department_id"]), ABConvert.ToString(dr["department_name"]));
+                doc_user.sub_department.SetValue(ABConvert.ToInt32(dr["subdepartment_id"]), ABConvert.ToString(dr["sub_department_name"]));
+                doc_user.designation.SetValue(ABConvert.ToInt32(dr["designation_id"]), ABConvert.ToString(dr["designation_name"]));
+                doc_user.function = ABConvert.ToString(dr["function"]);
+                doc_user.mobile_no_1 = ABConvert.ToString(dr["mobile_no_1"]);
+                doc_user.mobile_no_2 = ABConvert.ToString(dr["mobile_no_2"]);
+                doc_user.team = ABConvert.ToString(dr["team"]);
+                doc_user.status = ABConvert.ToString(dr["status"]);
+                user_list.Add(doc_user);
             }
 
             return user_list;
@@ -416,13 +416,13 @@ namespace ZENDAFEN
 
             foreach (DataRow dr in drArray)
             {
-                ZENDAFENDocumentAttachmentInfo list = new ZENDAFENDocumentAttachmentInfo();
-                list.id = ABConvert.ToInt32(dr["id"]);
-                list.description = ABConvert.ToString(dr["description"]);
-                list.type = ABConvert.ToString(dr["type"]);
-                list.file_name = ABConvert.ToString(dr["file_name"]);
-                list.url_extention = ABConvert.ToString(dr["url"]);
-                attach_list.Add(list);
+                ZENDAFENDocumentAttachmentInfo attachment = new ZENDAFENDocumentAttachmentInfo();
+                attachment.id = ABConvert.ToInt32(dr["id"]);
+                attachment.description = ABConvert.ToString(dr["description"]);
+                attachment.type = ABConvert.ToString(dr["type"]);
+                attachment.file_name = ABConvert.ToString(dr["file_name"]);
+                attachment.url_extention = ABConvert.ToString(dr["url"]);
+                attach_list.Add(attachment);
             }
 
             return attach_list;
