@@ -15,11 +15,11 @@ namespace ZENDAFEN
         /// </summary>
         internal static ZENDAFENGeneralConfigInfo Display_GeneralConfiguration(APIExtendedData apiData)
         {
-            string sqlSelect = string.Empty;
-            // A non-empty sqlSelect from GetData is treated as a failure, so the method returns
+            string error_msg = string.Empty;
+            // A non-empty error_msg from GetData is treated as a failure, so the method returns
             // null rather than a partial configuration.
-            DataSet ds = DataAccess.GetData(apiData, DataAccess.GetQuerySubType.Display_GeneralConfiguration, out sqlSelect);
-            if (!string.IsNullOrWhiteSpace(sqlSelect))
+            DataSet ds = DataAccess.GetData(apiData, DataAccess.GetQuerySubType.Display_GeneralConfiguration, out error_msg);
+            if (!string.IsNullOrWhiteSpace(error_msg))
                 return null;
 
             if (ABConvert.IsEmptyDataSet(ds)) return null;

@@ -142,9 +142,9 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
         {
             try
             {
-                string script_file;
-                System.Data.DataSet data = DataAccess.GetData(apiData, DataAccess.GetQuerySubType.Display_UserGroupRights, out script_file, new QueryParamML(ParamTypeML.Int, user_group_id));
-                if (!string.IsNullOrWhiteSpace(script_file))
+                string error_msg;
+                System.Data.DataSet data = DataAccess.GetData(apiData, DataAccess.GetQuerySubType.Display_UserGroupRights, out error_msg, new QueryParamML(ParamTypeML.Int, user_group_id));
+                if (!string.IsNullOrWhiteSpace(error_msg))
                     return null;
 
                 if (ABConvert.IsEmptyDataSet(data))
@@ -171,7 +171,7 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
         ///////////////////////////////////////////////////////////////////
         internal static bool IsTransactionExist(APIExtendedData apiData, ZENDAFENMenuMaster document_type, int document_id)
         {
-            string script_file;
+            string error_msg;
             DataAccess.GetQuerySubType query_sub_type = DataAccess.GetQuerySubType.None;
             switch (document_type)
             {
@@ -195,8 +195,8 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
             if (query_sub_type == DataAccess.GetQuerySubType.None)
                 return false;
 
-            System.Data.DataSet data = DataAccess.GetData(apiData, query_sub_type, out script_file, new QueryParamML(ParamTypeML.Int, document_id));
-            if (!string.IsNullOrWhiteSpace(script_file))
+            System.Data.DataSet data = DataAccess.GetData(apiData, query_sub_type, out error_msg, new QueryParamML(ParamTypeML.Int, document_id));
+            if (!string.IsNullOrWhiteSpace(error_msg))
                 return false;
 
             if (ABConvert.IsEmptyDataSet(data))
