@@ -28,7 +28,7 @@ namespace ZENDAFEN
                 if (apiData == null)
                     return oReturn;
 
-                string SQLcmdString = string.Empty;
+                string errorMessage = string.Empty;
                 DataSet ds = null;
 
                 DataAccess.GetQuerySubType getQueryType = DataAccess.GetQuerySubType.None;
@@ -775,9 +775,9 @@ namespace ZENDAFEN
                 if (getQueryType == DataAccess.GetQuerySubType.None)
                     return oReturn;
                  
-                ds = DataAccess.GetData(apiData, getQueryType, out SQLcmdString, lstParam.ToArray());
-                if (!string.IsNullOrWhiteSpace(SQLcmdString))
-                    return new ABServiceRetObject(APIReturnCode.Error, SQLcmdString); 
+                ds = DataAccess.GetData(apiData, getQueryType, out errorMessage, lstParam.ToArray());
+                if (!string.IsNullOrWhiteSpace(errorMessage))
+                    return new ABServiceRetObject(APIReturnCode.Error, errorMessage); 
 
                 oReturn.WriteDatasetSchema(ds);
 
