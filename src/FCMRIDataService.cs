@@ -239,7 +239,9 @@ where ifnull(mst_users.active_on_shift, 0) = 1 ");
                 }
                 if (valid_status)
                 {
-                    foreach (string description in description_list)
+                    // A text the document already has is not added again.
+                    List<string> stored_list = Display_SnagDescription(apiData, document_type, document_id) ?? new List<string>();
+                    foreach (string description in description_list.FindAll(d => !stored_list.Contains(d)))
                         SetDataValues.Add(new SetDataInfo(DataAccess.SetQuerySubType.SaveSnagDescription,
                             new QueryParamML(ParamTypeML.TimeStamp, DateTime.Now),
                             new QueryParamML(ParamTypeML.Int, document_type.GetHashCode()), new QueryParamML(ParamTypeML.Int, document_id),

@@ -422,7 +422,8 @@ namespace ZENDAFEN
                     case ZENDAFENSurveyStatus.Closed:
                         strDate = "date_closed";
                         sp_list.Add(new SetDataInfo(DataAccess.SetQuerySubType.ExecuteMisc, new QueryParamML[] { 
-                           new QueryParamML(ParamTypeML.ReplaceInQuery, "Update et_survey  Set completion_code_id = " + status_id + ", completion_remark = '" + EscapeSqlText(status_remark) + "',  completion_minute = TimeStampDiff(minute, date_started, now())  where id = " + survey_id)
+                           new QueryParamML(ParamTypeML.ReplaceInQuery, "Update et_survey  Set completion_code_id = " + status_id + ", completion_remark = '" + EscapeSqlText(status_remark) + "', closure_type = @1,  completion_minute = TimeStampDiff(minute, date_started, now())  where id = " + survey_id),
+                           new QueryParamML(ParamTypeML.Int, closure_type.GetHashCode())
                         }));
                         break;
                     case ZENDAFENSurveyStatus.Rejected:

@@ -96,7 +96,10 @@ namespace ZENDAFEN.Tests
             Assert.Equal((int)ZENDAFENSurveyStatus.Closed, (int)closed["status"]);
             Assert.Equal("2026-12-20 12:00:00", (string)closed["date_closed"]);
             Assert.Equal("done", (string)closed["completion_remark"]);
-            Assert.Contains(host.Json(host.PostAsAdmin(Data, "List_Snag", new { status = 0 })), s => (string)s["description"] == snag && (int)s["document_id"] == id && (string)s["document_type_name"] == "Survey");
+            Assert.Equal((int)ZENDAFENClosureType.ClosedAndSnag, (int)closed["closure_type"]);
+            // Saved back as shown, it is taken, and its snag is not made a second time.
+            host.Json0(host.PostAsAdmin(Data, "SaveUpdate_SurveyTransaction", new { master_type = Survey, vid = id, info_list = new[] { closed } }));
+            Assert.Single(host.Json(host.PostAsAdmin(Data, "List_Snag", new { status = 0 })), s => (string)s["description"] == snag && (int)s["document_id"] == id && (string)s["document_type_name"] == "Survey");
         }
 
         [Fact]
